@@ -36,12 +36,12 @@ public class AnalyticsManager : MonoBehaviour {
 				string analyticsEvent = chapter + "A-StageClear";
 				Dictionary<string, object> eventValues = new Dictionary<string, object>();
 				eventValues.Add("Stage1~Stage8_Clear", chapter + "-" + stage);
-				Analytics.CustomEvent(analyticsEvent, eventValues);
+				UnityEngine.Analytics.Analytics.CustomEvent(analyticsEvent, eventValues);
 			} else if (type == "Play") {
 				string analyticsEvent = chapter + "A-StagePlay";
 				Dictionary<string, object> eventValues = new Dictionary<string, object>();
 				eventValues.Add("Stage1~Stage8_Play", chapter + "-" + stage);
-				Analytics.CustomEvent(analyticsEvent, eventValues);
+				UnityEngine.Analytics.Analytics.CustomEvent(analyticsEvent, eventValues);
 			}
 		}
 		if (stage > 8 && stage < 17) {
@@ -49,12 +49,12 @@ public class AnalyticsManager : MonoBehaviour {
 				string analyticsEvent = chapter + "B-StageClear";
 				Dictionary<string, object> eventValues = new Dictionary<string, object>();
 				eventValues.Add("Stage9~Stage16_Clear", chapter + "-" + stage);
-				Analytics.CustomEvent(analyticsEvent, eventValues);
+				UnityEngine.Analytics.Analytics.CustomEvent(analyticsEvent, eventValues);
 			} else if (type == "Play") {
 				string analyticsEvent = chapter + "B-StagePlay";
 				Dictionary<string, object> eventValues = new Dictionary<string, object>();
 				eventValues.Add("Stage9~Stage16_Play", chapter + "-" + stage);
-				Analytics.CustomEvent(analyticsEvent, eventValues);
+				UnityEngine.Analytics.Analytics.CustomEvent(analyticsEvent, eventValues);
 			}
 		}
 		if (stage > 16 && stage < 25) {
@@ -62,12 +62,12 @@ public class AnalyticsManager : MonoBehaviour {
 				string analyticsEvent = chapter + "C-StageClear";
 				Dictionary<string, object> eventValues = new Dictionary<string, object>();
 				eventValues.Add("Stage17~Stage24_Clear", chapter + "-" + stage);
-				Analytics.CustomEvent(analyticsEvent, eventValues);
+				UnityEngine.Analytics.Analytics.CustomEvent(analyticsEvent, eventValues);
 			} else if (type == "Play") {
 				string analyticsEvent = chapter + "C-StagePlay";
 				Dictionary<string, object> eventValues = new Dictionary<string, object>();
 				eventValues.Add("Stage17~Stage24_Play", chapter + "-" + stage);
-				Analytics.CustomEvent(analyticsEvent, eventValues);
+				UnityEngine.Analytics.Analytics.CustomEvent(analyticsEvent, eventValues);
 			}
 		}
 		
@@ -84,22 +84,22 @@ public class AnalyticsManager : MonoBehaviour {
 			Dictionary<string, object> eventValues = new Dictionary<string, object>();
 			// Sends the star total as it is at call time.
 			eventValues.Add("User_STAR", UserData.GetUserStar());
-			Analytics.CustomEvent (analyticsEvent, eventValues);
+			UnityEngine.Analytics.Analytics.CustomEvent (analyticsEvent, eventValues);
 		}else if (type == "Color") {
 			string analyticsEvent = "UserDataEvent";
 			Dictionary<string, object> eventValues = new Dictionary<string, object>();
 			eventValues.Add("User_Color", item);
-			Analytics.CustomEvent (analyticsEvent, eventValues);
+			UnityEngine.Analytics.Analytics.CustomEvent (analyticsEvent, eventValues);
 		}else if (type == "EditerOpen") {
 			string analyticsEvent = "UserDataEvent";
 			Dictionary<string, object> eventValues = new Dictionary<string, object>();
 			eventValues.Add("User_EditerOpen", "Open");
-			Analytics.CustomEvent (analyticsEvent, eventValues);
+			UnityEngine.Analytics.Analytics.CustomEvent (analyticsEvent, eventValues);
 		}else if (type == "ChapterOpen") {
 			string analyticsEvent = "UserDataEvent";
 			Dictionary<string, object> eventValues = new Dictionary<string, object>();
 			eventValues.Add("User_ChapterOpen", item);
-			Analytics.CustomEvent (analyticsEvent, eventValues);
+			UnityEngine.Analytics.Analytics.CustomEvent (analyticsEvent, eventValues);
 		}
 
 	}
@@ -109,7 +109,7 @@ public class AnalyticsManager : MonoBehaviour {
 		string analyticsEvent = "GiftBoxClickEvent";
 		Dictionary<string, object> eventValues = new Dictionary<string, object>();
 		eventValues.Add("GiftBoxClick", "Click");
-		Analytics.CustomEvent (analyticsEvent, eventValues);
+		UnityEngine.Analytics.Analytics.CustomEvent (analyticsEvent, eventValues);
 	}
 
 	// 트로피룸 열어본 건수
@@ -118,7 +118,7 @@ public class AnalyticsManager : MonoBehaviour {
 		string analyticsEvent = "TrophyClickEvent";
 		Dictionary<string, object> eventValues = new Dictionary<string, object>();
 		eventValues.Add("TrophyClick", "Click");
-		Analytics.CustomEvent (analyticsEvent, eventValues);
+		UnityEngine.Analytics.Analytics.CustomEvent (analyticsEvent, eventValues);
 	}
 	// 힌트 사용 건수
 	public void HintEvent(){
@@ -126,7 +126,7 @@ public class AnalyticsManager : MonoBehaviour {
 		string analyticsEvent = "HintEvent";
 		Dictionary<string, object> eventValues = new Dictionary<string, object>();
 		eventValues.Add("Hint", "Use");
-		Analytics.CustomEvent (analyticsEvent, eventValues);
+		UnityEngine.Analytics.Analytics.CustomEvent (analyticsEvent, eventValues);
 	}
 	// 맵 에디터 사용 
 	public void MapCreateEvent(){
@@ -134,7 +134,7 @@ public class AnalyticsManager : MonoBehaviour {
 		string analyticsEvent = "MapCreateEvent";
 		Dictionary<string, object> eventValues = new Dictionary<string, object>();
 		eventValues.Add("MapCreate", "Create");
-		Analytics.CustomEvent (analyticsEvent, eventValues);
+		UnityEngine.Analytics.Analytics.CustomEvent (analyticsEvent, eventValues);
 	}
 	// 에디터맵 실행 건수 [ 에디터맵 창] [ 내가 만든 맵] [ 완전 랜덤]
 	public void EditerMapPlayEvent(string type){
@@ -143,17 +143,17 @@ public class AnalyticsManager : MonoBehaviour {
 			string analyticsEvent = "EditerMapPlayEvent";
 			Dictionary<string, object> eventValues = new Dictionary<string, object>();
 			eventValues.Add("EditerMapPlay", type);
-			Analytics.CustomEvent (analyticsEvent, eventValues);
+			UnityEngine.Analytics.Analytics.CustomEvent (analyticsEvent, eventValues);
 		}else if(type=="MyMap") {
 			string analyticsEvent = "EditerMapPlayEvent";
 			Dictionary<string, object> eventValues = new Dictionary<string, object>();
 			eventValues.Add("EditerMapPlay", type);
-			Analytics.CustomEvent (analyticsEvent, eventValues);
+			UnityEngine.Analytics.Analytics.CustomEvent (analyticsEvent, eventValues);
 		}else if(type=="RandomMap") {
 			string analyticsEvent = "EditerMapPlayEvent";
 			Dictionary<string, object> eventValues = new Dictionary<string, object>();
 			eventValues.Add("EditerMapPlay", type);
-			Analytics.CustomEvent (analyticsEvent, eventValues);
+			UnityEngine.Analytics.Analytics.CustomEvent (analyticsEvent, eventValues);
 		}
 	}
 
@@ -163,7 +163,7 @@ public class AnalyticsManager : MonoBehaviour {
 		string analyticsEvent = "SNS_ShareEvent";
 		Dictionary<string, object> eventValues = new Dictionary<string, object>();
 		eventValues.Add("SNS_Share", "Share");
-		Analytics.CustomEvent (analyticsEvent, eventValues);
+		UnityEngine.Analytics.Analytics.CustomEvent (analyticsEvent, eventValues);
 	}
 
 	// trophy point
@@ -172,6 +172,6 @@ public class AnalyticsManager : MonoBehaviour {
 		string analyticsEvent = "TrophyPointEvent";
 		Dictionary<string, object> eventValues = new Dictionary<string, object>();
 		eventValues.Add("TrophyPoint", trophy);
-		Analytics.CustomEvent (analyticsEvent, eventValues);
+		UnityEngine.Analytics.Analytics.CustomEvent (analyticsEvent, eventValues);
 	}
 }

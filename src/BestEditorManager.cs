@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using AWSCognitoFusionExample;
 
 public class BestEditorManager : MonoBehaviour {
 

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System;
 using System.IO;
 
-using Tacticsoft;
 
 /// <summary>
 /// Editor screen for building one level: picks board size, paint colour and target colour, tests

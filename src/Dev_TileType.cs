@@ -1,4 +1,3 @@
-using Tacticsoft;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -71,6 +71,6 @@ public class FireBaseManager : MonoBehaviour
         // The stage number is part of the key, e.g. stage 12 sends {"Stage12": true}, so each
         // stage counts as its own parameter.
         parameters.Add("Stage" + stage.ToString(), true);
-        Analytics.CustomEvent(eventName, parameters);
+        UnityEngine.Analytics.Analytics.CustomEvent(eventName, parameters);
     }
 }
