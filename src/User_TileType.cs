@@ -5,6 +5,7 @@ public class User_TileType : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 {
     #region parm
     public enum colorChangeType { All, Up, Down, Left, Right, UpLeft, UpRight, DownLeft, DownRigh };
+    public static class Type { public const int NONE = 0; }
     public colorChangeType _ColorChageType;
     public User_MapToolManager mapToolMgr;
     public GameObject colorTypes; //컬러타입 데이터

@@ -134,9 +134,10 @@ public static class LeanTween
         return Add(rt.gameObject, () => rt.localEulerAngles.z, z => rt.localEulerAngles = new Vector3(0, 0, z), to, time);
     }
 
-    public static LTDescr rotateY(RectTransform rt, float to, float time)
+    public static LTDescr rotateY(GameObject go, float to, float time)
     {
-        return Add(rt.gameObject, () => rt.localEulerAngles.y, y => rt.localEulerAngles = new Vector3(0, y, 0), to, time);
+        var rt = go.transform;
+        return Add(go, () => rt.localEulerAngles.y, y => rt.localEulerAngles = new Vector3(0, y, 0), to, time);
     }
 
     public static LTDescr alpha(RectTransform rt, float to, float time) { return alpha(rt.gameObject, to, time); }
