@@ -29,7 +29,10 @@ namespace Amazon
     /// <summary>The replacement's store: a folder of tables, buckets and datasets.</summary>
     public static class AwsStore
     {
-        public static string Root { get { return Path.Combine(Application.persistentDataPath, "aws"); } }
+        /// <summary>A host setting, so that several devices can share one cloud; by default in the data folder.</summary>
+        public static string Folder;
+
+        public static string Root { get { return Folder ?? Path.Combine(Application.persistentDataPath, "aws"); } }
 
         internal static string Dir(params string[] parts)
         {

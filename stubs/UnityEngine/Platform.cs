@@ -37,13 +37,12 @@ namespace UnityEngine
     public static class Input
     {
         static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
-        static readonly HashSet<KeyCode> next = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition;
         public static int touchCount;
 
-        /// <summary>The host presses a key for the next frame.</summary>
-        public static void PressKey(KeyCode key) { next.Add(key); }
+        /// <summary>The host presses a key: it reads as pressed during the next frame.</summary>
+        public static void PressKey(KeyCode key) { down.Add(key); }
 
         /// <summary>The last pointer gesture, from press to release, for swipe detection.</summary>
         public static Vector2 PointerDownPosition { get; private set; }
@@ -60,14 +59,9 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return false; }
         public static bool GetMouseButtonUp(int button) { return false; }
 
-        internal static void EndFrame()
-        {
-            down.Clear();
-            foreach (var k in next) down.Add(k);
-            next.Clear();
-        }
+        internal static void EndFrame() { down.Clear(); }
 
-        internal static void Reset() { down.Clear(); next.Clear(); PointerUpFrame = -1; }
+        internal static void Reset() { down.Clear(); PointerUpFrame = -1; }
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }

@@ -1,0 +1,173 @@
+// The scene's game board: the stage maps, the board of each size, the play panel with its moves,
+// timer, hints and clear panels, and the stage tutorial overlay.
+using UnityEngine;
+using UnityEngine.UI;
+
+public sealed partial class Scene
+{
+    public static readonly string[] StageMaps = { "Stage01", "Stage02", "Stage03", "Stage04", "Stage05", "Stage06" };
+    public const int TileShapeCount = 4;
+
+    void GamePlay()
+    {
+        var data = System.GetComponent<MapDataManager>();
+        data.mapDirectory = Maps;
+        data.tileShapes = Sprites("TileShape", TileShapeCount);
+        data.tempStartPointHint = new System.Collections.Generic.List<ushort>();
+        data.tempEndPointHint = new System.Collections.Generic.List<ushort>();
+        var maps = new TextAsset[StageMaps.Length];
+        for (int i = 0; i < maps.Length; i++) maps[i] = Map(StageMaps[i]);
+        for (int c = 0; c < data.colorModeChapter.Length; c++)
+        {
+            data.colorModeChapter[c] = new MapDataManager.StageLevelData();
+            for (int s = 0; s < 24; s++) data.colorModeChapter[c].stageLevel[s] = maps[(c + s) % maps.Length];
+        }
+
+        var panel = Off(Obj("GamePlay"));
+        System.gamePlayPanel = panel;
+        var mapInfo = MapInfo;
+
+        var boardObject = Obj("Board", panel);
+        var play = Add<GamePlay>(boardObject);
+        Add<GameManager>(boardObject);
+        var effect = Add<TileEffect>(boardObject);
+        System.gamePlay = play;
+        mapInfo.gamePlay = boardObject;
+        var boards = Boards(boardObject, "Size", MainTile);
+        play.tileSizeTypeObject = boards;
+        mapInfo.sizeTypeObjects = new[] { boards[0], boards[1], boards[2], boards[3], boards[4], Off(Obj("SizeNone", boardObject)) };
+        effect.SixToEight = boards[0]; effect.SevenToNine = boards[1]; effect.EightToTen = boards[2]; effect.TenToTwelve = boards[3]; effect.TwelveToForteen = boards[4];
+        effect.camTransform = new Transform[5];
+        for (int i = 0; i < 5; i++) { effect.camTransform[i] = boards[i].transform; boards[i].SetActive(false); }
+        play.effTime = 0.2f;
+        play.effColor = 0.3f;
+        play.touchNonePanel = Off(Obj("TouchBlock", panel));
+
+        var info = Obj("GameInfo", panel);
+        play.clearCountText = mapInfo.clearCount = Label("Moves", info);
+        play.clearImage = play.clearCountText.GetComponent<RectTransform>();
+        play.countImage = play.clearImage;
+        mapInfo.targetColorTypeImage = Add<Image>("Target", info);
+        Time.GetComponent<Timer>().timeText = Label("Timer", info, "00:00");
+        mapInfo.stageCount = Label("Stage/Number", info);
+        Off(Obj("Stage", info));
+        Aws.stageClearText = Label("ClearRate", info);
+        mapInfo.StageClearRate = Add<Slider>("ChapterClears", info);
+        mapInfo.StageClearRate.maxValue = 24;
+        mapInfo.oneClearIcon = Obj("OneClear", info);
+        mapInfo.globalClearIcon = Obj("GlobalClear", info);
+        mapInfo.clearInfoSprite = Sprites("ClearInfo", 4);
+        play.stageText = Obj("Stage", info);
+
+        var best = Off(Obj("BestCount", info));
+        Label("Count", best);
+        play.bestCountObject = mapInfo.bestCountObject = best;
+        play.bestClrarCountText = best.transform.GetChild(0).GetComponent<Text>();
+        var aboutMap = Off(Obj("MapInfo", info));
+        play.mapInfo = mapInfo.mapInfo = aboutMap;
+        mapInfo.mapName = Label("MapName", aboutMap);
+        mapInfo.userID = Label("UserID", aboutMap);
+        mapInfo.clearLikeCount = Label("Likes", aboutMap);
+        play.editorInfo = mapInfo.editerInfo = Off(Obj("EditorInfo", info));
+        mapInfo.baseModeObject = Off(Obj("BaseMode", info));
+        mapInfo.editerModeObject = Off(Obj("EditorMode", info));
+
+        var hint = Wire("Hint", play, "HintCheckPanelSetActive", null, info);
+        Children(hint.gameObject, "On", "Off");
+        play.hintButton = mapInfo.hintButton = hint.gameObject;
+        var check = Off(Obj("HintCheckPanel", panel));
+        play.hintCheckPanel = check;
+        Wire("Yes", play, "HintButton", false, check);
+        var no = Wire("No", check, "SetActive", false, check);
+        no.onClick.AddPersistentListener(play, "GetStarPanelMove", false);
+        var steps = Obj("HintSteps", panel);
+        play.hintObject = new[] { Wire("Next", play, "NextHintStep", null, steps).gameObject, Wire("Previous", play, "PreviousHintStep", null, steps).gameObject, Obj("HintInfo", panel), Obj("HintCost", panel), Off(Obj("GetStar", panel)) };
+        play.noneHintObject = Obj("NoHint", panel);
+
+        var random = Wire("Random", mapInfo, "ColorRandomModeButton", null, info);
+        mapInfo.randomButton = random.gameObject;
+        mapInfo.colorRandomModeButton = random.GetComponent<Image>();
+        mapInfo.colorRandomModeSprites = Sprites("RandomMode", 2);
+        mapInfo.colorShopButton = Wire("Shop", System, "ColorShopStart", null, info).gameObject;
+        Wire("Back", System, "GamePlayEndPopUp", null, info);
+        Wire("Retry", mapInfo, "MapRetry", false, info);
+
+        ClearPanels(panel, play, mapInfo);
+        StageTutorial(panel, play, mapInfo);
+    }
+
+    void ClearPanels(GameObject panel, GamePlay play, MapInfoManager mapInfo)
+    {
+        var clear = Add<ClearManager>("Clear", panel);
+        play.clearMgr = mapInfo.clearMgr = clear;
+        clear.gameInfoPanel = Obj("GameInfo", panel);
+        clear.mainCanvas = Canvas;
+        clear.clearInfoPanel = Off(Obj("ClearInfo", panel));
+        clear.stageClearRateSlider = Add<Slider>("ChapterClears", clear.clearInfoPanel);
+        clear.stageClearRateSlider.maxValue = 240;
+        clear.stageClearRateText = Label("ChapterClearRate", clear.clearInfoPanel);
+        clear.brainPointRankText = Label("BrainRank", clear.clearInfoPanel);
+        clear.myRankIcon = Add<Image>("BrainLevel", clear.clearInfoPanel);
+        clear.oneClearIcon = Obj("OneClear", clear.clearInfoPanel).GetComponent<RectTransform>();
+        clear.globalClearIcon = Obj("GlobalClear", clear.clearInfoPanel).GetComponent<RectTransform>();
+        var timer = Time.GetComponent<Timer>();
+        timer.nowTimeText = Label("Time", clear.clearInfoPanel);
+        timer.topTimeText = Label("BestTime", clear.clearInfoPanel);
+        timer.globalTimeText = Label("GlobalTime", clear.clearInfoPanel);
+        clear.percentType = new[] { 50, 50 };
+
+        var chapterClear = Off(Obj("ChapterMapClear", panel));
+        clear.baseModeClearPanel = chapterClear;
+        clear.rewardStarText = Label("Reward", chapterClear);
+        clear.before_NextButton = new[] { Wire("Previous", mapInfo, "PreviousStage", null, chapterClear).gameObject, Off(Obj("Last", chapterClear)), Wire("Next", mapInfo, "NextStage", null, chapterClear).gameObject };
+        var retry = Wire("Retry", clear, "BaseModeClearPanelOff", null, chapterClear);
+        retry.onClick.AddPersistentListener(mapInfo, "MapRetry", false);
+        var exit = Wire("Exit", clear, "BaseModeClearPanelOff", null, chapterClear);
+        exit.onClick.AddPersistentListener(mapInfo, "MapPlayEnd");
+        clear.rewardType = Obj("RewardType", chapterClear);
+        Off(Wire("AdsReward", clear, "AdsRewardButton", null, clear.rewardType).gameObject);
+        Off(Wire("BonusReward", clear, "BounsRewardButton", null, clear.rewardType).gameObject);
+        clear.rewardButton = new[] { Obj("AdsReward", clear.rewardType), Obj("BonusReward", clear.rewardType) };
+        foreach (var b in clear.rewardButton) Wire("Button", null, null, null, b);
+
+        var editorClear = Off(Obj("EditorMapClear", panel));
+        clear.editorModeClearPanel = editorClear;
+        var trophy = Wire("Trophy", mapInfo, "MapLikeCountUp", null, editorClear);
+        Label("Count", trophy.gameObject);
+        clear.trophyButton = trophy.gameObject;
+        clear.editorModeRewardType = Obj("RewardType", editorClear);
+        Off(Wire("AdsReward", clear, "AdsRewardButton", null, clear.editorModeRewardType).gameObject);
+        Off(Wire("BonusReward", clear, "BounsRewardButton", null, clear.editorModeRewardType).gameObject);
+        var editorExit = Wire("Exit", clear, "EditorModeClearPanelSetAcitve", false, editorClear);
+        editorExit.onClick.AddPersistentListener(mapInfo, "MapPlayEnd");
+        var editorRetry = Wire("Retry", clear, "EditorModeClearPanelSetAcitve", false, editorClear);
+        editorRetry.onClick.AddPersistentListener(mapInfo, "MapRetry", false);
+        Wire("Report", mapInfo, "ReportCountUp", null, editorClear);
+        clear.randomNextStageButton = Off(Wire("RandomNext", mapInfo, "RandomNextStage", null, editorClear).gameObject);
+        play.randomNextStageButton = clear.randomNextStageButton;
+
+        var bestClear = Off(Obj("BestMapClear", panel));
+        clear.bestMapModeClearPanel = bestClear;
+        var bestExit = Wire("Exit", clear, "BestMapModeClearPanelSetAcitve", false, bestClear);
+        bestExit.onClick.AddPersistentListener(mapInfo, "MapPlayEnd");
+        var bestRetry = Wire("Retry", clear, "BestMapModeClearPanelSetAcitve", false, bestClear);
+        bestRetry.onClick.AddPersistentListener(mapInfo, "MapRetry", false);
+    }
+
+    void StageTutorial(GameObject panel, GamePlay play, MapInfoManager mapInfo)
+    {
+        var tutorial = Add<TutorialStageManager>("TutorialStageManager", panel);
+        var overlay = Off(Obj("TutorialStage", panel));
+        System.tutorialStagePanel = tutorial.tu_Objects = overlay;
+        System.tutorialStageMgr = mapInfo.tutorialMgr = mapInfo.tuMgr = tutorial;
+        var tu01 = Off(Obj("Tu01", overlay));
+        tutorial.tu01_Objects = new[] { Label("Step1", tu01, "Drag a colour onto another colour").gameObject, Off(Obj("Step2", tu01)) };
+        tutorial.tu01_Finger = Obj("Finger", tu01).GetComponent<RectTransform>();
+        tutorial.tu01_notTileObject = Label("NotTile", tu01, "Press a tile and drag").gameObject;
+        Off(Obj("Tu02", overlay));
+        Off(Obj("Tu03Intro", overlay));
+        var tu03 = Off(Obj("Tu03", overlay));
+        tutorial.tu03_Finger = Off(Obj("Finger", tu03)).GetComponent<RectTransform>();
+        tutorial.tu03_Text = Off(Label("Hint", tu03, "The target colour must stay on the board").gameObject);
+    }
+}

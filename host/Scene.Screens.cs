@@ -1,0 +1,215 @@
+// The scene's managers, title, chapter screen, stage grid and pop-ups.
+using UnityEngine;
+using UnityEngine.UI;
+using UI.Pagination;
+
+public sealed partial class Scene
+{
+    public const int ChapterCount = 10;
+
+    void Managers()
+    {
+        var sys = System.gameObject;
+        var sound = sys.GetComponent<SoundManager>();
+        sound.bgmAudioSourcs = Add<AudioSource>("BGM", sys);
+        sound.bgmAudioSourcs.loop = true;
+        sound.uiAudioSourcs = Add<AudioSource>("UISound", sys);
+        sound.gamePlayAudioSourcs = Add<AudioSource>("GamePlaySound", sys);
+        System.titleBgm = new AudioClip("TitleBGM");
+
+        Aws.S3BucketName = "maps";
+        Aws.S3BucketName_UserID = "userids";
+        Aws.IdentityPoolId = "ap-northeast-2:stand-in-pool";
+
+        var brain = sys.GetComponent<BrainPointRankManager>();
+        brain.brainPointMaxLevel = 14;
+        brain.brainPointLevelSprites = Sprites("BrainLevel", brain.brainPointMaxLevel);
+        brain.brainPointRankName = new string[brain.brainPointMaxLevel];
+        for (int i = 0; i < brain.brainPointMaxLevel; i++) brain.brainPointRankName[i] = "Level " + (i + 1);
+
+        var nation = sys.GetComponent<NationManager>();
+        nation.nationIcons = Sprites("Flag", 250);
+
+    }
+
+    void Title()
+    {
+        var title = Obj("Title");
+        System.mainTitlePanel = title;
+        var change = Add<TitleSceneChange>("SceneChange");
+        change.TitlePanel = title;
+
+        var start = Wire("Start", change, "SceneChange", null, title);
+        start.onClick.AddPersistentListener(System, "MainChapterStart");
+        Add<Animator>(start.gameObject);
+        Wire("Shop", System, "ColorShopStart", null, title);
+        Wire("Store", System, "InAppStoreStart", null, title);
+        Wire("Option", System, "OptionStart", null, title);
+        var rank = Wire("Rank", System, "BrainPointRankPaenlStart", null, title);
+        rank.onClick.AddPersistentListener(System.GetComponent<BrainPointRankManager>(), "BrainPointPanelSetActive", true);
+
+        var ui = System.GetComponent<UI_DataManager>();
+        ui.userStar = new[] { Label("Star", title) };
+        ui.userName = new[] { Label("Name", title) };
+        ui.userBrainPoint = new[] { Label("BrainPoint", title) };
+        ui.userBrainRank = new[] { Label("BrainRank", title) };
+
+        // TitleObj and AppearChapterObj are read by index: the start button first, then the art
+        // the transitions move and fade.
+        change.TitleObj = new GameObject[15];
+        change.TitleObj[0] = start.gameObject;
+        for (int i = 1; i < 15; i++)
+            if (change.TitleObj[i] == null) change.TitleObj[i] = Art("Deco" + i, title);
+        change.TitleObj[14].AddComponent<Animator>();
+    }
+
+    /// <summary>A piece of title or chapter art: an image (or a text) the transitions fade.</summary>
+    GameObject Art(string name, GameObject parent)
+    {
+        var go = Obj(name, parent);
+        Add<Image>(go); Add<Text>(go); Add<Animator>(go);
+        return go;
+    }
+
+    void Chapters()
+    {
+        var chapter = Off(Obj("Chapter"));
+        System.mainChapterPanel = chapter;
+        var change = Obj("SceneChange").GetComponent<TitleSceneChange>();
+        change.ChapterPanel = chapter;
+        var chapterMgr = Add<ChapterManager>("SceneChange");
+        change.chaterMgr = chapterMgr;
+        chapterMgr.chapterMax = ChapterCount;
+        chapterMgr.NormalStagePanel = new GameObject[ChapterCount];
+        chapterMgr.BlindStagePanel = new GameObject[ChapterCount];
+
+        // MainState reaches the chapters as Chapter/[0]/[0]/[1]: the paged view, its viewport, its content.
+        var scroll = Obj("ScrollView", chapter);
+        System.pageRect = Add<PagedRect>(scroll);
+        Add<ScrollRect>(scroll);
+        Obj("Viewport/Mask", scroll);
+        var content = Obj("Viewport/Content", scroll);
+        System.chapters = content;
+        System.chapterLocks = content;
+        System.chapterMax = ChapterCount;
+
+        var daily = Obj("Daily", content);
+        Add<Page>(daily).OnShowEvent.AddPersistentListener(System, "ChapterSelect", 1);
+        var best = Add<ChpterBestMap>("BestMap", daily);
+        best.mapData = Map("Stage06");
+        best.userID = "0000000000000000Designer";
+        Wire("BestMap/Play", best, "MapPlay", null, daily);
+
+        System.chapterInfo = new ChapterInfo[ChapterCount];
+        for (int n = 1; n <= ChapterCount; n++)
+        {
+            var page = Obj("Chapter" + n, content);
+            Add<Page>(page).OnShowEvent.AddPersistentListener(System, "ChapterSelect", n + 1);
+            var panel = Obj("Panel", page);
+            var info = Add<ChapterInfo>(panel);
+            System.chapterInfo[n - 1] = info;
+            info.chapter = n;
+            info.price = 500 * (n - 1);
+            info.slider = Add<Slider>("Slider", panel);
+            info.slider.maxValue = 24;
+            info.clearRateText = Label("ClearRate", panel);
+            var stageButtons = Obj("StageButtons", panel);
+            Add<ScrollRect>(stageButtons);
+            for (int s = 1; s <= 24; s++) Children(Obj(s.ToString(), stageButtons), "Number", "Clear");
+            chapterMgr.NormalStagePanel[n - 1] = stageButtons;
+            chapterMgr.BlindStagePanel[n - 1] = Off(Obj("BlindStageButtons", panel));
+            Wire("Open", info, "SetStagePanelSetting", null, panel);
+            info.lockObjcet = Obj("Lock", panel);
+            Label("Price", Obj("Buyable", info.lockObjcet), info.price.ToString());
+            Wire("Buyable/Buy", info, "ChapterBuy", null, info.lockObjcet);
+            Obj("NotYet", info.lockObjcet);
+            info.unLockObject = Obj("UnLock", panel);
+            var cover = Obj("Cover", page);
+            Add<Image>(cover);
+            Children(cover, "Closed", "Next");
+            Off(cover);
+        }
+
+        System.chapterMoveButton = new[] { Wire("Left", System.pageRect, "PreviousPage", null, chapter).gameObject, Wire("Right", System.pageRect, "NextPage", null, chapter).gameObject };
+        System.chapterCount = Obj("Dots", chapter);
+        for (int i = 1; i <= ChapterCount + 1; i++) Add<Image>(i.ToString(), System.chapterCount);
+        System.chapterCountImage = Sprites("Dot", 2);
+
+        var back = Wire("Back", change, "SceneChangeChapterToTitle", null, chapter);
+        back.onClick.AddPersistentListener(System, "MainChapterEnd");
+        Wire("Shop", System, "ColorShopStart", null, chapter);
+        Wire("Store", System, "InAppStoreStart", null, chapter);
+        Wire("Option", System, "OptionStart", null, chapter);
+        var rank = Wire("Rank", System, "BrainPointRankPaenlStart", null, chapter);
+        rank.onClick.AddPersistentListener(System.GetComponent<BrainPointRankManager>(), "BrainPointPanelSetActive", true);
+        var ui = System.GetComponent<UI_DataManager>();
+        ui.userStar = new[] { ui.userStar[0], Label("Star", chapter) };
+
+        change.AppearChapterObj = new GameObject[13];
+        for (int i = 0; i < 13; i++) change.AppearChapterObj[i] = Art("Appear" + i, chapter);
+        StageGrid();
+    }
+
+    void StageGrid()
+    {
+        var panel = Off(Obj("StageButtonPanel"));
+        System.stageButtonPanel = panel;
+        var stages = Obj("Stages", panel);
+        var setting = Add<StageSetting>(stages);
+        System.stageSetting = setting;
+        foreach (var info in System.chapterInfo) info.stageButtons = setting;
+        setting.chapterText = Label("ChapterText", panel);
+        var ads = Off(Obj("StageUnLock"));
+        System.stageUnLockPanel = ads;
+        Wire("Close", ads, "SetActive", false, ads);
+        for (int s = 1; s <= 24; s++)
+        {
+            var button = Obj(s.ToString(), stages);
+            var select = Add<StageSelect>(button);
+            select.stageSettingMgr = setting;
+            select.adsPanel = ads;
+            Wire(button, select, "StageStart");
+            Label("Number", button, s.ToString());
+            Children(button, "OneClear", "GlobalClear");
+            Add<Image>("UnClear", button);
+            Add<Image>("Clear", button);
+            select.buttonSprite = Sprites("StageButton", 4);
+            select.buttonPushSprite = Sprites("StageButtonPush", 4);
+        }
+        var reward = Obj("AllClearReward", panel);
+        setting.allClearRewardButton = Add<Image>(reward);
+        setting.allClearRewardButtonSprires = Sprites("AllClearReward", 4);
+        var allClear = Add<AllStageClearReward>(reward);
+        allClear.reward = 200;
+        allClear.stageSetting = setting;
+        Wire(reward, allClear, "RewardButton");
+        Wire("Back", System, "StageButtonPanelEnd", null, panel);
+    }
+
+    void Popups()
+    {
+        var exception = Off(Obj("ExceptionHandling"));
+        System.exceptionHandlingPanel = exception;
+        var popups = Obj("Popups", exception);
+        var mgr = System.GetComponent<ExceptionHandlingManager>();
+        mgr.exceptionHandling = popups;
+        var info = Off(Obj("Information", popups));
+        Label("description", info);
+        Wire("OK", mgr, "ExceptionHandlingExit", 0, info);
+        var question = Off(Obj("Question", popups));
+        Label("description", question);
+        var yes = Wire("Yes", System, "GamePlayEnd", null, question);
+        yes.onClick.AddPersistentListener(mgr, "ExceptionHandlingExit", 1);
+        Wire("No", mgr, "ExceptionHandlingExit", 1, question);
+        var review = Off(Obj("Review", popups));
+        Wire("Review", mgr, "ExceptionHandlingExit", 3, review);
+        Wire("Later", mgr, "ExceptionHandlingExit", 2, review);
+
+        System.loadingPanel = Off(Obj("LoadingPanel"));
+
+        var reward = System.GetComponent<RewardStarManager>();
+        System.rewardPanel = reward.rewardStarPanel = Off(Obj("RewardPanel"));
+        reward.ReawedStarText = Label("Star", System.rewardPanel);
+        Wire("OK", reward, "RewardPanelOff", null, System.rewardPanel);
+    }
+}
