@@ -105,8 +105,21 @@ public sealed class Game : IDisposable
         WWW.Rewrites.Add(new KeyValuePair<string, string>("https://friends-cdn.example/", "file://" + Amazon.AwsStore.BucketPath(Scene.Aws.S3BucketName_UserID) + "/"));
         WWW.Rewrites.Add(new KeyValuePair<string, string>("https://graph.facebook.com/", "file://" + Path.Combine(Application.persistentDataPath, "graph") + "/"));
         WWW.Rewrites.Add(new KeyValuePair<string, string>("https://cdn.example/", "file://" + Path.Combine(cloud, "cdn") + "/"));
+        SeedStageTable();
         Engine.LoadScene();
         Engine.Run(1f);
+    }
+
+    /// <summary>
+    /// A new cloud gets its stage table rows (play, clear and time counts at 0) from the game's own
+    /// AWS_Manager.StageClearRate, as the developer's StageClearDBSetting made them.
+    /// </summary>
+    void SeedStageTable()
+    {
+        if (File.Exists(Path.Combine(Amazon.AwsStore.Root, "dynamodb", "ColorPop_StageClearRate.json"))) return;
+        for (int chapter = 1; chapter <= Scene.ChapterCount; chapter++)
+            for (int stage = 1; stage <= 24; stage++)
+                Scene.Aws.StageClearRate(chapter, stage);
     }
 
     /// <summary>Starts the game from its scene, as a launch of the app does.</summary>

@@ -54,8 +54,8 @@ public sealed partial class Scene
         Aws.stageClearText = Label("ClearRate", info);
         mapInfo.StageClearRate = Add<Slider>("ChapterClears", info);
         mapInfo.StageClearRate.maxValue = 24;
-        mapInfo.oneClearIcon = Obj("OneClear", info);
-        mapInfo.globalClearIcon = Obj("GlobalClear", info);
+        mapInfo.oneClearIcon = Add<Image>("OneClear", info).gameObject;
+        mapInfo.globalClearIcon = Add<Image>("GlobalClear", info).gameObject;
         mapInfo.clearInfoSprite = Sprites("ClearInfo", 4);
         play.stageText = Obj("Stage", info);
 
@@ -115,6 +115,7 @@ public sealed partial class Scene
         timer.topTimeText = Label("BestTime", clear.clearInfoPanel);
         timer.globalTimeText = Label("GlobalTime", clear.clearInfoPanel);
         clear.percentType = new[] { 50, 50 };
+        clear.b_rewardStar = 10;
 
         var chapterClear = Off(Obj("ChapterMapClear", panel));
         clear.baseModeClearPanel = chapterClear;

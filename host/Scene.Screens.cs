@@ -173,8 +173,9 @@ public sealed partial class Scene
             Children(button, "OneClear", "GlobalClear");
             Add<Image>("UnClear", button);
             Add<Image>("Clear", button);
-            select.buttonSprite = Sprites("StageButton", 4);
-            select.buttonPushSprite = Sprites("StageButtonPush", 4);
+            // StageSetting gives type 0 to a cleared stage and 1 to an open one.
+            select.buttonSprite = new[] { new Sprite("StageCleared"), new Sprite("StageOpen"), new Sprite("StageAdOpen"), new Sprite("StageLocked") };
+            select.buttonPushSprite = Sprites("StagePushed", 4);
         }
         var reward = Obj("AllClearReward", panel);
         setting.allClearRewardButton = Add<Image>(reward);

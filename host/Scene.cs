@@ -157,16 +157,15 @@ public sealed partial class Scene
     static void MainTile(GameObject go, int index, int type)
     {
         Add<Main_TileType>(go)._ColorChageType = (Main_TileType.colorChangeType)type;
-        Add<TileAnimation>(go);
-        Add<AudioSource>(go);
+        Add<TileAnimation>(go).soundSource = Add<AudioSource>(go);
     }
 
     // ---- the blank stand-ins ----
 
     /// <summary>
     /// Fills every inspector reference still unset: a scene script of the field's type when there
-    /// is one, a blank asset for art and sound, and otherwise a child object holding the component
-    /// (an inactive one for a GameObject, which stands for a panel or an effect).
+    /// is one, a blank asset for art and sound, and otherwise an inactive child object holding the
+    /// component (for a GameObject, one that stands for a panel or an effect).
     /// </summary>
     void FillUnset()
     {
@@ -208,9 +207,9 @@ public sealed partial class Scene
         }
         var go = new GameObject(name);
         go.transform.SetParent(owner.transform, false);
+        go.SetActive(false);
         if (t == typeof(GameObject))
         {
-            go.SetActive(false);
             Add<Image>(go); Add<Text>(go); Add<Button>(go); Add<Animator>(go);
             return go;
         }

@@ -1,0 +1,46 @@
+using UnityEngine.UI;
+using Xunit;
+
+public class StagePlayTests
+{
+    static Play AtStage1()
+    {
+        var p = new Play();
+        p.Do("click Title/Start", "wait 2", "click Chapter1/Panel/Open", "wait 1", "click Stages/1", "wait 2");
+        return p;
+    }
+
+    [Fact]
+    public void ClearingStage1KeepsTheClearTheStarsAndStage2Open()
+    {
+        using (var p = AtStage1())
+        {
+            Assert.Equal("1", p.Text("GameInfo/Moves"));
+            Assert.Equal(48, p.Obj("Board/Size1").transform.childCount);
+            p.Do("down Size1/1", "enter Size1/48", "up", "wait 3");
+            Assert.True(p.Shown("GamePlay/ChapterMapClear"));
+            Assert.True(UserData.GetColorStageClear(0, 0));
+            Assert.True(UserData.GetColorStageLock(1, 2));
+            Assert.Equal(10, UserData.GetUserStar());
+            Assert.Equal(30, UserData.GetBrainPoint());
+
+            p.Restart().Do("click Title/Start", "wait 2", "click Chapter1/Panel/Open", "wait 1");
+            Assert.Equal(10, UserData.GetUserStar());
+            Assert.Equal("StageCleared", p.Obj("Stages/1").GetComponent<Image>().sprite.name);
+            Assert.Equal("StageOpen", p.Obj("Stages/2").GetComponent<Image>().sprite.name);
+        }
+    }
+
+    [Fact]
+    public void LosingTheTargetColourFailsAndResetsTheBoard()
+    {
+        using (var p = AtStage1())
+        {
+            p.Do("down Size1/48", "enter Size1/1", "up", "wait 3");
+            Assert.False(p.Shown("GamePlay/ChapterMapClear"));
+            Assert.Equal("1", p.Text("GameInfo/Moves"));
+            Assert.Equal(1, p.Obj("Board/Size1/1").GetComponent<Main_TileType>().tileType);
+            Assert.False(UserData.GetColorStageClear(0, 0));
+        }
+    }
+}
