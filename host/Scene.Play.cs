@@ -77,7 +77,8 @@ public sealed partial class Scene
         play.hintButton = mapInfo.hintButton = hint.gameObject;
         var check = Off(Obj("HintCheckPanel", panel));
         play.hintCheckPanel = check;
-        Wire("Yes", play, "HintButton", false, check);
+        var yes = Wire("Yes", play, "HintButton", false, check);
+        yes.onClick.AddPersistentListener(check, "SetActive", false);
         var no = Wire("No", check, "SetActive", false, check);
         no.onClick.AddPersistentListener(play, "GetStarPanelMove", false);
         var steps = Obj("HintSteps", panel);
@@ -120,7 +121,8 @@ public sealed partial class Scene
         var chapterClear = Off(Obj("ChapterMapClear", panel));
         clear.baseModeClearPanel = chapterClear;
         clear.rewardStarText = Label("Reward", chapterClear);
-        clear.before_NextButton = new[] { Wire("Previous", mapInfo, "PreviousStage", null, chapterClear).gameObject, Off(Obj("Last", chapterClear)), Wire("Next", mapInfo, "NextStage", null, chapterClear).gameObject };
+        // [1] is the next button; at the last stage [2] takes its place and says there is none.
+        clear.before_NextButton = new[] { Wire("Previous", mapInfo, "PreviousStage", null, chapterClear).gameObject, Wire("Next", mapInfo, "NextStage", null, chapterClear).gameObject, Off(Wire("NoNext", mapInfo, "NextStage", null, chapterClear).gameObject) };
         var retry = Wire("Retry", clear, "BaseModeClearPanelOff", null, chapterClear);
         retry.onClick.AddPersistentListener(mapInfo, "MapRetry", false);
         var exit = Wire("Exit", clear, "BaseModeClearPanelOff", null, chapterClear);

@@ -44,3 +44,44 @@ public class StagePlayTests
         }
     }
 }
+
+public class HintTests
+{
+    [Fact]
+    public void AHintCostsAHundredStarsAndIsRefusedBelowThat()
+    {
+        using (var p = new Play())
+        {
+            p.Do("click Title/Start", "wait 2", "click Chapter1/Panel/Open", "wait 1", "click Stages/1", "wait 2");
+            p.Do("click GameInfo/Hint", "click HintCheckPanel/Yes", "wait 1");
+            Assert.Equal("Insufficient stars", p.Text("Popups/Information/description"));
+            Assert.False(p.Obj("Board").GetComponent<GamePlay>().isHintMode);
+
+            UserData.SetUserStar(150, false);
+            p.Do("click Information/OK", "wait 1", "click GameInfo/Hint", "click HintCheckPanel/Yes", "wait 1");
+            Assert.True(p.Obj("Board").GetComponent<GamePlay>().isHintMode);
+            Assert.Equal(50, UserData.GetUserStar());
+        }
+    }
+
+    [Fact]
+    public void HintStepsReplayTheMapsHintsWithoutJudgingAndStepBack()
+    {
+        using (var p = new Play())
+        {
+            UserData.SetUserStar(100, false);
+            UserData.SetColorStageLock(1, 2);
+            p.Do("click Title/Start", "wait 2", "click Chapter1/Panel/Open", "wait 1", "click Stages/2", "wait 2");
+            p.Do("click GameInfo/Hint", "click HintCheckPanel/Yes", "wait 1");
+            p.Do("click HintSteps/Next", "wait 2", "click HintSteps/Next", "wait 2");
+            var tiles = p.Obj("Board/Size1");
+            for (int i = 0; i < 48; i++) Assert.Equal(2, tiles.transform.GetChild(i).GetComponent<Main_TileType>().tileType);
+            Assert.False(p.Shown("GamePlay/ChapterMapClear"));
+            Assert.Equal("0", p.Text("GameInfo/Moves"));
+
+            p.Do("click HintSteps/Previous", "wait 1");
+            Assert.Equal(1, tiles.transform.GetChild(0).GetComponent<Main_TileType>().tileType);
+            Assert.Equal("2", p.Text("GameInfo/Moves"));
+        }
+    }
+}
