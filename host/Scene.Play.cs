@@ -164,13 +164,44 @@ public sealed partial class Scene
         System.tutorialStagePanel = tutorial.tu_Objects = overlay;
         System.tutorialStageMgr = mapInfo.tutorialMgr = mapInfo.tuMgr = tutorial;
         var tu01 = Off(Obj("Tu01", overlay));
-        tutorial.tu01_Objects = new[] { Label("Step1", tu01, "Drag a colour onto another colour").gameObject, Off(Obj("Step2", tu01)) };
+        var step1 = Label("Step1", tu01, "Drag a colour onto another colour").gameObject;
+        Wire(step1, step1, "SetActive", false).onClick.AddPersistentListener(tutorial, "Tu01_3Start");
+        tutorial.tu01_Objects = new[] { step1 };
         tutorial.tu01_Finger = Obj("Finger", tu01).GetComponent<RectTransform>();
-        tutorial.tu01_notTileObject = Label("NotTile", tu01, "Press a tile and drag").gameObject;
+        tutorial.tu01_notTileObject = Off(Label("NotTile", tu01, "Press a tile and drag").gameObject);
         Off(Obj("Tu02", overlay));
         Off(Obj("Tu03Intro", overlay));
         var tu03 = Off(Obj("Tu03", overlay));
         tutorial.tu03_Finger = Off(Obj("Finger", tu03)).GetComponent<RectTransform>();
         tutorial.tu03_Text = Off(Label("Hint", tu03, "The target colour must stay on the board").gameObject);
+    }
+
+    /// <summary>The 5x5 tutorial: its panel, board, two steps of tile data, texts and fingers.</summary>
+    void Tutorial()
+    {
+        var panel = Off(Obj("Tutorial"));
+        System.tutorialPanel = panel;
+        var mgr = Add<TutorialManager>("TutorialManager");
+        mgr.tutorial = Board(panel, "Board", 5, 5, (go, i, type) => Add<Tutotial_TileType>(go)._ColorChageType = (Tutotial_TileType.colorChangeType)type);
+        mgr.tiletypes = mgr.tutorial.GetComponentsInChildren<Tutotial_TileType>(true);
+        mgr.tutorialText_01 = Off(Label("Text01", panel, "Drag a colour onto another colour to paint that region").gameObject);
+        mgr.tutorialText_02 = Off(Label("Text02", panel, "Leave only the target colour on the board").gameObject);
+        mgr.finger = Off(Obj("Finger", panel)).GetComponent<RectTransform>();
+        mgr.finger2 = Off(Obj("Finger2", panel)).GetComponent<RectTransform>();
+        mgr.targetColor = Add<Image>("Target", panel);
+        mgr.clearCountText = Label("Moves", panel);
+        var basic = new[] { new Color(1f, 1f, 1f, 0.0196f), new Color(235 / 255f, 87 / 255f, 87 / 255f), new Color(64 / 255f, 64 / 255f, 64 / 255f), new Color(250 / 255f, 210 / 255f, 60 / 255f), new Color(70 / 255f, 130 / 255f, 220 / 255f), new Color(90 / 255f, 190 / 255f, 110 / 255f) };
+        mgr.colors = basic;
+        // Step 1: one move paints the right side red. Step 2: two moves leave only grey.
+        mgr.tu01_TileData = new sbyte[25];
+        mgr.tu02_TileData = new sbyte[25];
+        for (int i = 0; i < 25; i++)
+        {
+            mgr.tu01_TileData[i] = (sbyte)(i % 5 < 3 ? 1 : 3);
+            mgr.tu02_TileData[i] = (sbyte)(i < 10 ? 2 : i < 20 ? 4 : 1);
+        }
+        Wire("Title/Tutorial", mgr, "TutorialStart");
+        var close = Wire("Close", panel, "SetActive", false, panel);
+        close.onClick.AddPersistentListener(mgr, "TutorialEnd");
     }
 }

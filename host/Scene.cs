@@ -54,6 +54,7 @@ public sealed partial class Scene
         Chapters();
         Popups();
         GamePlay();
+        Tutorial();
         ColorShop();
         FillUnset();
     }
@@ -125,15 +126,19 @@ public sealed partial class Scene
     static readonly int[] BoardWidth = { 0, 6, 7, 8, 10, 12 }, BoardHeight = { 0, 8, 9, 10, 12, 14 };
 
     /// <summary>
-    /// A board of one size (1 to 5): tiles named 1..n in rows, each with its Image and the tile
+    /// A board of one size (1 to 5, or w x h): tiles named 1..n in rows, each with its Image and the tile
     /// script, and the side it has no neighbour on as its colour-change type, as the inspector sets
     /// it (0 all, 1 top edge, 2 bottom, 3 left, 4 right, 5 top-left, 6 top-right, 7 bottom-left,
     /// 8 bottom-right).
     /// </summary>
     GameObject Board(GameObject parent, string name, int size, Action<GameObject, int, int> tile)
     {
+        return Board(parent, name, BoardWidth[size], BoardHeight[size], tile);
+    }
+
+    GameObject Board(GameObject parent, string name, int w, int h, Action<GameObject, int, int> tile)
+    {
         var board = Obj(name, parent);
-        int w = BoardWidth[size], h = BoardHeight[size];
         for (int i = 0; i < w * h; i++)
         {
             var go = Obj((i + 1).ToString(), board);
