@@ -176,19 +176,29 @@ public sealed class Game : IDisposable
     }
 
     /// <summary>An object by its path ("MainCanvas/Title/Start"), from a root or from any object named
-    /// as its first part, shown ones first.</summary>
+    /// as its first part, shown ones first. "Row[2]" is the second of the children named Row.</summary>
     public GameObject Find(string path)
     {
         if (path == null) throw new ArgumentException("a path is needed");
-        var parts = path.Split(new[] { '/' }, 2);
+        var parts = path.Split('/');
         foreach (bool inactive in new[] { false, true })
             foreach (var go in Engine.AllObjects(inactive))
             {
                 if (go.name != parts[0]) continue;
-                var t = parts.Length > 1 ? go.transform.Find(parts[1]) : go.transform;
+                var t = go.transform;
+                for (int i = 1; i < parts.Length && t != null; i++) t = Child(t, parts[i]);
                 if (t != null && (inactive || t.gameObject.activeInHierarchy)) return t.gameObject;
             }
         throw new ArgumentException("no object " + path);
+    }
+
+    static Transform Child(Transform t, string part)
+    {
+        int n = 1, open = part.LastIndexOf('[');
+        if (open > 0 && part.EndsWith("]") && int.TryParse(part.Substring(open + 1, part.Length - open - 2), out n)) part = part.Substring(0, open);
+        foreach (Transform c in t)
+            if (c.name == part && --n == 0) return c;
+        return null;
     }
 
     static string PathOf(GameObject go)

@@ -78,6 +78,7 @@ public sealed partial class Scene
         packs.myTileColor = tiles;
         controller.keepNormalPackagePanel = Off(Obj("ColorShop/KeepNormal"));
         packs.keepColorPackage = PackRow("KeepPackRow");
+        Off(Obj("Button/Buy", packs.keepColorPackage.gameObject));
         packs.keepColorPackageListObject = Obj("List", controller.keepNormalPackagePanel).GetComponent<RectTransform>();
         packs.keepColorPackageStartPos = Obj("StartPos", controller.keepNormalPackagePanel).GetComponent<RectTransform>();
     }

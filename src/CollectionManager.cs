@@ -147,6 +147,19 @@ public class CollectionManager : MonoBehaviour {
     }
 
     /// <summary>
+    /// 컬렉션 보상 : the open button of a completed collection card gives its reward stars, once.
+    /// </summary>
+    public void CollectionReward(GameObject card)
+    {
+        CollectionInfo info = collection[card.transform.GetSiblingIndex()];
+        if (UserData.GetCollectionRewardList().Contains(info.name))
+            return;
+        UserData.SetCollectionRewardList(info.name);
+        StartCoroutine(GameObject.Find("SystemManager").GetComponent<RewardStarManager>().RewardPanelStart(info.reward));
+        card.transform.GetChild(0).FindChild("OpenButton").gameObject.SetActive(false);
+    }
+
+    /// <summary>
     /// Each card is 322 units tall. The list grows only when there are more than two cards, and it
     /// is shifted down by half a card for each extra card. For example, 4 cards give a height of
     /// 1288 and y = -322.

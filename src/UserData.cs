@@ -435,6 +435,12 @@ public class UserData : MonoBehaviour
     {
         return Instance.saveData.collectionRewardList;
     }
+
+    public static void SetCollectionRewardList(string collection)
+    {
+        Instance.saveData.collectionRewardList.Add(collection);
+        Instance.Save();
+    }
     #endregion
 
     #region 인앱 구매

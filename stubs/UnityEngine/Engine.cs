@@ -377,6 +377,7 @@ namespace UnityEngine
             bool wasLoading = Loading;
             Loading = true;
             var copy = CloneTree(srcGo, map);
+            copy.name = srcGo.name + "(Clone)";
             foreach (var pair in new List<KeyValuePair<object, object>>(map))
                 if (pair.Key is Component sc && !(sc is Transform)) CopyFields(sc, (Component)pair.Value, map);
             copy.transform.SetParent(parent, false);

@@ -39,7 +39,8 @@ namespace UnityEngine.Events
             foreach (var p in persistent)
             {
                 var target = p.target != null && map.TryGetValue(p.target, out var t) ? (Object)t : p.target;
-                copy.persistent.Add(new PersistentCall { target = target, method = p.method, argument = p.argument });
+                var argument = p.argument is Object o && map.TryGetValue(o, out var a) ? a : p.argument;
+                copy.persistent.Add(new PersistentCall { target = target, method = p.method, argument = argument });
             }
             return copy;
         }
