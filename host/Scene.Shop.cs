@@ -208,4 +208,37 @@ public sealed partial class Scene
         scroll.selectTabSprite = Sprites("PaletteTabOn", PackCategories.Length);
         scroll.unSelectTabSprite = Sprites("PaletteTabOff", PackCategories.Length);
     }
+
+    public static readonly string[] Languages = { "Korean", "English", "ChineseSimplified", "ChineseTraditional", "Japanese", "Spanish", "Russian" };
+
+    /// <summary>A text shown in each language: one child per language, LanguageManager shows the current one.</summary>
+    GameObject Localized(string path, GameObject parent, params string[] texts)
+    {
+        var group = Obj(path, parent);
+        for (int i = 0; i < Languages.Length; i++) Label(Languages[i], group, texts[i < texts.Length ? i : 1]);
+        return group;
+    }
+
+    void InAppStore()
+    {
+        var panel = Off(Obj("InAppStore"));
+        System.inAppStorePanel = panel;
+        var purchaser = System.GetComponent<Purchaser>();
+        purchaser.testText = Label("Log", panel);
+        System.LanguageMgr = System.GetComponent<LanguageManager>();
+        System.LanguageMgr.languageObjects = new[] { Localized("Title", panel, "상점", "Store", "商店", "商店", "ストア", "Tienda", "Магазин") };
+        Wire("Star100", purchaser, "InAppBuy", Purchaser.star100, panel);
+        Wire("Star500", purchaser, "InAppBuy", Purchaser.star500, panel);
+        Wire("Star1500", purchaser, "InAppBuy", Purchaser.star1500, panel);
+        Wire("Star4500", purchaser, "InAppBuy", Purchaser.star4500, panel);
+        var noAds = Wire("NoAds", purchaser, "InAppBuy", Purchaser.noAds, panel);
+        var x2 = Wire("X2", purchaser, "InAppBuy", Purchaser.getX2, panel);
+        var bundle = Wire("NoAdsX2", purchaser, "InAppBuy", Purchaser.noAds_getX2, panel);
+        Wire("HintFree", purchaser, "InAppBuy", Purchaser.hintfree, panel);
+        System.non_consumableInAppButton = new[] { noAds.image, x2.image, bundle.image };
+        foreach (var b in System.non_consumableInAppButton) Label("Price", b.gameObject);
+        System.non_consumableInAppButtonSprite = new[] { new Sprite("NoAds"), new Sprite("NoAdsBought"), new Sprite("X2"), new Sprite("X2Bought"), new Sprite("NoAdsX2"), new Sprite("NoAdsX2Bought") };
+        for (int i = 0; i < 3; i++) System.non_consumableInAppButton[i].sprite = System.non_consumableInAppButtonSprite[i * 2];
+        Wire("Close", System, "InAppStoreEnd", null, panel);
+    }
 }

@@ -56,6 +56,7 @@ public sealed partial class Scene
         GamePlay();
         Tutorial();
         ColorShop();
+        InAppStore();
         FillUnset();
     }
 

@@ -20,8 +20,8 @@ public class ChapterBuy : MonoBehaviour {
 		if (UserData.GetUserStar() >= price) {
 
 			UserData.SetUserStar (-price, true); 
-			// Records chapterNum as given.
-			UserData.SetChapterBuy(chapterNum);
+			// Records the chapter's zero-based index, as ChapterInfo reads it.
+			UserData.SetChapterBuy(chapterNum - 1);
 			transform.parent.gameObject.SetActive(false);
 			AnalyticsManager.Instance.UserDataEvent("ChapterOpen","Chapter"+chapterNum);
 		}else{

@@ -1375,9 +1375,9 @@ public class SystemManager : MonoBehaviour
         // chapter i - 1 in zero-based terms.
         for (int i = 1; i < chapterMax + 1; i++)
         {
-            // A chapter counts as bought when its zero-based index is below the bought count. For
-            // example, a bought count of 3 unlocks children 1 to 3.
-            if (i - 1 < UserData.GetChapterBuy())
+            // A chapter counts as bought when its zero-based index is at most the bought chapter's
+            // index. For example, a value of 2 (chapter 3 bought) unlocks children 1 to 3.
+            if (i - 1 <= UserData.GetChapterBuy())
             {
                 chapters.transform.GetChild(i).GetChild(1).gameObject.SetActive(false);
             }
@@ -1409,8 +1409,8 @@ public class SystemManager : MonoBehaviour
         {
             // Passes the price as a negative amount so it is deducted from the star balance.
             UserData.SetUserStar(-price, true);
-            UserData.SetChapterBuy(chapter);
-            chapters.transform.GetChild(chapter - 1).GetChild(1).gameObject.SetActive(false);
+            UserData.SetChapterBuy(chapter - 1);
+            chapters.transform.GetChild(chapter).GetChild(1).gameObject.SetActive(false);
         }
     }
 
