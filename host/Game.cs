@@ -128,10 +128,11 @@ public sealed class Game : IDisposable
         return new Game(settings, output ?? Console.Out);
     }
 
-    /// <summary>Every static field of the game and the stand-ins goes back to its value at the first launch, as a new process would have it.</summary>
+    /// <summary>Every static field of the game goes back to its value at the first launch, as a new
+    /// process would have it (the stand-ins drop their own state on Engine.Reset).</summary>
     static void RestoreStatics()
     {
-        var assemblies = new[] { typeof(SystemManager).Assembly, typeof(Engine).Assembly };
+        var assemblies = new[] { typeof(SystemManager).Assembly };
         if (freshStatics == null)
         {
             freshStatics = new Dictionary<FieldInfo, object>();

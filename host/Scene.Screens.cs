@@ -162,6 +162,9 @@ public sealed partial class Scene
         var ads = Off(Obj("StageUnLock"));
         System.stageUnLockPanel = ads;
         Wire("Close", ads, "SetActive", false, ads);
+        var ads0 = System.GetComponent<AdsManager>();
+        ads0.stageSetting = setting;
+        Wire("Watch", ads0, "StageUnLockAdsStart", null, ads).onClick.AddPersistentListener(ads, "SetActive", false);
         for (int s = 1; s <= 24; s++)
         {
             var button = Obj(s.ToString(), stages);
@@ -212,5 +215,57 @@ public sealed partial class Scene
         System.rewardPanel = reward.rewardStarPanel = Off(Obj("RewardPanel"));
         reward.ReawedStarText = Label("Star", System.rewardPanel);
         Wire("OK", reward, "RewardPanelOff", null, System.rewardPanel);
+    }
+
+    /// <summary>The gift box, the daily reward, the free stars by ad and the weekend reward.</summary>
+    void Rewards()
+    {
+        var time = System.timeMgr;
+        var title = System.mainTitlePanel;
+        var gift = Wire("Gift", time, "GiftButton", null, title);
+        gift.onClick.AddPersistentListener(time, "TimeStart");
+        time.timerObject = gift.gameObject;
+        var chapterGift = Wire("Gift", time, "GiftButton", null, System.mainChapterPanel);
+        chapterGift.onClick.AddPersistentListener(time, "TimeStart");
+        time.timerObject2 = chapterGift.gameObject;
+        time.timerObject3 = Obj("GiftBadge", title);
+        time.giftPanel = Off(Obj("GiftPanel"));
+        Obj("Box", time.giftPanel);
+        Label("Reward/Star", time.giftPanel);
+        Wire("OK", time.giftPanel, "SetActive", false, time.giftPanel);
+
+        time.dayRewardPanel = Off(Obj("DayReward"));
+        time.dayRewardCounts = Obj("Counts", time.dayRewardPanel);
+        time.dayRewardBilnds = Obj("Blinds", time.dayRewardPanel);
+        time.dayRewardToday = Obj("Today", time.dayRewardPanel);
+        int[] stars = { 30, 40, 60, 80, 100, 150, 200 };
+        for (int d = 1; d <= 7; d++)
+        {
+            Label("Day" + d, time.dayRewardCounts, "Day " + d + ": " + stars[d - 1]);
+            Off(Obj("Day" + d, time.dayRewardBilnds));
+            Off(Obj("Day" + d, time.dayRewardToday));
+        }
+        Wire("Give", time, "GiveButton", 0, time.dayRewardPanel);
+        Wire("GiveAds", time, "GiveButton", 1, time.dayRewardPanel);
+
+        var free = Time.GetComponent<FreeStarADS_TimeManager>();
+        var freeButton = Wire("FreeStar", free, "TimeStart", null, title);
+        free.buttonLockImage = Off(Obj("Lock", freeButton.gameObject));
+        free.timeText = Label("Time", freeButton.gameObject);
+
+        var weekend = Off(Obj("WeekendReward"));
+        System.weekendRewardPanel = weekend;
+        var week = Add<WeekendRewardManager>(weekend);
+        week.WeekendPanel = weekend;
+        week.NowDayArrow = new GameObject[7];
+        week.RewardCheck = new GameObject[7];
+        for (int d = 0; d < 7; d++)
+        {
+            week.NowDayArrow[d] = Off(Obj("Arrow" + (d + 1), weekend));
+            week.RewardCheck[d] = Off(Obj("Check" + (d + 1), weekend));
+        }
+        week.BoomObj = Off(Obj("Boom", weekend));
+        week.Button = Wire("Reward", week, "ClickReward", null, weekend).gameObject;
+        Wire("Weekend", weekend, "SetActive", true, title);
     }
 }

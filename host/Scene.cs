@@ -57,6 +57,7 @@ public sealed partial class Scene
         Tutorial();
         ColorShop();
         InAppStore();
+        Rewards();
         FillUnset();
     }
 

@@ -2,9 +2,9 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 
 /// <summary>
-/// 광고 : rewarded ads pay their stars through the reward panel once watched to the end, and the
-/// day-reward ad also closes the day-reward panel. Interstitials and the banner stop once no-ads is
-/// bought.
+/// 광고 : rewarded ads pay their stars through the reward panel once watched to the end; the
+/// day-reward ad also closes the day-reward panel, and the stage ad opens the stage it was offered
+/// for. Interstitials and the banner stop once no-ads is bought.
 /// </summary>
 public class AdsManager : MonoBehaviour {
 
@@ -30,6 +30,7 @@ public class AdsManager : MonoBehaviour {
 
     public RewardStarManager rewardMgr;
     public TimeManager timeMgr;
+    public StageSetting stageSetting;
 
     void Awake()
     {
@@ -52,14 +53,29 @@ public class AdsManager : MonoBehaviour {
         {
             if (result == ShowResult.Finished)
             {
-                StartCoroutine(rewardMgr.RewardPanelStart(reward));
+                if (reward > 0)
+                {
+                    StartCoroutine(rewardMgr.RewardPanelStart(reward));
+                }
                 if (type == "DayReward")
                 {
                     timeMgr.DayRewardPanelOff();
                 }
+                else if (type == "StageUnLock")
+                {
+                    stageSetting.ADS_Clear();
+                }
             }
         };
         Advertisement.Show(rewardedPlacement, options);
+    }
+
+    /// <summary>
+    /// 스테이지 광고 창 버튼 : an ad opens the stage offered on the stage grid.
+    /// </summary>
+    public void StageUnLockAdsStart()
+    {
+        UnityAdsStart(0, "StageUnLock");
     }
 
     /// <summary>

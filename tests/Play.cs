@@ -40,10 +40,11 @@ public sealed class Play : IDisposable
         return this;
     }
 
-    /// <summary>Quits and launches again on the same data.</summary>
-    public Play Restart()
+    /// <summary>Quits and launches again on the same data, after whileOff when given.</summary>
+    public Play Restart(Action whileOff = null)
     {
         Game.Dispose();
+        whileOff?.Invoke();
         Start();
         return this;
     }

@@ -59,6 +59,8 @@ namespace Facebook.Unity
         public static bool CancelLogin;
 
         public static bool IsInitialized { get; private set; }
+
+        static FB() { Engine.OnReset += () => { IsInitialized = false; AccessToken.CurrentAccessToken = null; }; }
         public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null; } }
 
         static string SessionFile { get { return Path.Combine(Application.persistentDataPath, "facebook-session.txt"); } }

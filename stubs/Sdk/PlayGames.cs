@@ -28,6 +28,8 @@ namespace UnityEngine
 
         static readonly LocalUser user = new LocalUser();
 
+        static Social() { Engine.OnReset += () => user.authenticated = false; }
+
         /// <summary>What the game reported: achievement progress by id, and leaderboard scores by board id.</summary>
         public static readonly Dictionary<string, double> Achievements = new Dictionary<string, double>();
         public static readonly Dictionary<string, long> Scores = new Dictionary<string, long>();

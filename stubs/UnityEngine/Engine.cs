@@ -33,7 +33,7 @@ namespace UnityEngine
         static readonly List<(MonoBehaviour owner, string method, float due, float repeat)> invokes = new List<(MonoBehaviour, string, float, float)>();
         static readonly List<(Object obj, float due)> destroyQueue = new List<(Object, float)>();
         static readonly List<(Action action, int frame)> posted = new List<(Action, int)>();
-        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        static readonly Dictionary<string, Dictionary<Type, MethodInfo>> methods = new Dictionary<string, Dictionary<Type, MethodInfo>>();
         static readonly object postLock = new object();
 
         public static bool InFrame { get; private set; }
@@ -46,6 +46,7 @@ namespace UnityEngine
             invokes.Clear(); destroyQueue.Clear();
             lock (postLock) posted.Clear();
             OnReset?.Invoke();
+            Application.QuitRequested = false;
             Time.Reset();
             Input.Reset();
         }
@@ -82,8 +83,7 @@ namespace UnityEngine
                 b.started = true;
                 if (b is MonoBehaviour m) Send(m, "Start");
             }
-            foreach (var b in behaviours.ToArray())
-                if (b.live && b.started && b is MonoBehaviour m) Send(m, "Update");
+            Each("Update");
 
             List<(Action action, int frame)> due;
             lock (postLock)
@@ -107,8 +107,7 @@ namespace UnityEngine
                 Send(inv.owner, inv.method);
             }
 
-            foreach (var b in behaviours.ToArray())
-                if (b.live && b.started && b is MonoBehaviour m) Send(m, "LateUpdate");
+            Each("LateUpdate");
 
             foreach (var co in coroutines.ToArray())
                 if (!co.done && co.waitFor is WaitForEndOfFrame) Step(co);
@@ -124,6 +123,17 @@ namespace UnityEngine
             InFrame = false;
         }
 
+        /// <summary>Calls a per-frame message on every started, live script that has it.</summary>
+        static void Each(string name)
+        {
+            foreach (var b in behaviours.ToArray())
+            {
+                if (!b.live || !b.started || !(b is MonoBehaviour mb)) continue;
+                var m = FindMethod(b.GetType(), name);
+                if (m != null) Call(mb, m, null);
+            }
+        }
+
         static void Guard(Action a)
         {
             try { a(); }
@@ -134,15 +144,13 @@ namespace UnityEngine
 
         internal static MethodInfo FindMethod(Type type, string name)
         {
-            lock (methods)
-            {
-                if (methods.TryGetValue((type, name), out var m)) return m;
-                for (var t = type; t != null && m == null; t = t.BaseType)
-                    foreach (var c in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (c.Name == name) { m = c; break; }
-                methods[(type, name)] = m;
-                return m;
-            }
+            if (!methods.TryGetValue(name, out var byType)) methods[name] = byType = new Dictionary<Type, MethodInfo>();
+            if (byType.TryGetValue(type, out var m)) return m;
+            for (var t = type; t != null && m == null; t = t.BaseType)
+                foreach (var c in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (c.Name == name) { m = c; break; }
+            byType[type] = m;
+            return m;
         }
 
         /// <summary>Calls a message method by name if the script has it; exceptions are logged.</summary>
@@ -150,6 +158,11 @@ namespace UnityEngine
         {
             var m = FindMethod(target.GetType(), name);
             if (m == null) return;
+            Call(target, m, args);
+        }
+
+        static void Call(MonoBehaviour target, MethodInfo m, object[] args)
+        {
             try
             {
                 var ps = m.GetParameters();
