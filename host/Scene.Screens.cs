@@ -28,7 +28,9 @@ public sealed partial class Scene
         for (int i = 0; i < brain.brainPointMaxLevel; i++) brain.brainPointRankName[i] = "Level " + (i + 1);
 
         var nation = sys.GetComponent<NationManager>();
-        nation.nationIcons = Sprites("Flag", 250);
+        nation.nationIcons = Sprites("Flag", 212);
+        var codes = CSVReader.Read("NationCode");
+        for (int i = 0; i < codes.Count; i++) nation.nationIcons[i].name = "Flag" + codes[i]["country_code"];
 
     }
 
@@ -267,5 +269,116 @@ public sealed partial class Scene
         week.BoomObj = Off(Obj("Boom", weekend));
         week.Button = Wire("Reward", week, "ClickReward", null, weekend).gameObject;
         Wire("Weekend", weekend, "SetActive", true, title);
+    }
+
+    /// <summary>The options: sound, notifications, language, nation, Facebook, credits, mail, cloud save.</summary>
+    void Options()
+    {
+        var sys = System.gameObject;
+        Add<EmailPostManager>(sys);
+        var panel = Off(Obj("OptionPanel"));
+        System.optionPanel = panel;
+        Add<Animator>(panel);
+        var options = sys.GetComponent<OptionManager>();
+        var sound = sys.GetComponent<SoundManager>();
+        sound.isBGM = sound.isSFX = true;
+        options.soundButton = new[] { Wire("SFX", options, "SFX_OnOff", null, panel).image, Wire("BGM", options, "BGM_OnOff", null, panel).image };
+        options.sfxImage = new[] { new Sprite("SFXOn"), new Sprite("SFXOff") };
+        options.bgmImage = new[] { new Sprite("BGMOn"), new Sprite("BGMOff") };
+        options.soundButton[0].sprite = options.sfxImage[0];
+        options.soundButton[1].sprite = options.bgmImage[0];
+        options.notificationImage = Wire("Notification", options, "Notification_OnOff", null, panel).image;
+        options.OffnotificationImage = new[] { new Sprite("NotificationOn"), new Sprite("NotificationOff") };
+        var ultimate = sys.GetComponent<UltimateMobileManager>();
+        ultimate.localNotificationTilte = "Gift box";
+        ultimate.localNotificationMessage = "A new gift is waiting";
+
+        var language = Off(Obj("Language"));
+        System.languagePanel = language;
+        var languageMgr = System.GetComponent<LanguageManager>();
+        languageMgr.languagePanel = language;
+        foreach (var l in Languages) Wire(l, languageMgr, "LanguageButton", l, language);
+        Wire("Language", language, "SetActive", true, panel);
+        var nationMgr = sys.GetComponent<NationManager>();
+        nationMgr.nationObjects = new[] { Add<Image>("Nation", panel) };
+        var nations = Off(Obj("Nations", panel));
+        foreach (var code in new[] { "KR", "US", "JP", "CN", "TW", "ES", "RU", "FR", "DE", "GB" })
+        {
+            var b = Wire(code, nationMgr, "NationSelect", code, nations);
+            b.onClick.AddPersistentListener(nations, "SetActive", false);
+        }
+        Wire("Nation", nations, "SetActive", true, panel);
+
+        var fb = sys.GetComponent<FaceBookManager>();
+        fb.optionFBLoginButton = Wire("FaceBook", fb, "FBInit", null, panel).image;
+        fb.FBLoginButtonSprite = new[] { new Sprite("FBConnected"), new Sprite("FBLogin") };
+        fb.FBLoginLog = Label("FaceBookLog", panel);
+
+        System.creditPanel = Obj("Credit");
+        System.creditPanel.transform.localScale = Vector3.zero;
+        Add<Animator>(System.creditPanel);
+        var credit = Add<PanelActiveAnimation>(System.creditPanel);
+        credit.targetPanel = System.creditPanel;
+        credit.easeType = LeanTweenType.easeOutBack;
+        credit.startTime = credit.endTime = 0.3f;
+        Wire("Credits", credit, "PanelActiveOn", null, panel);
+        Label("Text", System.creditPanel, "Credits");
+        Wire("Close", credit, "PanelActiveOff", null, System.creditPanel);
+
+        Wire("Mail", options, "MailPostButton", null, panel);
+        Wire("MoreGames", Add<MoreGameButton>("MoreGames", panel), "MoreGameClick");
+
+        // Cloud save and load: confirm, then the result (CloudSave / CloudLoad show it after loading).
+        var result = Obj("CloudResult");
+        System.cloud_result = options.cloudResultPanel = result;
+        options.loadingPanel = Off(Obj("CloudLoading"));
+        var google = sys.GetComponent<GooglePlayManager>();
+        foreach (var kind in new[] { "Save", "Load" })
+        {
+            var confirm = Off(Obj("Cloud" + kind));
+            var success = Off(Obj(kind + "Success", result));
+            var fail = Off(Obj(kind + "Fail", result));
+            Label("Text", success, kind == "Save" ? "Saved" : "Loaded");
+            Label("Text", fail, kind == "Save" ? "Not saved" : "No saved data");
+            foreach (var popup in new[] { success, fail })
+            {
+                var complete = Add<LoadComplete>(popup);
+                complete.CloseObj = new[] { popup };
+                complete.CloudPanel = confirm;
+                Wire("OK", complete, "Click", null, popup);
+            }
+            Wire("Cancel", confirm, "SetActive", false, confirm);
+            if (kind == "Save")
+            {
+                System.cloudSavePanel = options.cloudSavePanel = confirm;
+                var save = Add<CloudSave>(confirm.transform.parent.gameObject);
+                save.CloudPanel = confirm; save.LoadingPanel = options.loadingPanel; save.Success = success; save.Fail = fail;
+                google.cloudSave = save;
+                Wire("OK", options, "SaveStartButton", null, confirm);
+                Wire("CloudSave", options, "CloudSaveButton", null, panel);
+            }
+            else
+            {
+                System.cloudLoadPanel = options.cloudLoadPanel = confirm;
+                var load = Add<CloudLoad>(confirm.transform.parent.gameObject);
+                load.CloudPanel = confirm; load.LoadingPanel = options.loadingPanel; load.Success = success; load.Fail = fail;
+                google.cloudLoad = load;
+                Wire("OK", options, "LoadStartButton", null, confirm);
+                Wire("CloudLoad", options, "CloudLoadButton", null, panel);
+            }
+        }
+
+        var settingButton = Add<SettingButton>("SceneChange");
+        settingButton.SettingPanel = panel;
+        System.mainTitlePanel.transform.Find("Option").GetComponent<Button>().onClick.AddPersistentListener(settingButton, "ClickSettingButton");
+        System.mainChapterPanel.transform.Find("Option").GetComponent<Button>().onClick.AddPersistentListener(settingButton, "ClickSettingButton");
+        var exit = Add<SettingExit>("SceneChange");
+        exit.ExitPanel = panel;
+        exit.SettingBut = settingButton;
+        exit.Credit_Anim = System.creditPanel;
+        exit.BatchControl = new GameObject[0];
+        var close = Wire("Close", System, "OptionEnd", null, panel);
+        close.onClick.AddPersistentListener(sound, "PauseController", false);
+        close.onClick.AddPersistentListener(exit, "ClickExitButton");
     }
 }

@@ -58,6 +58,7 @@ public sealed partial class Scene
         ColorShop();
         InAppStore();
         Rewards();
+        Options();
         FillUnset();
     }
 

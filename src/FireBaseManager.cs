@@ -52,12 +52,12 @@ public class FireBaseManager : MonoBehaviour
 
     public void FireBaseMessagingSubscribe()
     {
-
+        Firebase.Messaging.FirebaseMessaging.Subscribe(Application.platform == RuntimePlatform.IPhonePlayer ? iosTotpic : topic);
     }
 
     public void FireBaseMessagingUnSubscribe()
     {
-     
+        Firebase.Messaging.FirebaseMessaging.Unsubscribe(Application.platform == RuntimePlatform.IPhonePlayer ? iosTotpic : topic);
     }
 
     public void FireBaseLogEvent(string log)

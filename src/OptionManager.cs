@@ -122,8 +122,8 @@ public class OptionManager : MonoBehaviour
     public void SaveStartButton()
     {
         cloudSavePanel.SetActive(false);
-        // Cloud save and load are only wired for Android; elsewhere confirming just closes the
-        // panel.
+        AWS_Manager.Instance.UserDataSynchronizeAsync();
+        // The Cognito sync runs everywhere; the cloud save itself is only wired for Android.
         if (Application.platform == RuntimePlatform.Android)
         {
             GooglePlayManager.Instance.UserDataSaveGame();

@@ -218,12 +218,12 @@ public class UltimateMobileManager : MonoBehaviour
     
     public void LocalNotificationStart(int time)
     {
-       
+        notificationId = LocalNotification.Schedule(localNotificationTilte, localNotificationMessage, time);
     }
 
     public void LocalNotificationCancel()
     {
-        
+        LocalNotification.Cancel(notificationId);
     }
 
     public void UserDataCluodSave()
@@ -272,7 +272,7 @@ public class UltimateMobileManager : MonoBehaviour
 
     public string IssueEmailBody()
     {
-        string body = "---------------------------------------------";
+        string body = "---------------------------------------------\n" + GetComponent<EmailPostManager>().MailBody();
         return body;
     }
 
