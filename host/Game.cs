@@ -23,6 +23,7 @@ public sealed class Settings
     public bool FacebookCancel;
     public int Seed = -1;
     public bool Verbose;
+    public bool Dev;
 
     /// <summary>Reads --name value pairs, then PUZZLE_NAME environment variables, over the defaults.</summary>
     public static Settings From(string[] args, Func<string, string> env)
@@ -48,6 +49,7 @@ public sealed class Settings
         s.FacebookCancel = get("fb-cancel") == "true";
         if (get("seed") != null) s.Seed = int.Parse(get("seed"));
         s.Verbose = get("verbose") == "true";
+        s.Dev = get("dev") == "true";
         return s;
     }
 }
@@ -105,21 +107,24 @@ public sealed class Game : IDisposable
         WWW.Rewrites.Add(new KeyValuePair<string, string>("https://friends-cdn.example/", "file://" + Amazon.AwsStore.BucketPath(Scene.Aws.S3BucketName_UserID) + "/"));
         WWW.Rewrites.Add(new KeyValuePair<string, string>("https://graph.facebook.com/", "file://" + Path.Combine(Application.persistentDataPath, "graph") + "/"));
         WWW.Rewrites.Add(new KeyValuePair<string, string>("https://cdn.example/", "file://" + Path.Combine(cloud, "cdn") + "/"));
-        SeedStageTable();
+        Scene.System.GetComponent<SystemInit>().isDev_MapLoad = settings.Dev;
+        SeedCloud();
         Engine.LoadScene();
         Engine.Run(1f);
     }
 
     /// <summary>
-    /// A new cloud gets its stage table rows (play, clear and time counts at 0) from the game's own
-    /// AWS_Manager.StageClearRate, as the developer's StageClearDBSetting made them.
+    /// A new cloud gets the rows its tables start with from the game's own AWS_Manager: the stage
+    /// rows (play, clear and time counts at 0), as the developer's StageClearDBSetting made them,
+    /// and the map counter (MapCountingSave).
     /// </summary>
-    void SeedStageTable()
+    void SeedCloud()
     {
         if (File.Exists(Path.Combine(Amazon.AwsStore.Root, "dynamodb", "ColorPop_StageClearRate.json"))) return;
         for (int chapter = 1; chapter <= Scene.ChapterCount; chapter++)
             for (int stage = 1; stage <= 24; stage++)
                 Scene.Aws.StageClearRate(chapter, stage);
+        Scene.Aws.MapCountingSave();
     }
 
     /// <summary>Starts the game from its scene, as a launch of the app does.</summary>
@@ -242,7 +247,13 @@ public sealed class Game : IDisposable
         if (kind != 2 && !Reachable(go)) return;
         var data = new PointerEventData(EventSystem.current) { position = go.transform.position };
         if (kind == 0) { pressed = go; Input.PointerDown(data.position); }
-        if (kind == 2) { Input.PointerUp(data.position); go = pressed ?? go; pressed = null; }
+        if (kind == 2)
+        {
+            Input.PointerUp(data.position);
+            if (pressed != null) Drag(pressed, data.position - (Vector2)pressed.transform.position);
+            go = pressed ?? go;
+            pressed = null;
+        }
         foreach (var c in go.GetComponents<MonoBehaviour>())
         {
             if (!c.isActiveAndEnabled) continue;
@@ -253,6 +264,20 @@ public sealed class Game : IDisposable
                 if (kind == 2 && c is IPointerUpHandler u) u.OnPointerUp(data);
             }
             catch (Exception ex) { Debug.LogException(ex); }
+        }
+    }
+
+    /// <summary>A press released elsewhere drags the scroll view it was in by the distance moved.</summary>
+    static void Drag(GameObject from, Vector2 delta)
+    {
+        if (delta == Vector2.zero) return;
+        for (var t = from.transform; t != null; t = t.parent)
+        {
+            var scroll = t.GetComponent<ScrollRect>();
+            if (scroll == null || scroll.content == null || !from.transform.IsChildOf(scroll.content)) continue;
+            var p = scroll.content.localPosition;
+            scroll.content.localPosition = new Vector3(scroll.horizontal ? p.x + delta.x : p.x, scroll.vertical ? p.y + delta.y : p.y, p.z);
+            return;
         }
     }
 

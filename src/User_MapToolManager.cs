@@ -187,6 +187,8 @@ public class User_MapToolManager : MonoBehaviour {
         MapDataManager.Instance.mapData.sizeType = sizeType + 1;
         // TileEffect gets the same 1-based size, so it stays in step with mapData.sizeType.
         userMapToolGamePlay.GetComponent<TileEffect>().panel_Size = sizeType + 1;
+        // Test play reads the tiles of the board just chosen.
+        userMapToolGamePlay.TileSizeTypeList(sizeType + 1);
         for (int i = 0; i < SizeTypeObjects.Length; i++)
         {
             if (i == sizeType)

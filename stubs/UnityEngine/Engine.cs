@@ -42,7 +42,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var r in roots.ToArray()) DestroyNow(r.gameObject);
-            roots.Clear(); behaviours.Clear(); pendingStart.Clear(); coroutines.Clear();
+            roots.Clear(); behaviours.Clear(); pendingStart.Clear(); coroutines.Clear(); touching.Clear();
             invokes.Clear(); destroyQueue.Clear();
             lock (postLock) posted.Clear();
             OnReset?.Invoke();
@@ -95,6 +95,8 @@ namespace UnityEngine
 
             if (OnFrame != null) foreach (Action hook in OnFrame.GetInvocationList()) Guard(hook);
 
+            Triggers();
+
             foreach (var co in coroutines.ToArray())
                 if (!co.done && co.yieldFrame < Time.frameCount && Ready(co)) Step(co);
 
@@ -132,6 +134,40 @@ namespace UnityEngine
                 var m = FindMethod(b.GetType(), name);
                 if (m != null) Call(mb, m, null);
             }
+        }
+
+        static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+
+        /// <summary>
+        /// 2D triggers: two active box colliders, one of them a trigger, whose boxes (centred on
+        /// their positions) overlap get OnTriggerEnter2D once, and OnTriggerExit2D when they part.
+        /// </summary>
+        static void Triggers()
+        {
+            var boxes = new List<BoxCollider2D>();
+            foreach (var b in behaviours) if (b is BoxCollider2D box && box.live) boxes.Add(box);
+            var now = new HashSet<(Collider2D, Collider2D)>();
+            for (int i = 0; i < boxes.Count; i++)
+                for (int j = i + 1; j < boxes.Count; j++)
+                {
+                    var a = boxes[i]; var b = boxes[j];
+                    if (!a.isTrigger && !b.isTrigger) continue;
+                    Vector3 pa = a.transform.position, pb = b.transform.position;
+                    if (Math.Abs(pa.x - pb.x) * 2 <= a.size.x + b.size.x && Math.Abs(pa.y - pb.y) * 2 <= a.size.y + b.size.y) now.Add((a, b));
+                }
+            foreach (var pair in now)
+                if (touching.Add(pair)) { Tell(pair.Item1, "OnTriggerEnter2D", pair.Item2); Tell(pair.Item2, "OnTriggerEnter2D", pair.Item1); }
+            foreach (var pair in new List<(Collider2D, Collider2D)>(touching))
+                if (!now.Contains(pair))
+                {
+                    touching.Remove(pair);
+                    if (pair.Item1 && pair.Item2) { Tell(pair.Item1, "OnTriggerExit2D", pair.Item2); Tell(pair.Item2, "OnTriggerExit2D", pair.Item1); }
+                }
+        }
+
+        static void Tell(Collider2D c, string message, Collider2D other)
+        {
+            foreach (var m in c.gameObject.GetComponents<MonoBehaviour>()) if (m.isActiveAndEnabled) Send(m, message, new object[] { other });
         }
 
         static void Guard(Action a)
