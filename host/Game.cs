@@ -164,13 +164,13 @@ public sealed class Game : IDisposable
         string arg = words.Length > 2 ? words[2] : null;
         switch (cmd)
         {
-            case "click": Click(Find(path), arg); Engine.Frame(); break;
-            case "down": Pointer(Find(path), 0); Engine.Frame(); break;
-            case "enter": Pointer(Find(path), 1); Engine.Frame(); break;
-            case "up": Pointer(path == null ? pressed : Find(path), 2); Engine.Frame(); break;
+            case "click": { var go = Find(path); Engine.Frame(() => Click(go, arg)); break; }
+            case "down": { var go = Find(path); Engine.Frame(() => Pointer(go, 0)); break; }
+            case "enter": { var go = Find(path); Engine.Frame(() => Pointer(go, 1)); break; }
+            case "up": { var go = path == null ? pressed : Find(path); Engine.Frame(() => Pointer(go, 2)); break; }
             case "key":
-                Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), path ?? "Escape"));
-                Engine.Frame();
+                var key = (KeyCode)Enum.Parse(typeof(KeyCode), path ?? "Escape");
+                Engine.Frame(() => Input.PressKey(key));
                 break;
             case "wait": Engine.Run(float.Parse(path ?? "1", System.Globalization.CultureInfo.InvariantCulture)); break;
             case "show": Show(path == null ? Scene.Canvas : Find(path), 0); break;

@@ -195,10 +195,12 @@ public sealed partial class Scene
     {
         var panel = Off(Obj("BestEditor"));
         System.bestEditorPanel = panel;
-        var best = Add<BestEditorManager>(panel);
+        // The manager stays on an active object, so its map-load handler is in place before the panel opens.
+        var best = Add<BestEditorManager>("BestEditorManager");
         System.bestEditorMgr = best;
-        best.anySwipe = Add<AnySwipe>(panel);
+        best.anySwipe = Add<AnySwipe>(best.gameObject);
         best.isDelay = true;
+        best.onlyUpSwipe = true;
         var boards = Obj("Boards", panel);
         best.tileTypes = new GameObject[5];
         for (int s = 1; s <= 5; s++) best.tileTypes[s - 1] = Off(Board(boards, "Size" + s, s, null));
@@ -211,8 +213,9 @@ public sealed partial class Scene
         best.playButton = Wire("Play", MapInfo, "MapLoadStart", 5, panel).GetComponent<RectTransform>();
         best.inGameUserId = MapInfo.userID;
         best.inGameMapName = MapInfo.mapName;
-        Wire("Next", best, "NextPage", null, panel);
-        Wire("Previous", best, "PreviousPage", null, panel);
+        // Apart on the screen, so that a press on one released on the other is a swipe.
+        Wire("Next", best, "NextPage", null, panel).transform.localPosition = new Vector3(300, 0, 0);
+        Wire("Previous", best, "PreviousPage", null, panel).transform.localPosition = new Vector3(-300, 0, 0);
         best.emailPostPanel = Off(Obj("EmailPost", panel));
         Wire("Mail", best, "EmailPostPanelSetActive", true, panel);
         Wire("Send", System.GetComponent<UltimateMobileManager>(), "BestMapEmailPostButton", null, best.emailPostPanel).onClick.AddPersistentListener(best, "EmailPostPanelSetActive", false);

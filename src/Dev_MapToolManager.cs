@@ -142,6 +142,12 @@ public class Dev_MapToolManager : MonoBehaviour
 
 	public void MapSave()
 	{
+        // The file keeps the map's name, the colour package and tile shape it was made with, and
+        // the moves of the test play as its hints.
+        mapData.mapName = _fileName.text;
+        mapData.colorPackage = UserData.GetColorSelected();
+        mapData.tileShape = (sbyte)UserData.Instance.saveData.userTileShapeSelect;
+        MapDataManager.Instance.HintSaveing();
         MapDataManager.Instance.MapSave(_fileName.text);
 	}
 
@@ -479,6 +485,7 @@ public class Dev_MapToolManager : MonoBehaviour
         }
         mapData.clearCount = 0;
         gamePlayMgr.clearCount.text = 0.ToString();
+        MapDataManager.Instance.HintListReset();
 
         // Animation
         if (isTileAnimation)

@@ -130,6 +130,7 @@ public class GamePlayManager : MonoBehaviour
 				tiletypes [upTileNum].GetComponent<Image> ().color = tiletypes [downTileNum].GetComponent<Image> ().color;
 				StartCoroutine (TileChange (downTileNum, upTileNum, upTileChangeType));
 				isTileChange = false;
+				MapDataManager.Instance.HintListAdd (downTileNum, upTileNum);
 
 				// Locked together with isTileChange, and unlocked in ClearCheck when the wave
 				// ends.

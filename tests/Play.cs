@@ -12,17 +12,28 @@ using UnityEngine.UI;
 public sealed class Play : IDisposable
 {
     public readonly string Data;
+    public string Cloud;
     public readonly StringWriter Out = new StringWriter();
     public Game Game { get; private set; }
     readonly int port = FreePort();
 
-    public Play(string data = null)
+    /// <summary>A device of its own; devices given the same cloud folder share the servers.</summary>
+    public Play(string cloud = null, Action<Settings> configure = null)
     {
-        Data = data ?? Path.Combine(Path.GetTempPath(), "puzzle-test-" + Guid.NewGuid().ToString("N"));
+        Data = Path.Combine(Path.GetTempPath(), "puzzle-test-" + Guid.NewGuid().ToString("N"));
+        Cloud = cloud;
+        this.configure = configure;
         Start();
     }
 
-    void Start() { Game = Game.Start(new Settings { Data = Data, RankPort = port, Seed = 1 }, Out); }
+    readonly Action<Settings> configure;
+
+    void Start()
+    {
+        var settings = new Settings { Data = Data, Cloud = Cloud, RankPort = port, Seed = 1 };
+        configure?.Invoke(settings);
+        Game = Game.Start(settings, Out);
+    }
 
     static int FreePort()
     {

@@ -71,7 +71,8 @@ namespace UnityEngine
             lock (postLock) posted.Add((action, Time.frameCount + Math.Max(1, frames)));
         }
 
-        public static void Frame()
+        /// <summary>Runs one frame; input (a tap, a key) is handled first, as the event system does.</summary>
+        public static void Frame(Action input = null)
         {
             InFrame = true;
             Time.Advance(FrameStep);
@@ -83,6 +84,7 @@ namespace UnityEngine
                 b.started = true;
                 if (b is MonoBehaviour m) Send(m, "Start");
             }
+            if (input != null) Guard(input);
             Each("Update");
 
             List<(Action action, int frame)> due;
