@@ -381,4 +381,62 @@ public sealed partial class Scene
         close.onClick.AddPersistentListener(sound, "PauseController", false);
         close.onClick.AddPersistentListener(exit, "ClickExitButton");
     }
+
+    /// <summary>The brain-point ranking: the top list, my rank, the Facebook friends, the level pop-ups.</summary>
+    void Ranking()
+    {
+        var brain = System.GetComponent<BrainPointRankManager>();
+        var title = System.mainTitlePanel;
+        brain.brainPointSliders = new[] { Add<Slider>("BrainBar", title) };
+        brain.brainPointEXPText = Label("BrainPercent", title);
+        brain.brainPointImages = new[] { Add<Image>("BrainLevel", title), null };
+
+        var panel = Off(Obj("BrainRank"));
+        System.brainRankPanel = brain.BrainPointRankPanel = panel;
+        brain.brainPointImages[1] = Add<Image>("BrainLevel", panel);
+        brain.brainPointEXPText2 = Label("BrainPercent", panel);
+        brain.myImages = new[] { Add<RawImage>("MyImage", panel) };
+        brain.myRankText = Label("MyRank", panel);
+        brain.lodingObject = Off(Obj("Loading", panel));
+        brain.rankObjectList = Add<RectTransform>("List/Content", panel);
+        brain.startPos = Add<RectTransform>("List/Start", panel);
+        // Row templates: the first and every odd row, the others, and the player's own row.
+        brain.rankObjects = new RectTransform[4];
+        for (int i = 0; i < 4; i++)
+        {
+            var row = Obj("RankRow" + i, Prefabs);
+            Label("rank", row); Label("point", row); Label("Name", row);
+            Add<Image>("class", row); Add<Image>("nation", row); Add<Image>("Image", row);
+            var picture = Add<RawImage>("userImage", row).gameObject;
+            for (int f = 0; f < 5; f++) Off(Obj("Frame" + f, picture));
+            brain.rankObjects[i] = Add<RectTransform>(row);
+        }
+        var tabs = new[] { Wire("Tabs/Top", brain, "RedisTOP200Post", null, panel), Wire("Tabs/MyRank", brain, "GetRankInfo", 0, panel), Wire("Tabs/Friends", brain, "FBRank", null, panel) };
+        brain.rankTypeButtonImages = new Image[3];
+        brain.rankTypeButtonTexts = new RectTransform[3];
+        for (int i = 0; i < 3; i++)
+        {
+            Add<ButtonEvent>(tabs[i].gameObject);
+            brain.rankTypeButtonImages[i] = tabs[i].image;
+            brain.rankTypeButtonTexts[i] = Add<RectTransform>(Label("Text", tabs[i].gameObject, tabs[i].name).gameObject);
+        }
+        brain.rankTypeSprites = new[] { new Sprite("RankTab"), new Sprite("RankTabSelected") };
+        var fb = System.GetComponent<FaceBookManager>();
+        brain.faceBookLoginButton = new[] { Obj("FaceBookConnected", panel), Wire("FaceBookLogin", fb, "FBInit", null, panel).gameObject };
+
+        // The level list, and one level's range and the player's points over it.
+        var levels = Off(Obj("LevelInfo", panel));
+        System.brainPointInfo1 = levels;
+        Wire("Levels", brain, "SetBrainPointRankInfoSetting", null, panel).onClick.AddPersistentListener(levels, "SetActive", true);
+        brain.brainRankInfoIcons = Obj("Icons", levels);
+        var level = Off(Obj("Level", levels));
+        System.brainPointInfo2 = level;
+        for (int i = 0; i < brain.brainPointMaxLevel; i++)
+            Wire((i + 1).ToString(), brain, "BrainPointInfo", i, brain.brainRankInfoIcons).onClick.AddPersistentListener(level, "SetActive", true);
+        brain.brainPointInfoTexts = new[] { Label("Name", level), Label("Range", level), Label("Mine", level) };
+        brain.brainPointInfoImage = Add<Image>("Icon", level);
+        Wire("Close", level, "SetActive", false, level);
+        Wire("Close", levels, "SetActive", false, levels);
+        Wire("Close", System, "BrainPointRankPaenlEnd", null, panel).onClick.AddPersistentListener(brain, "BrainPointPanelSetActive", false);
+    }
 }

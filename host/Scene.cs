@@ -59,6 +59,7 @@ public sealed partial class Scene
         InAppStore();
         Rewards();
         Options();
+        Ranking();
         UserMaps();
         FillUnset();
     }

@@ -56,6 +56,8 @@ public class UI_DataManager : MonoBehaviour
     {
         _uiDataManager = this;
         DontDestroyOnLoad(this);
+        // The rank the server answers is shown counting from the rank held before.
+        brainMgr.getMyRankEvent += (int rank) => { SetRankCounting(UserData.Instance.userRank, rank); UserData.Instance.userRank = rank; };
 	}
 	
 	// Update is called once per frame

@@ -226,6 +226,9 @@ public class UserData : MonoBehaviour
         Instance.saveData.brainPoint += point;
         Instance.Save();
         UI_DataManager.Instance.SetPointCounting("Brain", current, Instance.saveData.brainPoint, isCounting);
+        // 랭크업 보상과 랭킹 서버 점수 갱신
+        UI_DataManager.Instance.brainMgr.RankUpEvent(current);
+        AWS_Manager.Instance.UserInfo_DBSetting();
     }
     #endregion
 

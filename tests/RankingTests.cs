@@ -1,0 +1,32 @@
+using System;
+using System.IO;
+using Xunit;
+
+public class RankingTests
+{
+    [Fact]
+    public void TheRankingListsPlayersByBrainPointsAcrossDevices()
+    {
+        var cloud = Path.Combine(Path.GetTempPath(), "puzzle-cloud-" + Guid.NewGuid().ToString("N"));
+        using (var p = new Play(cloud))
+        {
+            // Reaching the third level gives its painting.
+            UserData.SetBrainPoint(250, false);
+            p.Do("wait 2");
+            Assert.Contains("Autoportrait", UserData.GetSpecialPackageBuyList());
+        }
+        using (var p = new Play(cloud))
+        {
+            p.Do("click Title/Start", "wait 2", "click Chapter1/Panel/Open", "wait 1", "click Stages/1", "wait 2", "down Size1/1", "enter Size1/48", "up", "wait 3");
+            Assert.Equal("2", p.Text("Title/BrainRank"));
+            p.Do("click ChapterMapClear/Exit", "wait 2", "click StageButtonPanel/Back", "wait 1", "click Chapter/Rank", "wait 2");
+            var rows = p.Obj("BrainRank/List/Content").transform;
+            Assert.Equal(3, rows.childCount);
+            Assert.Equal("250", rows.GetChild(1).Find("point").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal("30", rows.GetChild(2).Find("point").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal(UserData.GetUserName(), rows.GetChild(2).Find("Name").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.NotEqual(UserData.GetUserName(), rows.GetChild(1).Find("Name").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal("2", p.Text("BrainRank/MyRank"));
+        }
+    }
+}
