@@ -155,6 +155,24 @@ public sealed partial class Scene
         bestExit.onClick.AddPersistentListener(mapInfo, "MapPlayEnd");
         var bestRetry = Wire("Retry", clear, "BestMapModeClearPanelSetAcitve", false, bestClear);
         bestRetry.onClick.AddPersistentListener(mapInfo, "MapRetry", false);
+
+        // The share card is drawn on a canvas of its own, as the main canvas is hidden for the picture.
+        clear.effects = Obj("Effects", panel);
+        var share = Off(Obj("Share", Root("ShareCanvas")));
+        clear.sharePanel = share;
+        var baseCard = Off(Obj("BaseMode", share));
+        var editorCard = Off(Obj("EditorMode", share));
+        clear.shareTexts = new[] { Label("Stage", baseCard), Label("Clears", baseCard), Label("Clears", editorCard), Label("MapName", editorCard), Label("Author", editorCard), null, null };
+        clear.baseModeMapDatas = Boards(baseCard, "Size", MainTile);
+        clear.editorModeMapDatas = Boards(editorCard, "Size", MainTile);
+        foreach (var board in clear.baseModeMapDatas) Off(board);
+        foreach (var board in clear.editorModeMapDatas) Off(board);
+        // Each clear panel shares to Facebook or to the other apps, with the card of its mode.
+        foreach (var (card, first) in new[] { (chapterClear, 5), (editorClear, 1), (bestClear, 7) })
+        {
+            Wire("Share/FaceBook", clear, "ShareRewardButton", first, card);
+            Wire("Share/Other", clear, "ShareRewardButton", first + 1, card);
+        }
     }
 
     void StageTutorial(GameObject panel, GamePlay play, MapInfoManager mapInfo)

@@ -29,6 +29,9 @@ namespace UnityEngine
         public T Call<T>(string methodName, params object[] args)
         {
             Call(methodName, args);
+            // A java.io.File answers whether it is there; a file Uri gives its file's path.
+            if (methodName == "exists") return (T)(object)System.IO.File.Exists((string)Arguments[0]);
+            if (methodName == "getPath") return (T)(object)((AndroidJavaObject)Arguments[0]).Arguments[0];
             return this is T self ? self : default(T);
         }
 
@@ -46,9 +49,16 @@ namespace UnityEngine
 
         public override string ToString()
         {
+            var text = ClassName + Join(Arguments);
+            foreach (var c in Calls) text += "." + c.Key + Join(c.Value);
+            return text;
+        }
+
+        static string Join(object[] args)
+        {
             var parts = new List<string>();
-            foreach (var a in Arguments) parts.Add(a is string s ? "\"" + s + "\"" : "" + a);
-            return ClassName + "(" + string.Join(", ", parts) + ")";
+            foreach (var a in args) parts.Add(a is string s ? "\"" + s + "\"" : "" + a);
+            return "(" + string.Join(", ", parts) + ")";
         }
 
         public void Dispose() { }
