@@ -74,6 +74,7 @@ public sealed class Game : IDisposable
         string cloud = Path.GetFullPath(settings.Cloud ?? Path.Combine(settings.Data, "cloud"));
         Directory.CreateDirectory(cloud);
         Amazon.AwsStore.Folder = Path.Combine(cloud, "aws");
+        GooglePlayGames.BasicApi.Multiplayer.RealTimeRooms.Lobby = Path.Combine(cloud, "rooms");
         Application.platform = settings.Platform;
         Application.systemLanguage = settings.Language;
         Application.internetReachability = settings.Offline ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;

@@ -222,4 +222,79 @@ public sealed partial class Scene
         var close = Wire("Close", panel, "SetActive", false, panel);
         close.onClick.AddPersistentListener(mgr, "TutorialEnd");
     }
+
+    /// <summary>The PvP race: matching by zone, the versus banner, the player's board and the opponent's.</summary>
+    void PvP()
+    {
+        var root = Root("PvPManager");
+        var google = Add<GoogleMultiPlayerManager>(root);
+        var maps = Add<MultiMapInfoManager>(root);
+        google.mapInfoMgr = maps;
+        maps.googleMultiMgr = google;
+        maps.multiMapData = global::System.Array.ConvertAll(StageMaps, Map);
+
+        var panel = Off(Obj("PvP"));
+        google.pvp_Panel = panel;
+        Wire("PvP", panel, "SetActive", true, System.mainTitlePanel);
+        Wire("Zone1", google, "ZoneButton", 1, panel);
+        Wire("Zone2", google, "ZoneButton", 2, panel);
+        var start = Obj("Start", panel);
+        Wire(start, Add<PvPButton>(start), "Click");
+        Wire("Close", google, "PvP_PanelOff", null, panel);
+        google.lodingPanel = Off(Obj("Matching", panel));
+        Wire("Cancel", google, "GoogleMultiPlayerMatchCancel", null, google.lodingPanel);
+
+        var game = Off(Obj("PvPGame"));
+        google.gamePanel = game;
+        var vs = Obj("VS", game);
+        vs.transform.localScale = Vector3.zero;
+        google.VsPanel = Add<RectTransform>(vs);
+        maps.vsInfo = vs;
+        google.myID = Label("Me", vs);
+        google.enemyID = Label("Opponent", vs);
+        maps.countText = Label("Count", game);
+        var race = Off(Obj("Race", game));
+        var mine = Obj("MyBoard", race);
+        var play = Add<MultiGamePlayManager>(mine);
+        maps.gamePlay = mine;
+        google._gmaeMgr = play;
+        play.mapInfoMgr = maps;
+        play.googleMultiMgr = google;
+        play.tileSizeTypeObject = Boards(mine, "Size", (go, i, type) => Add<Multi_TileTypes>(go)._ColorChageType = (Multi_TileTypes.colorChangeType)type);
+        maps.sizeTypeObjects = new[] { play.tileSizeTypeObject[0], play.tileSizeTypeObject[1], play.tileSizeTypeObject[2], play.tileSizeTypeObject[3], play.tileSizeTypeObject[4], Off(Obj("SizeNone", mine)) };
+        play.clearCountText = maps.clearCount = Label("Moves", race);
+        maps.targetColorTypeImage = Add<Image>("Target", race);
+        play.touchNonePanel = Off(Obj("TouchBlock", race));
+        play.effTime = 0.2f;
+        play.effColor = 0.3f;
+        play.mapCountObject = Obj("MyMaps", race);
+        var theirs = Obj("OpponentBoard", race);
+        var enemy = Add<e_MultiGamePlayManager>(theirs);
+        maps.e_gamePlay = theirs;
+        google.gameMgr = enemy;
+        enemy.mapInfoMgr = maps;
+        enemy.mapPlayMgr = play;
+        enemy.tileSizeTypeObject = Boards(theirs, "Size", (go, i, type) => Add<Multi_TileTypes>(go)._ColorChageType = (Multi_TileTypes.colorChangeType)type);
+        maps.e_sizeTypeObjects = new[] { enemy.tileSizeTypeObject[0], enemy.tileSizeTypeObject[1], enemy.tileSizeTypeObject[2], enemy.tileSizeTypeObject[3], enemy.tileSizeTypeObject[4], Off(Obj("SizeNone", theirs)) };
+        enemy.effTime = 0.2f;
+        enemy.effColor = 0.3f;
+        enemy.mapCountObject = Obj("OpponentMaps", race);
+        foreach (var count in new[] { play.mapCountObject, enemy.mapCountObject })
+            for (int i = 1; i <= 2; i++) Off(Obj("Map" + i + "/Cleared", count));
+        foreach (var board in new[] { mine, theirs })
+        {
+            var effect = Add<TileEffect>(board);
+            var boards = board == mine ? play.tileSizeTypeObject : enemy.tileSizeTypeObject;
+            effect.camTransform = new Transform[5];
+            for (int i = 0; i < 5; i++) { effect.camTransform[i] = boards[i].transform; Off(boards[i]); }
+        }
+        Wire("Retry", maps, "MapRetry", null, race);
+
+        var result = Off(Obj("Result", game));
+        play.clearObject = google.resultPanel = result;
+        play.clearText = Obj("Text", result);
+        Off(Label("Victory", play.clearText, "You win").gameObject);
+        Off(Label("Defeat", play.clearText, "You lose").gameObject);
+        Wire("Exit", google, "PvPGameExit", null, game);
+    }
 }

@@ -60,6 +60,7 @@ public sealed partial class Scene
         Rewards();
         Options();
         Ranking();
+        PvP();
         UserMaps();
         FillUnset();
     }

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using System.Collections.Generic;
+using GooglePlayGames;
 
 public class GoogleMultiPlayerManager : MonoBehaviour
 {
@@ -53,6 +54,59 @@ public class GoogleMultiPlayerManager : MonoBehaviour
 
     void Start()
     {
+        PlayGamesPlatform.Instance.RealTime.RoomConnected += (bool success) => { if (success) SendID(); };
+        PlayGamesPlatform.Instance.RealTime.MessageReceived += OnMessage;
+        PlayGamesPlatform.Instance.RealTime.PeersDisconnected += OnPeerDisconnect;
+    }
+
+    // 메시지 : the first byte is its type (I id, D number, M maps, T move, C clear, R retry)
+    void OnMessage(byte[] data)
+    {
+        switch ((char)data[0])
+        {
+            case 'I':
+                SetUserIDText(UserData.Instance.GetUserID(), System.Text.Encoding.UTF8.GetString(data, 1, data.Length - 1));
+                break;
+            case 'D':
+                // 큰 숫자가 방장 : the master chooses the maps; a tie draws again
+                euNum = System.BitConverter.ToInt16(data, 1);
+                if (euNum == myRandomNum)
+                {
+                    SendData();
+                }
+                else if (myRandomNum > euNum)
+                {
+                    isMaster = true;
+                    SendMapList();
+                }
+                break;
+            case 'M':
+                int[] mapList = new int[data.Length - 1];
+                for (int i = 0; i < mapList.Length; i++)
+                {
+                    mapList[i] = data[i + 1];
+                }
+                mapInfoMgr.SetMapCountList(mapList);
+                MapSetting();
+                break;
+            case 'T':
+                gameMgr.TileUpEvent(data[1], data[2], data[3]);
+                break;
+            case 'C':
+                _gmaeMgr.PvP_Result(false);
+                break;
+            case 'R':
+                mapInfoMgr.e_MapRetry();
+                break;
+        }
+    }
+
+    void Send(char type, byte[] data)
+    {
+        byte[] message = new byte[data.Length + 1];
+        message[0] = (byte)type;
+        data.CopyTo(message, 1);
+        PlayGamesPlatform.Instance.RealTime.SendMessageToAll(true, message);
     }
 
     void Update()
@@ -74,6 +128,11 @@ public class GoogleMultiPlayerManager : MonoBehaviour
 
     public void PvPGameExit()
     {
+        isGame = false;
+        PlayGamesPlatform.Instance.RealTime.LeaveRoom();
+        resultPanel.SetActive(false);
+        mapInfoMgr.gamePlay.transform.parent.gameObject.SetActive(false);
+        gamePanel.SetActive(false);
     }
 
     /// <summary>
@@ -102,16 +161,24 @@ public class GoogleMultiPlayerManager : MonoBehaviour
 
     void ShowWatingRoom()
     {
+        PlayGamesPlatform.Instance.RealTime.ShowWaitingRoomUI();
     }
 
 
 
     public void GoogleMultiPlayerStart()
     {
+        isMaster = false;
+        lodingPanel.SetActive(true);
+        // 같은 존의 상대와 매칭
+        PlayGamesPlatform.Instance.RealTime.CreateQuickGame(1, 1, (uint)zone);
+        ShowWatingRoom();
     }
 
     public void GoogleMultiPlayerMatchCancel()
     {
+        PlayGamesPlatform.Instance.RealTime.LeaveRoom();
+        lodingPanel.SetActive(false);
     }
 
     public void TestData()
@@ -119,18 +186,35 @@ public class GoogleMultiPlayerManager : MonoBehaviour
     }
     public void SendData()
     {
+        myRandomNum = (short)Random.Range(1, short.MaxValue);
+        Send('D', System.BitConverter.GetBytes(myRandomNum));
     }
 
     void SendID()
     {
+        Send_id();
+        SendData();
     }
 
     void SendMapList()
     {
+        mapInfoMgr.SetMapLandomList(2);
+        byte[] mapList = new byte[mapInfoMgr.mapCountList.Count];
+        for (int i = 0; i < mapList.Length; i++)
+        {
+            mapList[i] = (byte)mapInfoMgr.mapCountList[i];
+        }
+        Send('M', mapList);
+        MapSetting();
     }
 
     void MapSetting()
     {
+        isGame = true;
+        lodingPanel.SetActive(false);
+        gamePanel.SetActive(true);
+        StartCoroutine(VSOn());
+        StartCoroutine(MapLoadStart());
     }
 
     IEnumerator MapLoadStart()
@@ -143,14 +227,17 @@ public class GoogleMultiPlayerManager : MonoBehaviour
 
     public void SendTileUpEvent(int down, int up, int upType)
     {
+        Send('T', new byte[] { (byte)down, (byte)up, (byte)upType });
     }
 
     public void SendMapClearEvent()
     {
+        Send('C', new byte[0]);
     }
 
     public void SendRetry()
     {
+        Send('R', new byte[0]);
     }
 
     public void TextOutput(int count)
@@ -167,6 +254,7 @@ public class GoogleMultiPlayerManager : MonoBehaviour
     {
         System.Text.UTF8Encoding encoder = new System.Text.UTF8Encoding();
         byte[] sendbytes = encoder.GetBytes(UserData.Instance.GetUserID());
+        Send('I', sendbytes);
     }
 
     public void SetUserIDText(string myid, string enemyid)

@@ -645,6 +645,7 @@ public class MultiGamePlayManager : MonoBehaviour
                         {
                             SetMapCount(mapCount);
 
+                            googleMultiMgr.SendMapClearEvent();
                             PvP_Result(true);
                         }
                         return;

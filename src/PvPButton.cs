@@ -13,6 +13,6 @@ public class PvPButton : MonoBehaviour {
     }
     public void Click()
     {
-        
+        FindObjectOfType<GoogleMultiPlayerManager>().GoogleMultiPlayerStart();
     }
 }

@@ -35,7 +35,7 @@ public sealed class Play : IDisposable
         Game = Game.Start(settings, Out);
     }
 
-    static int FreePort()
+    internal static int FreePort()
     {
         var l = new TcpListener(IPAddress.Loopback, 0);
         l.Start();

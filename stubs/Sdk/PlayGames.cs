@@ -127,5 +127,6 @@ namespace GooglePlayGames
     {
         public static readonly PlayGamesPlatform Instance = new PlayGamesPlatform();
         public readonly BasicApi.SavedGame.SavedGameClient SavedGame = new BasicApi.SavedGame.SavedGameClient();
+        public readonly BasicApi.Multiplayer.RealTimeRooms RealTime = new BasicApi.Multiplayer.RealTimeRooms();
     }
 }
