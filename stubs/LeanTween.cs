@@ -24,7 +24,6 @@ public class LTDescr
     public LTDescr setLoopClamp(int count) { loops = count; return this; }
     public LTDescr setLoopPingPong() { loops = -1; pingPong = true; return this; }
     public LTDescr setLoopPingPong(int count) { loops = count * 2; pingPong = true; return this; }
-    public LTDescr setDelay(float delay) { elapsed = -delay; return this; }
 
     internal static float Ease(LeanTweenType type, float t)
     {
@@ -166,7 +165,5 @@ public static class LeanTween
     }
 
     public static void pause(GameObject go) { foreach (var t in tweens) if (t.target == go) t.paused = true; }
-    public static void resume(GameObject go) { foreach (var t in tweens) if (t.target == go) t.paused = false; }
     public static void cancel(GameObject go) { tweens.RemoveAll(t => t.target == go); }
-    public static bool isTweening(GameObject go) { return tweens.Exists(t => t.target == go && !t.paused); }
 }

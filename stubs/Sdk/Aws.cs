@@ -722,7 +722,6 @@ namespace Amazon.S3
     public class S3CannedACL
     {
         public static readonly S3CannedACL PublicRead = new S3CannedACL("public-read");
-        public static readonly S3CannedACL Private = new S3CannedACL("private");
         public string Value { get; private set; }
         S3CannedACL(string v) { Value = v; }
     }

@@ -98,12 +98,6 @@ namespace Facebook.Unity
             AccessToken.CurrentAccessToken = new AccessToken { UserId = id, TokenString = "stand-in-token-" + id, Permissions = permissions };
         }
 
-        public static void LogOut()
-        {
-            AccessToken.CurrentAccessToken = null;
-            if (File.Exists(SessionFile)) File.Delete(SessionFile);
-        }
-
         /// <summary>Answers /me (id, name, locale), /me/picture and /me/friends for the signed-in account.</summary>
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)
         {

@@ -67,7 +67,6 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
     public struct SavedGameMetadataUpdate
     {
-        public string Description;
     }
 
     /// <summary>Opens, writes and reads saved games by file name; each save is a file in the data folder.</summary>

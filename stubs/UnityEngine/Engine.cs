@@ -416,8 +416,6 @@ namespace UnityEngine
             }
         }
 
-        public static IReadOnlyList<Transform> Roots { get { return roots; } }
-
         // ---- Instantiate ----
 
         internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
