@@ -308,6 +308,7 @@ public class SystemManager : MonoBehaviour
                     }
                     else
                     {
+                        FindObjectOfType<TitleSceneChange>().SceneChangeChapterToTitle();
                         MainChapterEnd();
                     }
                 }

@@ -20,8 +20,9 @@ public class LaunchTests
             Assert.True(p.Shown("Chapter2/Cover"));
             Assert.Equal(2, UserData.Instance.nowChater);
 
-            p.Do("key Escape", "wait 1");
+            p.Do("key Escape", "wait 3");
             Assert.True(p.Shown("Title"));
+            Assert.Equal(1f, p.Obj("Title/Start").GetComponent<UnityEngine.UI.Image>().color.a);
             Assert.Equal(MainState.State.MainTitle, MainState.Instance.state);
         }
     }
