@@ -53,7 +53,6 @@ public sealed partial class Scene
         var load = Add<Dev_MapDataChange>(toolObject);
         load.mapdata = TextAsset.FromFile(Path.Combine(Application.persistentDataPath, "Maps", "DevMap.txt"));
         var play = Add<User_MapToolGamePlay>(board);
-        Add<TileEffect>(board);
         System.userMapMgr = tool;
         System.userMapGameMgr = play;
         tool.userMapToolGamePlay = play;
@@ -63,7 +62,7 @@ public sealed partial class Scene
         play.effColor = 0.3f;
         tool.colorData = Palette(panel, brush);
         var palette = tool.colorData[1].transform.parent.gameObject;
-        var boards = Boards(board, "Size", (go, i, type) =>
+        var boards = PlayBoards(board, (go, i, type) =>
         {
             var tile = Add<User_TileType>(go);
             tile._ColorChageType = (User_TileType.colorChangeType)type;
@@ -73,10 +72,6 @@ public sealed partial class Scene
             Add<TileAnimation>(go).soundSource = Add<AudioSource>(go);
         });
         play.tiles = tool.SizeTypeObjects = boards;
-        var effect = board.GetComponent<TileEffect>();
-        effect.SixToEight = boards[0]; effect.SevenToNine = boards[1]; effect.EightToTen = boards[2]; effect.TenToTwelve = boards[3]; effect.TwelveToForteen = boards[4];
-        effect.camTransform = new Transform[5];
-        for (int i = 0; i < 5; i++) { effect.camTransform[i] = boards[i].transform; boards[i].SetActive(false); }
 
         var size = Off(Obj("Size_Panel", panel));
         tool.sizeSelectPanel = size;
@@ -242,10 +237,9 @@ public sealed partial class Scene
         var palette = tool.colorData[1].transform.parent.gameObject;
         var board = Obj("Board", panel);
         var play = Add<GamePlayManager>(board);
-        Add<TileEffect>(board);
         tool.gamePlayMgr = play;
         play.mapToolMgr = tool;
-        var boards = Boards(board, "Size", (go, i, type) =>
+        var boards = PlayBoards(board, (go, i, type) =>
         {
             var tile = Add<Dev_TileType>(go);
             tile._ColorChageType = (Dev_TileType.colorChangeType)type;
@@ -253,10 +247,6 @@ public sealed partial class Scene
             tile.colorTypes = palette;
         });
         play.tiles = tool.SizeTypeObjects = boards;
-        var effect = board.GetComponent<TileEffect>();
-        effect.SixToEight = boards[0]; effect.SevenToNine = boards[1]; effect.EightToTen = boards[2]; effect.TenToTwelve = boards[3]; effect.TwelveToForteen = boards[4];
-        effect.camTransform = new Transform[5];
-        for (int i = 0; i < 5; i++) { effect.camTransform[i] = boards[i].transform; boards[i].SetActive(false); }
 
         tool.tileSizePanel = Off(Obj("Sizes", panel));
         for (int i = 1; i <= 5; i++) Wire(BoardWidth[i] + "x" + BoardHeight[i], tool, "TileSizeSetting", i, tool.tileSizePanel);

@@ -30,15 +30,11 @@ public sealed partial class Scene
         var boardObject = Obj("Board", panel);
         var play = Add<GamePlay>(boardObject);
         Add<GameManager>(boardObject);
-        var effect = Add<TileEffect>(boardObject);
         System.gamePlay = play;
         mapInfo.gamePlay = boardObject;
-        var boards = Boards(boardObject, "Size", MainTile);
+        var boards = PlayBoards(boardObject, MainTile);
         play.tileSizeTypeObject = boards;
-        mapInfo.sizeTypeObjects = new[] { boards[0], boards[1], boards[2], boards[3], boards[4], Off(Obj("SizeNone", boardObject)) };
-        effect.SixToEight = boards[0]; effect.SevenToNine = boards[1]; effect.EightToTen = boards[2]; effect.TenToTwelve = boards[3]; effect.TwelveToForteen = boards[4];
-        effect.camTransform = new Transform[5];
-        for (int i = 0; i < 5; i++) { effect.camTransform[i] = boards[i].transform; boards[i].SetActive(false); }
+        mapInfo.sizeTypeObjects = WithNone(boards, boardObject);
         play.effTime = 0.2f;
         play.effColor = 0.3f;
         play.touchNonePanel = Off(Obj("TouchBlock", panel));
@@ -260,8 +256,8 @@ public sealed partial class Scene
         google._gmaeMgr = play;
         play.mapInfoMgr = maps;
         play.googleMultiMgr = google;
-        play.tileSizeTypeObject = Boards(mine, "Size", (go, i, type) => Add<Multi_TileTypes>(go)._ColorChageType = (Multi_TileTypes.colorChangeType)type);
-        maps.sizeTypeObjects = new[] { play.tileSizeTypeObject[0], play.tileSizeTypeObject[1], play.tileSizeTypeObject[2], play.tileSizeTypeObject[3], play.tileSizeTypeObject[4], Off(Obj("SizeNone", mine)) };
+        play.tileSizeTypeObject = PlayBoards(mine, MultiTile);
+        maps.sizeTypeObjects = WithNone(play.tileSizeTypeObject, mine);
         play.clearCountText = maps.clearCount = Label("Moves", race);
         maps.targetColorTypeImage = Add<Image>("Target", race);
         play.touchNonePanel = Off(Obj("TouchBlock", race));
@@ -274,20 +270,13 @@ public sealed partial class Scene
         google.gameMgr = enemy;
         enemy.mapInfoMgr = maps;
         enemy.mapPlayMgr = play;
-        enemy.tileSizeTypeObject = Boards(theirs, "Size", (go, i, type) => Add<Multi_TileTypes>(go)._ColorChageType = (Multi_TileTypes.colorChangeType)type);
-        maps.e_sizeTypeObjects = new[] { enemy.tileSizeTypeObject[0], enemy.tileSizeTypeObject[1], enemy.tileSizeTypeObject[2], enemy.tileSizeTypeObject[3], enemy.tileSizeTypeObject[4], Off(Obj("SizeNone", theirs)) };
+        enemy.tileSizeTypeObject = PlayBoards(theirs, MultiTile);
+        maps.e_sizeTypeObjects = WithNone(enemy.tileSizeTypeObject, theirs);
         enemy.effTime = 0.2f;
         enemy.effColor = 0.3f;
         enemy.mapCountObject = Obj("OpponentMaps", race);
         foreach (var count in new[] { play.mapCountObject, enemy.mapCountObject })
             for (int i = 1; i <= 2; i++) Off(Obj("Map" + i + "/Cleared", count));
-        foreach (var board in new[] { mine, theirs })
-        {
-            var effect = Add<TileEffect>(board);
-            var boards = board == mine ? play.tileSizeTypeObject : enemy.tileSizeTypeObject;
-            effect.camTransform = new Transform[5];
-            for (int i = 0; i < 5; i++) { effect.camTransform[i] = boards[i].transform; Off(boards[i]); }
-        }
         Wire("Retry", maps, "MapRetry", null, race);
 
         var result = Off(Obj("Result", game));
@@ -296,5 +285,10 @@ public sealed partial class Scene
         Off(Label("Victory", play.clearText, "You win").gameObject);
         Off(Label("Defeat", play.clearText, "You lose").gameObject);
         Wire("Exit", google, "PvPGameExit", null, game);
+    }
+
+    static void MultiTile(GameObject go, int index, int type)
+    {
+        Add<Multi_TileTypes>(go)._ColorChageType = (Multi_TileTypes.colorChangeType)type;
     }
 }

@@ -44,11 +44,7 @@ public sealed partial class Scene
         var start = Wire("Start", change, "SceneChange", null, title);
         start.onClick.AddPersistentListener(System, "MainChapterStart");
         Add<Animator>(start.gameObject);
-        Wire("Shop", System, "ColorShopStart", null, title);
-        Wire("Store", System, "InAppStoreStart", null, title);
-        Wire("Option", System, "OptionStart", null, title);
-        var rank = Wire("Rank", System, "BrainPointRankPaenlStart", null, title);
-        rank.onClick.AddPersistentListener(System.GetComponent<BrainPointRankManager>(), "BrainPointPanelSetActive", true);
+        MenuButtons(title);
 
         var ui = System.GetComponent<UI_DataManager>();
         ui.userStar = new[] { Label("Star", title) };
@@ -63,6 +59,16 @@ public sealed partial class Scene
         for (int i = 1; i < 15; i++)
             if (change.TitleObj[i] == null) change.TitleObj[i] = Art("Deco" + i, title);
         change.TitleObj[14].AddComponent<Animator>();
+    }
+
+    /// <summary>The shop, store, options and ranking buttons that the title and the chapter screen both have.</summary>
+    void MenuButtons(GameObject screen)
+    {
+        Wire("Shop", System, "ColorShopStart", null, screen);
+        Wire("Store", System, "InAppStoreStart", null, screen);
+        Wire("Option", System, "OptionStart", null, screen);
+        var rank = Wire("Rank", System, "BrainPointRankPaenlStart", null, screen);
+        rank.onClick.AddPersistentListener(System.GetComponent<BrainPointRankManager>(), "BrainPointPanelSetActive", true);
     }
 
     /// <summary>A piece of title or chapter art: an image (or a text) the transitions fade.</summary>
@@ -139,11 +145,7 @@ public sealed partial class Scene
 
         var back = Wire("Back", change, "SceneChangeChapterToTitle", null, chapter);
         back.onClick.AddPersistentListener(System, "MainChapterEnd");
-        Wire("Shop", System, "ColorShopStart", null, chapter);
-        Wire("Store", System, "InAppStoreStart", null, chapter);
-        Wire("Option", System, "OptionStart", null, chapter);
-        var rank = Wire("Rank", System, "BrainPointRankPaenlStart", null, chapter);
-        rank.onClick.AddPersistentListener(System.GetComponent<BrainPointRankManager>(), "BrainPointPanelSetActive", true);
+        MenuButtons(chapter);
         var ui = System.GetComponent<UI_DataManager>();
         ui.userStar = new[] { ui.userStar[0], Label("Star", chapter) };
 

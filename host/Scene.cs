@@ -165,6 +165,26 @@ public sealed partial class Scene
         return boards;
     }
 
+    /// <summary>
+    /// The five boards of a play area, with the TileEffect on it that animates and shakes them; the
+    /// boards start hidden.
+    /// </summary>
+    GameObject[] PlayBoards(GameObject board, Action<GameObject, int, int> tile)
+    {
+        var effect = Add<TileEffect>(board);
+        var boards = Boards(board, "Size", tile);
+        effect.SixToEight = boards[0]; effect.SevenToNine = boards[1]; effect.EightToTen = boards[2]; effect.TenToTwelve = boards[3]; effect.TwelveToForteen = boards[4];
+        effect.camTransform = new Transform[5];
+        for (int i = 0; i < 5; i++) { effect.camTransform[i] = boards[i].transform; boards[i].SetActive(false); }
+        return boards;
+    }
+
+    /// <summary>The boards by size type, and the object a size outside 1 to 5 shows.</summary>
+    GameObject[] WithNone(GameObject[] boards, GameObject board)
+    {
+        return new[] { boards[0], boards[1], boards[2], boards[3], boards[4], Off(Obj("SizeNone", board)) };
+    }
+
     static void MainTile(GameObject go, int index, int type)
     {
         Add<Main_TileType>(go)._ColorChageType = (Main_TileType.colorChangeType)type;
