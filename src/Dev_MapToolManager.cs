@@ -218,10 +218,11 @@ public class Dev_MapToolManager : MonoBehaviour
 
 	/// <summary>
 	/// sizeType 1-5 shows only SizeTypeObjects[sizeType - 1] and passes the same number to
-	/// TileEffect; any other value hides every board and stores 0.
+	/// TileEffect and test play's tile list; any other value hides every board and stores 0.
 	/// </summary>
 	public void TileSizeSetting(int sizeType)
 	{
+        gamePlayMgr.TileSizeTypeList(sizeType);
         switch (sizeType)
         {
             case 1:
@@ -400,6 +401,7 @@ public class Dev_MapToolManager : MonoBehaviour
             // Tiles are copied into mapData.tileData when play starts so that stopping can put
             // them back.
             TileDataSave();
+            MapDataManager.Instance.HintListReset();
 
             playText.text = "STOP";
             MapPlayUiOff(false);

@@ -270,6 +270,7 @@ public class User_MapToolManager : MonoBehaviour {
             // The painted board is saved before play starts, and the copy is restored when play
             // ends. Changes made during play are thrown away.
             TileDataSave();
+            MapDataManager.Instance.HintListReset();
             MapPlayUiOff(false);
         }
         else

@@ -9,8 +9,8 @@ public class DevMapToolTests
     {
         using (var p = new Play(null, s => { s.Dev = true; s.Platform = RuntimePlatform.WindowsEditor; }))
         {
-            p.Do("click Title/DevTool", "wait 1", "click DevMapTool/Palette/Color1", "enter DevMapTool/Board/Size1/1", "click DevMapTool/Palette/Color2", "enter DevMapTool/Board/Size1/2");
-            p.Do("click DevMapTool/Play", "down DevMapTool/Board/Size1/1", "enter DevMapTool/Board/Size1/2", "up", "wait 3");
+            p.Do("click Title/DevTool", "wait 1", "click DevMapTool/Size", "click DevMapTool/Sizes/7x9", "click DevMapTool/Palette/Color1", "enter DevMapTool/Board/Size2/1", "click DevMapTool/Palette/Color2", "enter DevMapTool/Board/Size2/2");
+            p.Do("click DevMapTool/Play", "down DevMapTool/Board/Size2/1", "enter DevMapTool/Board/Size2/2", "up", "wait 3");
             p.Do("click SavePanel/InputField DevMap", "click SavePanel/Save", "wait 1");
             var file = Path.Combine(p.Data, "Maps", "DevMap.txt");
             Assert.True(File.Exists(file));
@@ -25,13 +25,13 @@ public class DevMapToolTests
             Assert.Equal(new ushort[] { 0 }, saved.mapData.startPointHint);
             Assert.Equal(new ushort[] { 1 }, saved.mapData.endPointHint);
 
-            p.Do("click DevMapTool/Play", "down DevMapTool/Board/Size1/1", "enter DevMapTool/Board/Size1/2", "up", "wait 3");
+            p.Do("click DevMapTool/Play", "down DevMapTool/Board/Size2/1", "enter DevMapTool/Board/Size2/2", "up", "wait 3");
             p.Do("click SavePanel/InputField DevMap", "click SavePanel/Save", "wait 1");
             Assert.True(p.Shown("DevMapTool/SavePanel"));
 
             p.Do("click SavePanel/Cancel", "click DevMapTool/Close", "wait 1", "click Title/Editor", "wait 1", "click UserMapEditor/Create", "wait 1", "click MapCreate/Dev/Load", "wait 1");
-            Assert.Equal(1, p.Obj("MapCreate/Tool/Board/Size1/1").GetComponent<User_TileType>().tileType);
-            Assert.Equal(2, p.Obj("MapCreate/Tool/Board/Size1/2").GetComponent<User_TileType>().tileType);
+            Assert.Equal(1, p.Obj("MapCreate/Tool/Board/Size2/1").GetComponent<User_TileType>().tileType);
+            Assert.Equal(2, p.Obj("MapCreate/Tool/Board/Size2/2").GetComponent<User_TileType>().tileType);
         }
     }
 }

@@ -10,15 +10,21 @@ public class MapToolTests
         for (int i = from; i <= to; i++) p.Do("enter Tool/Board/Size1/" + i);
     }
 
+    static void PaintAndClear(Play p)
+    {
+        p.Do("click UserMapEditor/Create", "wait 1");
+        Paint(p, 1, 1, 24);
+        Paint(p, 2, 25, 48);
+        p.Do("click MapCreate/Play", "down Tool/Board/Size1/1", "enter Tool/Board/Size1/48", "up", "wait 3");
+    }
+
     [Fact]
     public void APaintedMapIsTestedThenUploadedAndListed()
     {
         using (var p = new Play())
         {
-            p.Do("click Title/Editor", "wait 1", "click UserMapEditor/Create", "wait 1");
-            Paint(p, 1, 1, 24);
-            Paint(p, 2, 25, 48);
-            p.Do("click MapCreate/Play", "down Tool/Board/Size1/1", "enter Tool/Board/Size1/48", "up", "wait 3");
+            p.Do("click Title/Editor", "wait 1");
+            PaintAndClear(p);
             Assert.True(p.Shown("MapCreate/Upload_Panel"));
             Assert.Equal(new ushort[] { 0 }, MapDataManager.Instance.tempStartPointHint.ToArray());
             Assert.Equal(new ushort[] { 47 }, MapDataManager.Instance.tempEndPointHint.ToArray());
@@ -33,6 +39,11 @@ public class MapToolTests
             p.Do("click UploadCheck_Panel/OK", "wait 1", "click UserMapEditor/List", "wait 1");
             Assert.Equal("HALVES", p.Text("EditorMapPanel/List/Content/MapRow(Clone)/Name"));
             Assert.Equal("1", p.Text("UserMapEditor/MapCount"));
+
+            // A second map's hints are the moves of its own test play only.
+            p.Do("click EditorMapPanel/Back", "wait 1");
+            PaintAndClear(p);
+            Assert.Equal(new ushort[] { 0 }, MapDataManager.Instance.tempStartPointHint.ToArray());
         }
     }
 
