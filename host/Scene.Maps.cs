@@ -125,6 +125,15 @@ public sealed partial class Scene
         return row;
     }
 
+    /// <summary>A map list's end: the 20th row of a page dragged onto it loads the next page.</summary>
+    void ScrollEnd(GameObject panel)
+    {
+        var trigger = Obj("List/ScrollEnd", panel);
+        trigger.tag = "ScrollEnvnt";
+        Add<BoxCollider2D>(trigger).isTrigger = true;
+        trigger.transform.localPosition = new Vector3(0, -95 * 20, 0);
+    }
+
     void MapLists(GameObject editor)
     {
         var mapMgr = Object.FindObjectOfType<EditorMapManager>();
@@ -140,10 +149,7 @@ public sealed partial class Scene
         mapMgr.firstMapObject = Obj("First", mapMgr.mapList).GetComponent<RectTransform>();
         Aws.mapList = mapMgr.mapList;
         mapMgr.mapObject = MapRow("MapRow", "GetMapInfo");
-        var trigger = Obj("List/ScrollEnd", list);
-        trigger.tag = "ScrollEnvnt";
-        Add<BoxCollider2D>(trigger).isTrigger = true;
-        trigger.transform.localPosition = new Vector3(0, -95 * 20, 0);
+        ScrollEnd(list);
         Wire("Play", MapInfo, "MapLoadStart", 1, list);
         Wire("Back", System, "UserMapListEnd", null, list);
         var sorting = Obj("Sorting_Button", list);
@@ -174,6 +180,7 @@ public sealed partial class Scene
         mapMgr.myFirstMapObject = Obj("First", mapMgr.myMapList).GetComponent<RectTransform>();
         Aws.myMapList = mapMgr.myMapList;
         mapMgr.myMapObject = MapRow("MyMapRow", "GetMyMapInfo");
+        ScrollEnd(mine);
         Wire("Play", MapInfo, "MapLoadStart", 3, mine);
         Wire("Back", System, "MyMapListEnd", null, mine);
         var openMine = Wire("MyMaps", System, "MyMapListStart", null, editor);

@@ -63,7 +63,6 @@ public sealed partial class Scene
         play.mapInfo = mapInfo.mapInfo = aboutMap;
         mapInfo.mapName = Label("MapName", aboutMap);
         mapInfo.userID = Label("UserID", aboutMap);
-        mapInfo.clearLikeCount = Label("Likes", aboutMap);
         play.editorInfo = mapInfo.editerInfo = Off(Obj("EditorInfo", info));
         mapInfo.baseModeObject = Off(Obj("BaseMode", info));
         mapInfo.editerModeObject = Off(Obj("EditorMode", info));
@@ -132,7 +131,7 @@ public sealed partial class Scene
         var editorClear = Off(Obj("EditorMapClear", panel));
         clear.editorModeClearPanel = editorClear;
         var trophy = Wire("Trophy", mapInfo, "MapLikeCountUp", null, editorClear);
-        Label("Count", trophy.gameObject);
+        mapInfo.clearLikeCount = Label("Count", trophy.gameObject);
         clear.trophyButton = trophy.gameObject;
         clear.editorModeRewardType = Obj("RewardType", editorClear);
         Off(Wire("AdsReward", clear, "AdsRewardButton", null, clear.editorModeRewardType).gameObject);

@@ -978,8 +978,12 @@ public class ClearManager : MonoBehaviour {
     {
         AWS_Manager.Instance.CountUpdate("ClearCount", AWS_Manager.Instance.nowMapID,count);
         // The result is cast to sbyte, so counts outside -128 to 127 wrap.
-        MapDataManager.Instance.mapdataImfo.clearCount = (sbyte)(MapDataManager.Instance.mapdataImfo.clearCount - count);
-        MapDataManager.Instance.aws_ClearCount = (sbyte)MapDataManager.Instance.mapdataImfo.clearCount;
+        MapDataManager.Instance.aws_ClearCount = (sbyte)(MapDataManager.Instance.aws_ClearCount - count);
+        // A random map did not come from a list row, so only the game's own copy changes.
+        if (mapinfoMgr.mode != MapInfoManager.Mode.Random)
+        {
+            MapDataManager.Instance.mapdataImfo.clearCount = MapDataManager.Instance.aws_ClearCount;
+        }
     }
 
     public void ChapterClearRateSetting()

@@ -57,4 +57,27 @@ public class SharedMapTests
             Assert.NotEqual("", list.transform.GetChild(21).GetComponent<MapDataInfo>().mapId ?? "");
         }
     }
+
+    [Fact]
+    public void ARandomMapClearedInFewerMovesLowersItsClearCount()
+    {
+        var cloud = NewCloud();
+        using (var p = new Play(cloud))
+        {
+            // Colour 2 split by colour 3: tested in 3 moves, cleared in 2 by joining the 2s first.
+            p.Do("click Title/Editor", "wait 1", "click UserMapEditor/Create", "wait 1", "click MapCreate/Palette/Color1", "enter Tool/Board/Size1/1", "click MapCreate/Palette/Color2", "enter Tool/Board/Size1/2", "enter Tool/Board/Size1/4", "click MapCreate/Palette/Color3", "enter Tool/Board/Size1/3", "click MapCreate/Play");
+            foreach (var tile in new[] { 2, 3, 4 }) p.Do("down Tool/Board/Size1/1", "enter Tool/Board/Size1/" + tile, "up", "wait 1");
+            p.Do("wait 2", "click Upload_Panel/InputField split", "click Upload_Panel/Upload", "wait 2", "click UploadCheck_Panel/OK", "wait 1");
+        }
+        using (var p = new Play(cloud))
+        {
+            p.Do("click Title/Editor", "wait 1", "click UserMapEditor/List", "wait 1", "click EditorMapPanel/Back", "wait 1", "click UserMapEditor/Random", "wait 2");
+            Assert.Equal(3, MapDataManager.Instance.aws_ClearCount);
+            p.Do("down Size1/2", "enter Size1/3", "up", "wait 1", "down Size1/1", "enter Size1/2", "up", "wait 3");
+            Assert.Equal(2, MapDataManager.Instance.aws_ClearCount);
+            p.Do("click EditorMapClear/Exit", "wait 2", "click UserMapEditor/List", "wait 1", "click EditorMapPanel/List/Content/MapRow(Clone)", "wait 1");
+            Assert.Equal(2, MapDataManager.Instance.aws_ClearCount);
+        }
+        Directory.Delete(cloud, true);
+    }
 }
