@@ -92,6 +92,13 @@ public sealed partial class Scene
         StageTutorial(panel, play, mapInfo);
     }
 
+    /// <summary>A clear's reward button: the tap pays and turns the button off, until ClearManager puts it back for the next clear.</summary>
+    static Button PayOnce(Button reward)
+    {
+        reward.onClick.AddPersistentListener(reward, "set_interactable", false);
+        return reward;
+    }
+
     void ClearPanels(GameObject panel, GamePlay play, MapInfoManager mapInfo)
     {
         var clear = Add<ClearManager>("Clear", panel);
@@ -123,10 +130,9 @@ public sealed partial class Scene
         var exit = Wire("Exit", clear, "BaseModeClearPanelOff", null, chapterClear);
         exit.onClick.AddPersistentListener(mapInfo, "MapPlayEnd");
         clear.rewardType = Obj("RewardType", chapterClear);
-        Off(Wire("AdsReward", clear, "AdsRewardButton", null, clear.rewardType).gameObject);
-        Off(Wire("BonusReward", clear, "BounsRewardButton", null, clear.rewardType).gameObject);
-        clear.rewardButton = new[] { Obj("AdsReward", clear.rewardType), Obj("BonusReward", clear.rewardType) };
-        foreach (var b in clear.rewardButton) Wire("Button", null, null, null, b);
+        clear.rewardButton = new[] { Off(Obj("AdsReward", clear.rewardType)), Off(Obj("BonusReward", clear.rewardType)) };
+        PayOnce(Wire("Button", clear, "AdsRewardButton", null, clear.rewardButton[0]));
+        PayOnce(Wire("Button", clear, "BounsRewardButton", null, clear.rewardButton[1]));
 
         var editorClear = Off(Obj("EditorMapClear", panel));
         clear.editorModeClearPanel = editorClear;
@@ -134,7 +140,7 @@ public sealed partial class Scene
         mapInfo.clearLikeCount = Label("Count", trophy.gameObject);
         clear.trophyButton = trophy.gameObject;
         clear.editorModeRewardType = Obj("RewardType", editorClear);
-        Off(Wire("AdsReward", clear, "AdsRewardButton", null, clear.editorModeRewardType).gameObject);
+        Off(PayOnce(Wire("AdsReward", clear, "AdsRewardButton", null, clear.editorModeRewardType)).gameObject);
         Off(Wire("BonusReward", clear, "BounsRewardButton", null, clear.editorModeRewardType).gameObject);
         var editorExit = Wire("Exit", clear, "EditorModeClearPanelSetAcitve", false, editorClear);
         editorExit.onClick.AddPersistentListener(mapInfo, "MapPlayEnd");

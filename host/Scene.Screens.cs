@@ -127,14 +127,14 @@ public sealed partial class Scene
             chapterMgr.NormalStagePanel[n - 1] = stageButtons;
             chapterMgr.BlindStagePanel[n - 1] = Off(Obj("BlindStageButtons", panel));
             Wire("Open", info, "SetStagePanelSetting", null, panel);
-            info.lockObjcet = Obj("Lock", panel);
+            info.lockObjcet = Off(Obj("Lock", panel));
             Label("Price", Obj("Buyable", info.lockObjcet), info.price.ToString());
             Wire("Buyable/Buy", info, "ChapterBuy", null, info.lockObjcet);
             Obj("NotYet", info.lockObjcet);
             info.unLockObject = Obj("UnLock", panel);
             var cover = Obj("Cover", page);
             Add<Image>(cover);
-            Children(cover, "Closed", "Next");
+            Off(Children(cover, "Closed", "Next")[1]);
             Off(cover);
         }
 
@@ -328,7 +328,7 @@ public sealed partial class Scene
         Wire("Close", credit, "PanelActiveOff", null, System.creditPanel);
 
         Wire("Mail", options, "MailPostButton", null, panel);
-        Wire("MoreGames", Add<MoreGameButton>("MoreGames", panel), "MoreGameClick");
+        Wire("MoreGames", Add<MoreGameButton>("MoreGames", panel), "MoreGameClick", null, panel);
 
         // Cloud save and load: confirm, then the result (CloudSave / CloudLoad show it after loading).
         var result = Obj("CloudResult");

@@ -156,7 +156,7 @@ public sealed partial class Scene
         var inner = Obj("Card", card);
         Label("TitleText", inner);
         Label("ItemCount", inner);
-        Wire("OpenButton", collections, "CollectionReward", card, inner);
+        Off(Wire("OpenButton", collections, "CollectionReward", card, inner).gameObject);
         Obj("LockButton", inner);
         for (int j = 1; j <= 3; j++)
         {

@@ -32,6 +32,19 @@ public class RewardTests
     }
 
     [Fact]
+    public void AClearsBonusRewardPaysOnce()
+    {
+        // Seed 2 offers the bonus reward on stage 1's clear.
+        using (var p = new Play(null, s => s.Seed = 2))
+        {
+            p.Do("click Title/Start", "wait 2", "click Chapter1/Panel/Open", "wait 1", "click Stages/1", "wait 2", "down Size1/1", "enter Size1/48", "up", "wait 3");
+            int stars = UserData.GetUserStar();
+            p.Do("click ChapterMapClear/RewardType/BonusReward/Button", "wait 2", "click RewardPanel/OK", "wait 1", "click ChapterMapClear/RewardType/BonusReward/Button", "wait 2");
+            Assert.Equal(stars + 5, UserData.GetUserStar());
+        }
+    }
+
+    [Fact]
     public void TheGiftCountdownRunsOnGameTimeAndStopsOnPause()
     {
         using (var p = new Play())

@@ -67,8 +67,8 @@ namespace GooglePlayGames.BasicApi.Multiplayer
             lock (gate)
             {
                 room++;
-                waiting?.Stop();
                 if (posted != null && File.Exists(posted) && File.ReadAllText(posted) == ((IPEndPoint)waiting.LocalEndpoint).Port.ToString()) File.Delete(posted);
+                waiting?.Stop();
                 waiting = null;
                 posted = null;
                 peer?.Close();
