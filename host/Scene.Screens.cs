@@ -180,8 +180,8 @@ public sealed partial class Scene
             Children(button, "OneClear", "GlobalClear");
             Add<Image>("UnClear", button);
             Add<Image>("Clear", button);
-            // StageSetting gives type 0 to a cleared stage and 1 to an open one.
-            select.buttonSprite = new[] { new Sprite("StageCleared"), new Sprite("StageOpen"), new Sprite("StageAdOpen"), new Sprite("StageLocked") };
+            // StageSelect's types: 0 an open stage, 1 a cleared one, 2 one offered for an ad, 3 a locked one.
+            select.buttonSprite = new[] { new Sprite("StageOpen"), new Sprite("StageCleared"), new Sprite("StageAdOpen"), new Sprite("StageLocked") };
             select.buttonPushSprite = Sprites("StagePushed", 4);
         }
         var reward = Obj("AllClearReward", panel);

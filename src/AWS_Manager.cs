@@ -37,7 +37,7 @@ public class AWS_Manager : MonoBehaviour
         {
             if (_awsManager == null)
             {
-                _awsManager = new AWS_Manager();
+                _awsManager = FindObjectOfType<AWS_Manager>();
             }
 
             return _awsManager;
@@ -540,6 +540,12 @@ public class AWS_Manager : MonoBehaviour
 
         Client.QueryAsync(queryRequest, (queryResult) =>
         {
+            // A failed query brings no list: the loading panel closes and the list stays as it was.
+            if (queryResult.Exception != null)
+            {
+                GameObject.Find("LoadingPanel").SetActive(false);
+                return;
+            }
             if (queryType == "MyMap")
             {
                 GameObject.Find("EditorMapManager").GetComponent<EditorMapManager>().MyMapLoad(queryResult.Response.Items.Count, myMapList.transform.childCount - 1);
@@ -655,13 +661,13 @@ public class AWS_Manager : MonoBehaviour
     {
         
         FileStream fsSrc = null;
-        fsSrc = new FileStream(Application.persistentDataPath + "/" + MapDataManager.Instance.mapData.mapName + "-" + id + ".txt", FileMode.Create, FileAccess.Write);
+        fsSrc = new FileStream(Application.persistentDataPath + "/" + Path.GetFileName(MapDataManager.Instance.mapData.mapName + "-" + id + ".txt"), FileMode.Create, FileAccess.Write);
         StreamWriter writer = new StreamWriter(fsSrc);
         writer.WriteLine(mapData);
         writer.Close();
         fsSrc.Close();
 
-        fsSrc = new FileStream(Application.persistentDataPath + "/" + MapDataManager.Instance.mapData.mapName + "-" + id + ".txt", FileMode.Open, FileAccess.Read, FileShare.Read);
+        fsSrc = new FileStream(Application.persistentDataPath + "/" + Path.GetFileName(MapDataManager.Instance.mapData.mapName + "-" + id + ".txt"), FileMode.Open, FileAccess.Read, FileShare.Read);
 
         var request = new PostObjectRequest()
         {
@@ -690,7 +696,7 @@ public class AWS_Manager : MonoBehaviour
 
         Context.LoadAsync<MapInfo>("Type1", mapId, (AmazonDynamoDBResult<MapInfo> result) =>
         {
-            if (result.Exception == null)
+            if (result.Exception == null && result.Result != null)
             {
                 mapInfo = result.Result;
                 if (type == "PlayCount")
@@ -760,7 +766,7 @@ public class AWS_Manager : MonoBehaviour
 
         Context.LoadAsync<RankingInfo>(userId, (AmazonDynamoDBResult<RankingInfo> result) =>
         {
-            if (result.Result == null)
+            if (result.Exception == null && result.Result == null)
             {
                 Debug.Log("유저 테이블에 없음");
                 DB_RankingInfoSave(userId, true);
@@ -902,7 +908,8 @@ public class AWS_Manager : MonoBehaviour
         {
             if (result.Exception == null)
             {
-                mapCounting = result.Result;
+                // The counting row is made by the first upload when it is not there yet.
+                mapCounting = result.Result ?? new MapCounting { MapType = "Type1" };
 
                 mapCounting.Count += 1;
 
@@ -1063,6 +1070,12 @@ public class AWS_Manager : MonoBehaviour
 
         Client.QueryAsync(queryRequest, (queryResult) =>
         {
+            // No map on either side of the GUID (or a failed query): the search ends there.
+            if (queryResult.Exception != null || (reRandom && queryResult.Response.Items.Count < 1))
+            {
+                GameObject.Find("RandomMapInfo").GetComponent<RandomMapInfo>().loadingobject.SetActive(false);
+                return;
+            }
             if (queryResult.Response.Items.Count < 1)
             {
                 GetRandomMap(tempGUID, true);
@@ -1122,13 +1135,13 @@ public class AWS_Manager : MonoBehaviour
     {
 
         FileStream fsSrc = null;
-        fsSrc = new FileStream(Application.persistentDataPath + "/" + mapName + "-" + id + ".txt", FileMode.Create, FileAccess.Write);
+        fsSrc = new FileStream(Application.persistentDataPath + "/" + Path.GetFileName(mapName + "-" + id + ".txt"), FileMode.Create, FileAccess.Write);
         StreamWriter writer = new StreamWriter(fsSrc);
         writer.WriteLine(mapData);
         writer.Close();
         fsSrc.Close();
 
-        fsSrc = new FileStream(Application.persistentDataPath + "/" + mapName + "-" + id + ".txt", FileMode.Open, FileAccess.Read, FileShare.Read);
+        fsSrc = new FileStream(Application.persistentDataPath + "/" + Path.GetFileName(mapName + "-" + id + ".txt"), FileMode.Open, FileAccess.Read, FileShare.Read);
 
         var request = new PostObjectRequest()
         {
@@ -1252,7 +1265,7 @@ public class AWS_Manager : MonoBehaviour
 
             Debug.Log("플레이 수 : " + Play);
             Debug.Log("클리어 수 : " + Clear);
-            Timer.SetGlobalTime((float)Time / (float)Clear);
+            Timer.SetGlobalTime(Clear == 0 ? 0 : (float)Time / (float)Clear);
 
             Rate = (Clear / Play) * 100;
 

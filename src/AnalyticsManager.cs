@@ -16,7 +16,7 @@ public class AnalyticsManager : MonoBehaviour {
 		{
 			if (analyticsMgr == null) 
 			{
-				analyticsMgr = new AnalyticsManager();
+				analyticsMgr = FindObjectOfType<AnalyticsManager>();
 			}
 			return analyticsMgr;
 		}

@@ -167,8 +167,9 @@ public class BestEditorManager : MonoBehaviour {
 
     private void TileDataApply() {
         // sizeType runs 1 to 5 while tileTypes is indexed from 0, so size 3 uses tileTypes[2]. Any
-        // other sizeType hides every grid in TileSetting, yet this line still indexes with it.
+        // other sizeType hides every grid in TileSetting and paints none here.
         int tileSize = MapDataManager.Instance.mapData.sizeType - 1;
+        if (tileSize < 0 || tileSize >= tileTypes.Length) return;
 
         // Loops over the grid's children, not tileData, so tileData needs at least as many entries
         // as the active grid has cells.

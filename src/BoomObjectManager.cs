@@ -20,6 +20,8 @@ public class BoomObjectManager : MonoBehaviour
         col3 = new Color(1f, 1f, 1f);
 
         StartBoomObject();
+        // The first burst is Start's; Update makes the next one once IsStartBoom is cleared.
+        IsStartBoom = true;
     }
     void Update()
     {

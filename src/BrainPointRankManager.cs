@@ -52,7 +52,8 @@ public class BrainPointRankManager : MonoBehaviour
 
 	public void RankUpEvent(int beforeBrainPoint)
 	{
-		if(UserData.GetBrainPoint() >= brainPointList[SetRankLevel(beforeBrainPoint) + 1])
+		// From the top level there is no next level to reach.
+		if(SetRankLevel(beforeBrainPoint) + 1 < brainPointMaxLevel && UserData.GetBrainPoint() >= brainPointList[SetRankLevel(beforeBrainPoint) + 1])
 		{
 			if (SetRankLevel (UserData.GetBrainPoint ()) == 2) {
 				Debug.Log ("거북이 달성");
@@ -178,6 +179,12 @@ public class BrainPointRankManager : MonoBehaviour
 
 	public void SetBrainPointEXP(int level, int point)
 	{
+		// The top level has no next level: its bar shows the last step full.
+		if (level >= brainPointMaxLevel)
+		{
+			level = brainPointMaxLevel - 1;
+			point = brainPointList[level];
+		}
 		for(int i=0; i<brainPointSliders.Length; ++i)
 		{
 			brainPointSliders[i].minValue = brainPointList[level - 1];
@@ -327,6 +334,7 @@ public class BrainPointRankManager : MonoBehaviour
 			top200listPostCallBack (www.text);
 		} else {
 			Debug.Log ("WWW Error : " + www.error);
+			top200listPostCallBack -= new Top200ListPostCallBackDelegate (GetTOP200info);
 			lodingObject.SetActive (false);
 		}    
 	}
@@ -418,6 +426,8 @@ public class BrainPointRankManager : MonoBehaviour
 	IEnumerator GetUserInfoRequest(WWW www, RectTransform rankObject)
 	{
 		yield return www;
+		// A failed request has no user, and a row cleared meanwhile has nothing to fill.
+		if (www.error != null || rankObject == null) yield break;
 		JSONObject tempJson = new JSONObject(www.text);
 		Dictionary<string,string> tempJson2= tempJson.ToDictionary ();
 		JSONObject tempJson3 = new JSONObject (tempJson2["value"].Replace("\\", string.Empty));
@@ -550,6 +560,10 @@ public class BrainPointRankManager : MonoBehaviour
         {
 			listPostCallBack(www.text);
         }
+        else
+        {
+            listPostCallBack -= new ListPostCallBackDelegate(TestRankList);
+        }
     }
 
 	public FaceBookManager FBMgr; 
@@ -651,7 +665,8 @@ public class BrainPointRankManager : MonoBehaviour
 		yield return www;
 
 		// check for errors
-		if (www.error == null)
+		// Both handlers answer the first response, so a second one may find none left.
+		if (www.error == null && RACKtPostCallBack != null)
 		{
 			RACKtPostCallBack (www.text);
 		}
@@ -732,8 +747,8 @@ public class BrainPointRankManager : MonoBehaviour
 			JSONObject tempJson = new JSONObject(www.text);
 
 			if (int.Parse (tempJson ["score"].ToString ()) >0){
-				FB_friendsList.Add (int.Parse(tempJson ["rank"].ToString ()), id);
-				FB_friendsScoreList.Add (id, tempJson ["score"].ToString ());
+				FB_friendsList [int.Parse(tempJson ["rank"].ToString ())] = id;
+				FB_friendsScoreList [id] = tempJson ["score"].ToString ();
 			}
 		} else {
 			Debug.Log ("WWW Error : " + www.error);
@@ -938,8 +953,9 @@ public class BrainPointRankManager : MonoBehaviour
             Debug.Log (top100List [i]);
         }
         for (int i = 0; i < listCount+1; i++) {
+            // Each pooled row leaves rankLists when it is placed, so the next one is always first.
             if (i == 0 || i%2 != 0) {
-                RectTransform bestRankList = rankLists.transform.GetChild (i).GetComponent<RectTransform> ();
+                RectTransform bestRankList = rankLists.transform.GetChild (0).GetComponent<RectTransform> ();
                 if (i == 0) {
 					if (UserData.GetBrainPoint () <= 0) {
 						bestRankList.FindChild ("rank").GetComponent<Text> ().text = "-";
@@ -972,7 +988,7 @@ public class BrainPointRankManager : MonoBehaviour
                 }
 
             } else {
-                RectTransform bestRankList = rankLists.transform.GetChild (i).GetComponent<RectTransform> ();
+                RectTransform bestRankList = rankLists.transform.GetChild (0).GetComponent<RectTransform> ();
                 bestRankList.parent = rankObjectList;
                 bestRankList.localScale = new Vector3 (1, 1, 1);
                 bestRankList.localPosition = new Vector2 (bestRankList.localPosition.x, bestRankList.localPosition.y - (i * 75));

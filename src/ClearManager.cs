@@ -404,7 +404,7 @@ public class ClearManager : MonoBehaviour {
         {
             rewardType.transform.GetChild(0).gameObject.SetActive(true);
         }
-        else if (randcount > percentType[0] && randcount < percentType[0] + percentType[1])
+        else if (randcount >= percentType[0] && randcount < percentType[0] + percentType[1])
         {
             rewardType.transform.GetChild(1).gameObject.SetActive(true);
         }

@@ -44,11 +44,10 @@ public class ColorPackageScrollManager : MonoBehaviour
     {
         get
         {
-            // Only reached if called before Awake; the object it creates is not attached to the
-            // scene.
+            // Only reached if called before Awake; the scene's instance is looked up.
             if (scrollMgr == null)
             {
-                scrollMgr = new ColorPackageScrollManager();
+                scrollMgr = FindObjectOfType<ColorPackageScrollManager>();
             }
             return scrollMgr;
         }

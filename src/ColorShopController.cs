@@ -200,9 +200,8 @@ public class ColorShopController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Because of the else-if chain, only the first set flag turns its badge on, checked in the
-    /// order Color, SpecialColor, Shap, Collections. The shop-wide badges are still computed from
-    /// all four flags.
+    /// Each set flag turns its badge on, checked in the order Color, SpecialColor, Shap,
+    /// Collections. The shop-wide badges are computed from all four flags.
     /// </summary>
     public void ColorShopNoticeLoad()
     {
@@ -210,15 +209,15 @@ public class ColorShopController : MonoBehaviour {
         {
             ColorShopTypeNoticeStart("Color");
         }
-        else if (UserData.Instance.saveData.isSpecialColorNotice == true)
+        if (UserData.Instance.saveData.isSpecialColorNotice == true)
         {
             ColorShopTypeNoticeStart("SpecialColor");
         }
-        else if (UserData.Instance.saveData.isShapNotice == true)
+        if (UserData.Instance.saveData.isShapNotice == true)
         {
             ColorShopTypeNoticeStart("Shap");
         }
-        else if (UserData.Instance.saveData.isCollectionNotice == true)
+        if (UserData.Instance.saveData.isCollectionNotice == true)
         {
             ColorShopTypeNoticeStart("Collections");
         }

@@ -147,9 +147,7 @@ public class ColorShopItemManager : MonoBehaviour {
     /// </summary>
     public void ColorDataLoad(int _packageNum, int _packageCount, Image colorObject1, Image colorObject2, Image colorObject3, Image colorObject4, Image colorObject5, string colorName = null) {
         if(_packageNum == 4) {
-            for (int e = 0; e < colorItemMaxCount; e++) {
-                // Only the first colorItemMaxCount rows of ColorData are searched, so packs listed
-                // after that never match.
+            for (int e = 0; e < csv_ColorData.Count; e++) {
                 if (colorName == csv_ColorData[e]["Name"].ToString()) {
                     // CSV stores 0 to 255 channels; dividing by 255 gives Unity's 0 to 1 range
                     // with full alpha.
@@ -163,7 +161,7 @@ public class ColorShopItemManager : MonoBehaviour {
             }
         }
         else {
-            for (int i = 0; i < colorItemMaxCount; i++) {
+            for (int i = 0; i < csv_ColorData.Count; i++) {
                 if (csv_ColorPackagedata[_packageCount][colorCategoryName[_packageNum]].ToString() == csv_ColorData[i]["Name"].ToString()) {
                     colorObject1.color = new Vector4(System.Convert.ToSingle(csv_ColorData[i]["RGB_01R"].ToString()) / 255f, System.Convert.ToSingle(csv_ColorData[i]["RGB_01G"].ToString()) / 255f, System.Convert.ToSingle(csv_ColorData[i]["RGB_01B"].ToString()) / 255f, 1);
                     colorObject2.color = new Vector4(System.Convert.ToSingle(csv_ColorData[i]["RGB_02R"].ToString()) / 255f, System.Convert.ToSingle(csv_ColorData[i]["RGB_02G"].ToString()) / 255f, System.Convert.ToSingle(csv_ColorData[i]["RGB_02B"].ToString()) / 255f, 1);
@@ -231,29 +229,30 @@ public class ColorShopItemManager : MonoBehaviour {
 
     }
     /// <summary>
-    /// Toggles only the first buy button and the select toggle; other children of BuyButton keep
-    /// their state.
+    /// Toggles every buy button (star, Facebook, Twitter) and the select toggle.
     /// </summary>
     void ITemFix(int count,bool isActive) {
         if(isActive) {
-            itemPanel.transform.GetChild(count).FindChild("BuyButton").GetChild(0).GetComponent<Button>().interactable = true;
+            for (int b = 0; b < itemPanel.transform.GetChild(count).FindChild("BuyButton").childCount; b++)
+                itemPanel.transform.GetChild(count).FindChild("BuyButton").GetChild(b).GetComponent<Button>().interactable = true;
             itemPanel.transform.GetChild(count).FindChild("OnOff").GetComponent<Button>().interactable = true;
         }
         else {
-            itemPanel.transform.GetChild(count).FindChild("BuyButton").GetChild(0).GetComponent<Button>().interactable = false;
+            for (int b = 0; b < itemPanel.transform.GetChild(count).FindChild("BuyButton").childCount; b++)
+                itemPanel.transform.GetChild(count).FindChild("BuyButton").GetChild(b).GetComponent<Button>().interactable = false;
             itemPanel.transform.GetChild(count).FindChild("OnOff").GetComponent<Button>().interactable = false;
         }
     }
     /// <summary>
     /// The owned tab shows one card per saved purchase, in purchase order, and each is looked up by
-    /// name.
+    /// name; there are colorItemMaxCount cards, so purchases past that are not shown.
     /// </summary>
     void MyColorPackageSetting(int categoryCount) {
 
         itemPanel.sizeDelta = new Vector2((UserData.Instance.saveData.userColorPackageBuyList.Count * 350) + 290, 360);
         itemPanel.localPosition = new Vector2((UserData.Instance.saveData.userColorPackageBuyList.Count * 175) - 175, 0);
 
-        for (int i = 0; i < UserData.Instance.saveData.userColorPackageBuyList.Count; i++) {
+        for (int i = 0; i < UserData.Instance.saveData.userColorPackageBuyList.Count && i < colorItemMaxCount; i++) {
             Image colorObject1 = itemPanel.transform.GetChild(i + 1).GetChild(2).GetComponent<Image>();
             Image colorObject2 = itemPanel.transform.GetChild(i + 1).GetChild(3).GetComponent<Image>();
             Image colorObject3 = itemPanel.transform.GetChild(i + 1).GetChild(4).GetComponent<Image>();
@@ -276,7 +275,7 @@ public class ColorShopItemManager : MonoBehaviour {
     /// </summary>
     public void MyColorTargetItemPos() {
         int count = 0;
-        for (int i = 0; i < UserData.Instance.saveData.userColorPackageBuyList.Count; i++) {
+        for (int i = 0; i < UserData.Instance.saveData.userColorPackageBuyList.Count && i < colorItemMaxCount; i++) {
             count++;
             if (UserData.Instance.saveData.userColorPackageBuyList[i] == UserData.GetColorSelected()) {
                 itemPanel.localPosition = new Vector2(itemPanel.localPosition.x + 350 + (count * -350), 0);

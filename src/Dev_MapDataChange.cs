@@ -13,6 +13,10 @@ public class Dev_MapDataChange : MonoBehaviour {
 		MapDataManager.dev_MapLoadEnd += new MapDataManager.Dev_MapLoadEnd (MapLoadEnd);
 	}
 
+	void OnDestroy () {
+		MapDataManager.dev_MapLoadEnd -= new MapDataManager.Dev_MapLoadEnd (MapLoadEnd);
+	}
+
 
 	
 	public void MapLoadButton () {

@@ -379,16 +379,16 @@ public class Dev_MapToolManager : MonoBehaviour
 
     /// <summary>
     /// A level can only be played if some tile already has the target colour and at least two
-    /// colours 1-5 are in use; otherwise the button does nothing.
+    /// colours 1-5 are in use; otherwise the button does nothing. Stopping is always possible.
     /// </summary>
     public void MapPlayStart()
     {
-        if (!ClearTargetColorCheck())
+        if (!ClearTargetColorCheck() && isMapPlayButton)
         {
             return;
         }
 
-        if (!TileTypePluralityCheck())
+        if (!TileTypePluralityCheck() && isMapPlayButton)
         {
             return;
         }

@@ -66,9 +66,7 @@ public class EditorSceneChange : MonoBehaviour {
             StartCoroutine(CloseEditor());
             StartCoroutine(StartTitle());
 
-            // The Animator is re-enabled as soon as the close starts, while StartTitle is still
-            // tweening this object.
-            TitleObj[0].GetComponent<Animator>().enabled = true;
+            // TitleObj[0]'s Animator is re-enabled by StartTitle once its tweens are done.
             // TitleObj[14] is hidden, and its Animator is re-enabled so it is ready to run the
             // next time the object is shown.
             TitleObj[14].SetActive(false);
@@ -392,6 +390,11 @@ public class EditorSceneChange : MonoBehaviour {
         // This runs right after the final tweens are queued, so EditorToTitle can fire again while
         // the title is still animating in.
         IsClose = false;
+
+        // TitleObj[0]'s 0.8 s return tween ends 0.46 s later; then its Animator runs again, unless
+        // the title is already leaving.
+        yield return new WaitForSeconds(0.5f);
+        if (!IsActive) TitleObj[0].GetComponent<Animator>().enabled = true;
     }
 
     /// <summary>

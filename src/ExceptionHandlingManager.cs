@@ -11,14 +11,14 @@ public class ExceptionHandlingManager : MonoBehaviour {
 	private static ExceptionHandlingManager exceptionMgr = null;
 
 	/// <summary>
-	/// Awake overwrites this with the scene instance; if read before any Awake, a component is
-	/// created with new and holds none of the inspector references.
+	/// Awake overwrites this with the scene instance; if read before any Awake, the scene's
+	/// instance is looked up.
 	/// </summary>
 	public static ExceptionHandlingManager Instance {
 		get {
 			if(exceptionMgr == null)
 			{
-				exceptionMgr = new ExceptionHandlingManager();
+				exceptionMgr = FindObjectOfType<ExceptionHandlingManager>();
 			}
 			return exceptionMgr;
 		}

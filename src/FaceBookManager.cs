@@ -279,6 +279,7 @@ public class FaceBookManager : MonoBehaviour
             Debug.Log("S3다운로드 에러");
             Debug.Log(www.error);
         }
+        www.Dispose();
 
 
     }

@@ -36,8 +36,8 @@ public class FreeStarADS_TimeManager : MonoBehaviour {
             //가장 처음임.
             nowTimeS--;
 
-            // Seconds wrap to 59 and one minute is taken off; when minutes are already 0, minutes
-            // are reloaded from an hour.
+            // Seconds wrap to 59 below 0 and one minute is taken off; when minutes are already 0,
+            // minutes are reloaded from an hour.
             if (nowTimeS < 1)
             {
 
@@ -57,7 +57,7 @@ public class FreeStarADS_TimeManager : MonoBehaviour {
                         nowTimeH--;
                     }
                 }
-                else
+                else if (nowTimeS < 0)
                 {
                     nowTimeS = 59;
                     nowTimeM--;
@@ -103,6 +103,8 @@ public class FreeStarADS_TimeManager : MonoBehaviour {
         nowTimeM = 39;
         nowTimeS = 59;
 
+        // A countdown already running is stopped first, so one routine drives the iterator.
+        GetComponent<FreeStarADS_TimeManager>().StopCoroutine(timeStart);
         GetComponent<FreeStarADS_TimeManager>().StartCoroutine(timeStart); 
         
         Debug.Log("광고보고 별 보상");

@@ -22,7 +22,7 @@ public class FriendListParsing {
                 for (int i = 0; i < jsonArray.Count; i++)
                 {
                     Dictionary<string, object> value = (Dictionary<string, object>)jsonArray[i];
-                    returnDict[(string)value["id"]] = (string)value["id"];
+                    returnDict[(string)value["id"]] = (string)value["name"];
                 }
             }
         }

@@ -33,7 +33,7 @@ public class MainState : MonoBehaviour {
 	
 	public static MainState Instance {
 		get {
-			if( mainstate == null ) { mainstate = new MainState(); }
+			if( mainstate == null ) { mainstate = FindObjectOfType<MainState>(); }
 			return mainstate;
 		}
 	}

@@ -108,12 +108,13 @@ public class MapDataInfo : MonoBehaviour {
         MapDataManager.Instance.mapUserID = userId;
         MapDataManager.Instance.mapPlatform = platform;
         MapDataManager.Instance.aws_ClearCount = clearCount;
-        if (File.Exists (Application.persistentDataPath + "/" + mapName + "-" + mapId + ".txt")) {
+        // The map's name is its maker's, so only its last part names the file, kept in this folder.
+        string mapFilePath = Application.persistentDataPath + "/" + Path.GetFileName (mapName + "-" + mapId + ".txt");
+        if (File.Exists (mapFilePath)) {
             Debug.Log ("맵이 저장소에 있음");
-            StreamReader sr = new StreamReader (Application.persistentDataPath + "/" + mapName + "-" + mapId + ".txt");
-            MapDataManager.Instance.GetUserEditorMap (sr.ReadLine ());
+            using (StreamReader sr = new StreamReader (mapFilePath))
+                MapDataManager.Instance.GetUserEditorMap (sr.ReadLine ());
             MapDataLoad (type);
-            sr.Close ();
         } else {
             Debug.Log ("맵을 S3에서 다운로드");
             string S3mapName = mapName;
@@ -121,18 +122,18 @@ public class MapDataInfo : MonoBehaviour {
             yield return www;
             if (www.error == null) {
                 StreamWriter fs = null;
-                fs = File.CreateText (Application.persistentDataPath + "/" + mapName + "-" + mapId + ".txt");
+                fs = File.CreateText (mapFilePath);
                 fs.WriteLine (www.text);
                 SetMapData (www.text);
                 fs.Close ();
 
-                StreamReader sr = new StreamReader (Application.persistentDataPath + "/" + mapName + "-" + mapId + ".txt");
-                MapDataManager.Instance.GetUserEditorMap (sr.ReadLine ());
+                using (StreamReader sr = new StreamReader (mapFilePath))
+                    MapDataManager.Instance.GetUserEditorMap (sr.ReadLine ());
                 MapDataLoad (type);
-                sr.Close ();
                 www.Dispose ();
             } else {
                     Debug.Log ("S3 다운로드 에러");
+                    www.Dispose ();
             }
         }
     }

@@ -1050,7 +1050,7 @@ public class MapInfoManager : MonoBehaviour
         clearLikeCount.text = MapDataManager.Instance.likeCount.ToString();
         AWS_Manager.Instance.CountUpdate("LikeCount", AWS_Manager.Instance.nowMapID, 0);
         UserData.SetMapLikeList(AWS_Manager.Instance.nowMapID);
-        AWS_Manager.Instance.RankScoreUpdate(MapDataManager.Instance.mapPlatform, MapDataManager.Instance.mapUserID.Substring(0, 16));
+        AWS_Manager.Instance.RankScoreUpdate(MapDataManager.Instance.mapPlatform, MapDataManager.Instance.mapUserID.Substring(0, Math.Min(16, MapDataManager.Instance.mapUserID.Length)));
     }
     public void ReportCountUp()
     {

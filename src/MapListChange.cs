@@ -25,6 +25,9 @@ public class MapListChange : MonoBehaviour {
     /// </summary>
     public void EditorMapToEditor()
     {
+        // An entrance still under way stops first, so it cannot move what is reset below.
+        StopAllCoroutines();
+        for (int i = 0; i < EditorMapObj.Length; i++) LeanTween.cancel(EditorMapObj[i]);
         CloseEditorMap();
         EditorMapPanel.SetActive(false);
         EditorPanel.SetActive(true);

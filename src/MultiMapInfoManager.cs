@@ -42,11 +42,18 @@ public class MultiMapInfoManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Subscribed here and never removed, so the handlers stay registered for this object's
-        // lifetime.
+        // Subscribed here and removed in OnDestroy, so the handlers stay registered for this
+        // object's lifetime.
         MapDataManager.multiMapLoadEnd += MapLoadEnd;
 
         MapDataManager.e_multiMapLoadEnd += e_MapLoadEnd;
+    }
+
+    void OnDestroy()
+    {
+        MapDataManager.multiMapLoadEnd -= MapLoadEnd;
+
+        MapDataManager.e_multiMapLoadEnd -= e_MapLoadEnd;
     }
 
     /// <summary>

@@ -95,7 +95,7 @@ public class NationManager : MonoBehaviour
                 LanguageManager.Instance.LanguageButton("English");
                 break;
             case SystemLanguage.Basque:
-                UserData.SetUserNation("DK");
+                UserData.SetUserNation("ES");
                 LanguageManager.Instance.LanguageButton("English");
                 break;
             case SystemLanguage.Belarusian:

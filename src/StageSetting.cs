@@ -56,11 +56,11 @@ public class StageSetting : MonoBehaviour {
                 // takes chapter and stage+1. The two indexings differ and must stay that way.
                 if (UserData.GetColorStageClear(chapter - 1, i))
                 {
-                    this.transform.GetChild(i).GetComponent<StageSelect>().StageButtonTypeSetting(0);
+                    this.transform.GetChild(i).GetComponent<StageSelect>().StageButtonTypeSetting(1);
                 }
                 else
                 {
-                    this.transform.GetChild(i).GetComponent<StageSelect>().StageButtonTypeSetting(1);
+                    this.transform.GetChild(i).GetComponent<StageSelect>().StageButtonTypeSetting(0);
                 }
                 // count is the number of unlocked stages seen so far. The first locked stage whose
                 // index equals count becomes the playable next stage (type 2). With stages 1-3

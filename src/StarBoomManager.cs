@@ -14,6 +14,7 @@ public class StarBoomManager : MonoBehaviour {
     void Start()
     {
         StartBoomObject();
+        IsStartBoom = true;
     }
     void Update()
     {

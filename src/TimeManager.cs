@@ -74,7 +74,7 @@ public class TimeManager : MonoBehaviour
                         nowTimeH--;
                     }
                 }
-                else
+                else if (nowTimeS < 0)
                 {
                     // When seconds run out with minutes left, the timer borrows one minute, for
                     // example 5:00 becomes 4:59.
@@ -298,9 +298,9 @@ public class TimeManager : MonoBehaviour
 
     public IEnumerator DayBilndStart()
     {
-        // The loop starts at 1 and uses child i-1, so blinds cover the days before today; the last
-        // child is never touched here.
-        for (int i = 1; i < dayRewardBilnds.transform.childCount; i++)
+        // The loop starts at 1 and uses child i-1, so blinds cover the days before today and the
+        // later ones, the last child too, are cleared.
+        for (int i = 1; i <= dayRewardBilnds.transform.childCount; i++)
         {
             if (i < UserData.GetUserDayRewardCount())
             {

@@ -79,14 +79,14 @@ public class Timer : MonoBehaviour {
 
 	/// <summary>
 	/// Resuming waits one second before ticking, so the first increment is not immediate. Stopping
-	/// uses the same enumerator, so a later start continues the count.
+	/// also ends a resume still waiting, and a later start continues the same enumerator's count.
 	/// </summary>
 	IEnumerator TimeOnOff(bool isOn){
 		if(isOn){
 			yield return new WaitForSeconds(1f);
 			GetComponent<Timer>().StartCoroutine(timeStart);
 		} else {
-			GetComponent<Timer>().StopCoroutine(timeStart);
+			GetComponent<Timer>().StopAllCoroutines();
 		}
 
 	}
@@ -125,10 +125,10 @@ public class Timer : MonoBehaviour {
 			else if(m > 9 && s < 10) topTimeText.text = "00:"+m.ToString()+":0"+s.ToString();
 			else if(m < 10 && s < 10) topTimeText.text = "00:0"+m.ToString()+":0"+s.ToString();
 		} else {
-			if(m > 9 && s > 9) topTimeText.text = "00:"+GetMyTopTimeM(UserData.Instance.nowChater, UserData.Instance.nowStage).ToString()+":"+GetMyTopTimeS(UserData.Instance.nowChater, UserData.Instance.nowStage).ToString();
-			else if(m < 10 && s > 9) topTimeText.text = "00:0"+GetMyTopTimeM(UserData.Instance.nowChater, UserData.Instance.nowStage).ToString()+":"+GetMyTopTimeS(UserData.Instance.nowChater, UserData.Instance.nowStage).ToString();
-			else if(m > 9 && s < 10) topTimeText.text = "00:"+GetMyTopTimeM(UserData.Instance.nowChater, UserData.Instance.nowStage).ToString()+":0"+GetMyTopTimeS(UserData.Instance.nowChater, UserData.Instance.nowStage).ToString();
-			else if(m < 10 && s < 10) topTimeText.text = "00:0"+GetMyTopTimeM(UserData.Instance.nowChater, UserData.Instance.nowStage).ToString()+":0"+GetMyTopTimeS(UserData.Instance.nowChater, UserData.Instance.nowStage).ToString();
+			if(GetMyTopTimeM(UserData.Instance.nowChater, UserData.Instance.nowStage) > 9 && GetMyTopTimeS(UserData.Instance.nowChater, UserData.Instance.nowStage) > 9) topTimeText.text = "00:"+GetMyTopTimeM(UserData.Instance.nowChater, UserData.Instance.nowStage).ToString()+":"+GetMyTopTimeS(UserData.Instance.nowChater, UserData.Instance.nowStage).ToString();
+			else if(GetMyTopTimeM(UserData.Instance.nowChater, UserData.Instance.nowStage) < 10 && GetMyTopTimeS(UserData.Instance.nowChater, UserData.Instance.nowStage) > 9) topTimeText.text = "00:0"+GetMyTopTimeM(UserData.Instance.nowChater, UserData.Instance.nowStage).ToString()+":"+GetMyTopTimeS(UserData.Instance.nowChater, UserData.Instance.nowStage).ToString();
+			else if(GetMyTopTimeM(UserData.Instance.nowChater, UserData.Instance.nowStage) > 9 && GetMyTopTimeS(UserData.Instance.nowChater, UserData.Instance.nowStage) < 10) topTimeText.text = "00:"+GetMyTopTimeM(UserData.Instance.nowChater, UserData.Instance.nowStage).ToString()+":0"+GetMyTopTimeS(UserData.Instance.nowChater, UserData.Instance.nowStage).ToString();
+			else if(GetMyTopTimeM(UserData.Instance.nowChater, UserData.Instance.nowStage) < 10 && GetMyTopTimeS(UserData.Instance.nowChater, UserData.Instance.nowStage) < 10) topTimeText.text = "00:0"+GetMyTopTimeM(UserData.Instance.nowChater, UserData.Instance.nowStage).ToString()+":0"+GetMyTopTimeS(UserData.Instance.nowChater, UserData.Instance.nowStage).ToString();
 		}
 	}
 

@@ -71,9 +71,7 @@ public class TitleSceneChange : MonoBehaviour
             StartCoroutine(CloseChapter());
             StartCoroutine(StartTitle());
 
-            // Animators are turned back on at once, while the tweens in StartTitle are still 1
-            // second away from starting.
-            TitleObj[0].GetComponent<Animator>().enabled = true;
+            // TitleObj[0]'s Animator comes back at the end of StartTitle, once its tweens are done.
             TitleObj[14].SetActive(false);
             TitleObj[14].GetComponent<Animator>().enabled = true;
         }
@@ -359,6 +357,11 @@ public class TitleSceneChange : MonoBehaviour
         // IsClose is released while the return tweens are still running, as soon as the last one
         // has been started.
         IsClose = false; //중복 방지 효과
+
+        // TitleObj[0]'s 0.8 s return tween ends 0.46 s later; then its Animator runs again, unless
+        // the title is already leaving.
+        yield return new WaitForSeconds(0.5f);
+        if (!IsActive) TitleObj[0].GetComponent<Animator>().enabled = true;
     }
 
 

@@ -52,6 +52,12 @@ public class TutorialManager : MonoBehaviour {
 		Tutotial_TileType.TileSelectEvent += new Tutotial_TileType.Tu_TileChangeSelectEvent(TileSelectEvent);
 	}
 
+	void OnDestroy () {
+		Tutotial_TileType.TileDownEvent -= new Tutotial_TileType.Tu_TileTouchDownEvent(TileDownEvent);
+		Tutotial_TileType.TileUpEvent -= new Tutotial_TileType.Tu_TileTouchUpEvent(TileUpEvent);
+		Tutotial_TileType.TileSelectEvent -= new Tutotial_TileType.Tu_TileChangeSelectEvent(TileSelectEvent);
+	}
+
 	public void ValueReset(){
 		Debug.Log("이벤트 리셋");
 		downTileNum = 0;
@@ -87,7 +93,7 @@ public class TutorialManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Turning off pauses the loop tween and puts the finger back at its start, so the next show
+	/// Turning off cancels the loop tween and puts the finger back at its start, so the next show
 	/// begins from the same spot.
 	/// </summary>
 	IEnumerator FingerAnimation(bool isOn){
@@ -97,7 +103,7 @@ public class TutorialManager : MonoBehaviour {
 
 		} else {
 			finger.gameObject.SetActive(false);
-			LeanTween.pause(finger.gameObject);
+			LeanTween.cancel(finger.gameObject);
 			finger.localPosition = new Vector3(-125f, 9f, 0f);
 		}
 		yield return 0;
@@ -110,7 +116,7 @@ public class TutorialManager : MonoBehaviour {
 
 		} else {
 			finger2.gameObject.SetActive(false);
-			LeanTween.pause(finger2.gameObject);
+			LeanTween.cancel(finger2.gameObject);
 			finger2.localPosition = new Vector3(75f, -100f, 0f);
 		}
 		yield return 0;

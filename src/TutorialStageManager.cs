@@ -25,14 +25,22 @@ public class TutorialStageManager : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
-        // Handlers are added to static events and never removed, so they keep a reference to this
-        // component for as long as those events live.
+        // Handlers are added to static events and removed in OnDestroy.
         GamePlay.tu_TileDownEvent += TileDownEvent;
         GamePlay.tu_TileUpEvent += TileUpEvent;
         GamePlay.tu_TileChangeEvent += TileChangeEvent;
         GamePlay.tu_ClearEvent += ClearEvent;
         GamePlay.tu_FailEvent += FailEvent;
 
+    }
+
+    void OnDestroy()
+    {
+        GamePlay.tu_TileDownEvent -= TileDownEvent;
+        GamePlay.tu_TileUpEvent -= TileUpEvent;
+        GamePlay.tu_TileChangeEvent -= TileChangeEvent;
+        GamePlay.tu_ClearEvent -= ClearEvent;
+        GamePlay.tu_FailEvent -= FailEvent;
     }
 
     /// <summary>
@@ -105,9 +113,9 @@ public class TutorialStageManager : MonoBehaviour
         else
         {
             yield return new WaitForSeconds(0.1f);
-            // Pausing keeps the tween alive; the local position is then set by hand to the start
+            // The loop tween is cancelled; the local position is then set by hand to the start
             // point.
-            LeanTween.pause(tu01_Finger.gameObject);
+            LeanTween.cancel(tu01_Finger.gameObject);
             tu01_Finger.localPosition = new Vector3(-165.0f, -49.2f, 0.0f);
         }
     }
@@ -123,10 +131,10 @@ public class TutorialStageManager : MonoBehaviour
         else
         {
             // The finger is hidden before the 0.1 s wait, so it vanishes at once while the tween
-            // is paused afterwards.
+            // is cancelled afterwards.
             tu03_Finger.gameObject.SetActive(false);
             yield return new WaitForSeconds(0.1f);
-            LeanTween.pause(tu03_Finger.gameObject);
+            LeanTween.cancel(tu03_Finger.gameObject);
             tu03_Finger.localPosition = new Vector3(87.0f, 89.0f, 0.0f);
         }
     }

@@ -330,8 +330,11 @@ public class UltimateMobileManager : MonoBehaviour
 
     void POSTStart(string path, Texture2D _textureShareImage)     //공유 시작
     {
-        // Android-only Java interop; this runs on every platform once SNSShare is called, because
-        // nothing here checks the platform.
+        // Android-only Java interop: other platforms keep the saved picture and open no chooser.
+        if (Application.platform != RuntimePlatform.Android)
+        {
+            return;
+        }
         AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
         AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
         intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
