@@ -661,13 +661,13 @@ public class AWS_Manager : MonoBehaviour
     {
         
         FileStream fsSrc = null;
-        fsSrc = new FileStream(Application.persistentDataPath + "/" + Path.GetFileName(MapDataManager.Instance.mapData.mapName + "-" + id + ".txt"), FileMode.Create, FileAccess.Write);
+        fsSrc = new FileStream(Application.persistentDataPath + "/" + MapDataManager.Instance.mapData.mapName + "-" + id + ".txt", FileMode.Create, FileAccess.Write);
         StreamWriter writer = new StreamWriter(fsSrc);
         writer.WriteLine(mapData);
         writer.Close();
         fsSrc.Close();
 
-        fsSrc = new FileStream(Application.persistentDataPath + "/" + Path.GetFileName(MapDataManager.Instance.mapData.mapName + "-" + id + ".txt"), FileMode.Open, FileAccess.Read, FileShare.Read);
+        fsSrc = new FileStream(Application.persistentDataPath + "/" + MapDataManager.Instance.mapData.mapName + "-" + id + ".txt", FileMode.Open, FileAccess.Read, FileShare.Read);
 
         var request = new PostObjectRequest()
         {
@@ -1135,13 +1135,13 @@ public class AWS_Manager : MonoBehaviour
     {
 
         FileStream fsSrc = null;
-        fsSrc = new FileStream(Application.persistentDataPath + "/" + Path.GetFileName(mapName + "-" + id + ".txt"), FileMode.Create, FileAccess.Write);
+        fsSrc = new FileStream(Application.persistentDataPath + "/" + mapName + "-" + id + ".txt", FileMode.Create, FileAccess.Write);
         StreamWriter writer = new StreamWriter(fsSrc);
         writer.WriteLine(mapData);
         writer.Close();
         fsSrc.Close();
 
-        fsSrc = new FileStream(Application.persistentDataPath + "/" + Path.GetFileName(mapName + "-" + id + ".txt"), FileMode.Open, FileAccess.Read, FileShare.Read);
+        fsSrc = new FileStream(Application.persistentDataPath + "/" + mapName + "-" + id + ".txt", FileMode.Open, FileAccess.Read, FileShare.Read);
 
         var request = new PostObjectRequest()
         {

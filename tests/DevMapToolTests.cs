@@ -25,6 +25,11 @@ public class DevMapToolTests
             Assert.Equal(new ushort[] { 0 }, saved.mapData.startPointHint);
             Assert.Equal(new ushort[] { 1 }, saved.mapData.endPointHint);
 
+            // STOP right after a clear ends the test play, though one colour is left.
+            p.Do("click DevMapTool/Play", "down DevMapTool/Board/Size2/1", "enter DevMapTool/Board/Size2/2", "up", "wait 0.5", "click DevMapTool/Play");
+            Assert.Equal("PLAY", p.Text("DevMapTool/Play/Text"));
+            p.Do("wait 1.5", "click SavePanel/Cancel");
+
             p.Do("click DevMapTool/Play", "down DevMapTool/Board/Size2/1", "enter DevMapTool/Board/Size2/2", "up", "wait 3");
             p.Do("click SavePanel/InputField DevMap", "click SavePanel/Save", "wait 1");
             Assert.True(p.Shown("DevMapTool/SavePanel"));

@@ -15,7 +15,7 @@ public sealed class Play : IDisposable
     public string Cloud;
     public readonly StringWriter Out = new StringWriter();
     public Game Game { get; private set; }
-    readonly int port = FreePort();
+    internal readonly int port = FreePort();
 
     /// <summary>A device of its own; devices given the same cloud folder share the servers.</summary>
     public Play(string cloud = null, Action<Settings> configure = null)

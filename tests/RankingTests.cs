@@ -29,4 +29,21 @@ public class RankingTests
             Assert.Equal("2", p.Text("BrainRank/MyRank"));
         }
     }
+
+    [Fact]
+    public void AFailedRankingRequestLeavesNoHandlerForTheNextOne()
+    {
+        using (var p = new Play())
+        {
+            // The rank server is down while the ranking opens once, then back.
+            var field = typeof(Game).GetField("rankServer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            ((RankServer)field.GetValue(p.Game)).Dispose();
+            p.Do("click Title/Rank", "wait 2", "click BrainRank/Close", "wait 1");
+            using (new RankServer(p.port, Path.Combine(p.Data, "cloud", "rank-server.json")))
+            {
+                p.Do("click Title/Rank", "wait 2");
+                Assert.Equal(1, p.Obj("BrainRank/List/Content").transform.childCount);
+            }
+        }
+    }
 }

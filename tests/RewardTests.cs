@@ -62,6 +62,20 @@ public class RewardTests
     }
 
     [Fact]
+    public void TheGiftCountdownShowsEachMinutesLastSecond()
+    {
+        using (var p = new Play())
+        {
+            p.Do("click DayReward/Give", "wait 2", "click RewardPanel/OK", "click Title/Gift");
+            var time = p.Obj("TimeManager").GetComponent<TimeManager>();
+            while (time.nowTimeM == 59 && time.nowTimeS > 0) p.Do("wait 0.05");
+            Assert.Equal("59 : 0", time.GetNowTime());
+            p.Do("wait 1.1");
+            Assert.Equal("58 : 59", time.GetNowTime());
+        }
+    }
+
+    [Fact]
     public void NoInterstitialAfterNoAdsIsBought()
     {
         using (var p = new Play())

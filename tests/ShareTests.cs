@@ -23,4 +23,16 @@ public class ShareTests
             Assert.False(p.Obj("ShareCanvas/Share").activeSelf);
         }
     }
+
+    [Fact]
+    public void OffAndroidSharingSavesThePictureAndComesBack()
+    {
+        using (var p = new Play(null, s => s.Platform = RuntimePlatform.IPhonePlayer))
+        {
+            p.Do("click Title/Start", "wait 2", "click Chapter1/Panel/Open", "wait 1", "click Stages/1", "wait 2", "down Size1/1", "enter Size1/48", "up", "wait 3");
+            p.Do("click ChapterMapClear/Share/FaceBook", "wait 2");
+            Assert.True(File.Exists(Path.Combine(p.Data, "ShareImage.png")));
+            Assert.True(p.Shown("GamePlay/ChapterMapClear"));
+        }
+    }
 }

@@ -32,6 +32,20 @@ public class StagePlayTests
     }
 
     [Fact]
+    public void TheTimerCountsOnceASecondAfterAQuickClearAndTheBestTimeKeepsTwoDigits()
+    {
+        using (var p = new Play())
+        {
+            // Cleared before the timer's one-second start, then retried.
+            p.Do("click Title/Start", "wait 2", "click Chapter1/Panel/Open", "wait 1", "click Stages/1", "down Size1/1", "enter Size1/48", "up", "wait 3");
+            p.Do("click ChapterMapClear/Retry", "wait 6");
+            Assert.Equal("00:06", p.Text("GameInfo/Timer"));
+            p.Do("wait 6", "down Size1/1", "enter Size1/48", "up", "wait 3");
+            Assert.Equal("00:00:" + UserData.GetMyTopTimeStage(1, 1).ToString("00"), p.Text("GamePlay/ClearInfo/BestTime"));
+        }
+    }
+
+    [Fact]
     public void LosingTheTargetColourFailsAndResetsTheBoard()
     {
         using (var p = AtStage1())

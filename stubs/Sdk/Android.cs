@@ -1,6 +1,6 @@
 // Stand-in for Unity's Android Java bridge (AndroidJavaClass / AndroidJavaObject): there is no Java
 // here, so the objects keep the calls made on them, and startActivity records the intent it was
-// given (the share chooser) instead of opening it.
+// given (the share chooser) instead of opening it. As in Unity, there is no Java off Android.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -14,7 +14,11 @@ namespace UnityEngine
         public readonly object[] Arguments;
         public readonly List<KeyValuePair<string, object[]>> Calls = new List<KeyValuePair<string, object[]>>();
 
-        public AndroidJavaObject(string className, params object[] args) { ClassName = className; Arguments = args; }
+        public AndroidJavaObject(string className, params object[] args)
+        {
+            if (Application.platform != RuntimePlatform.Android) throw new System.Exception("Java classes exist only on Android: " + className);
+            ClassName = className; Arguments = args;
+        }
 
         public void Call(string methodName, params object[] args)
         {
