@@ -29,7 +29,7 @@ public class EditorSceneChange : MonoBehaviour {
     /// </summary>
     bool IsActive = false;
     /// <summary>
-    /// Set by EditorToTitle and cleared at the end of StartTitle, about 1.24 s later (0.9 + 0.1 +
+    /// Set by EditorToTitle and cleared in StartTitle, about 1.24 s later (0.9 + 0.1 +
     /// 0.1 + 0.05 + 0.03 × 3). It is cleared as soon as the last tweens start, not when they
     /// finish.
     /// </summary>

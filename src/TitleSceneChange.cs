@@ -24,7 +24,7 @@ public class TitleSceneChange : MonoBehaviour
 
     /// <summary>
     /// IsActive and IsClose block a second press while their transition is still running. Each is
-    /// cleared only at the end of its own coroutine, so the two flags are independent.
+    /// cleared only by its own coroutine, so the two flags are independent.
     /// </summary>
     bool IsActive;
     bool IsClose;
