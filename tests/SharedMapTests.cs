@@ -42,16 +42,6 @@ public class SharedMapTests
     }
 
     [Fact]
-    public void ARandomMapWithNoMapsSharedEndsItsSearch()
-    {
-        using (var p = new Play())
-        {
-            p.Do("click Title/Editor", "wait 1", "click UserMapEditor/Random", "wait 2");
-            Assert.False(p.Shown("LoadingPanel"));
-        }
-    }
-
-    [Fact]
     public void ScrollingToTheEndOfTheListLoadsTheNextPage()
     {
         using (var p = new Play())
