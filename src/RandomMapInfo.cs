@@ -133,9 +133,9 @@ public class RandomMapInfo : MonoBehaviour {
 	private string MapCachePath(){
 		// Trailing separators are trimmed so the prefix test below adds exactly one.
 		string basePath = Path.GetFullPath(Application.persistentDataPath).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
-		// Only the last part of the maker's mapName names the file, so "../x" or "a/b" stays in the
-		// base folder; should a path still resolve elsewhere, this test fails and the caller stops.
-		string filePath = Path.GetFullPath(Path.Combine(basePath, Path.GetFileName(mapName+"-"+mapId+".txt")));
+		string filePath = Path.GetFullPath(Path.Combine(basePath, mapName+"-"+mapId+".txt"));
+		// A mapName such as "../x" resolves above the base folder and fails this test. The caller
+		// then stops loading.
 		if (!filePath.StartsWith(basePath + Path.DirectorySeparatorChar, StringComparison.Ordinal)) {
 			return null;
 		}

@@ -125,10 +125,11 @@ public class Timer : MonoBehaviour {
 			else if(m > 9 && s < 10) topTimeText.text = "00:"+m.ToString()+":0"+s.ToString();
 			else if(m < 10 && s < 10) topTimeText.text = "00:0"+m.ToString()+":0"+s.ToString();
 		} else {
-			if(GetMyTopTimeM(UserData.Instance.nowChater, UserData.Instance.nowStage) > 9 && GetMyTopTimeS(UserData.Instance.nowChater, UserData.Instance.nowStage) > 9) topTimeText.text = "00:"+GetMyTopTimeM(UserData.Instance.nowChater, UserData.Instance.nowStage).ToString()+":"+GetMyTopTimeS(UserData.Instance.nowChater, UserData.Instance.nowStage).ToString();
-			else if(GetMyTopTimeM(UserData.Instance.nowChater, UserData.Instance.nowStage) < 10 && GetMyTopTimeS(UserData.Instance.nowChater, UserData.Instance.nowStage) > 9) topTimeText.text = "00:0"+GetMyTopTimeM(UserData.Instance.nowChater, UserData.Instance.nowStage).ToString()+":"+GetMyTopTimeS(UserData.Instance.nowChater, UserData.Instance.nowStage).ToString();
-			else if(GetMyTopTimeM(UserData.Instance.nowChater, UserData.Instance.nowStage) > 9 && GetMyTopTimeS(UserData.Instance.nowChater, UserData.Instance.nowStage) < 10) topTimeText.text = "00:"+GetMyTopTimeM(UserData.Instance.nowChater, UserData.Instance.nowStage).ToString()+":0"+GetMyTopTimeS(UserData.Instance.nowChater, UserData.Instance.nowStage).ToString();
-			else if(GetMyTopTimeM(UserData.Instance.nowChater, UserData.Instance.nowStage) < 10 && GetMyTopTimeS(UserData.Instance.nowChater, UserData.Instance.nowStage) < 10) topTimeText.text = "00:0"+GetMyTopTimeM(UserData.Instance.nowChater, UserData.Instance.nowStage).ToString()+":0"+GetMyTopTimeS(UserData.Instance.nowChater, UserData.Instance.nowStage).ToString();
+			int topM = GetMyTopTimeM(UserData.Instance.nowChater, UserData.Instance.nowStage), topS = GetMyTopTimeS(UserData.Instance.nowChater, UserData.Instance.nowStage);
+			if(topM > 9 && topS > 9) topTimeText.text = "00:"+topM.ToString()+":"+topS.ToString();
+			else if(topM < 10 && topS > 9) topTimeText.text = "00:0"+topM.ToString()+":"+topS.ToString();
+			else if(topM > 9 && topS < 10) topTimeText.text = "00:"+topM.ToString()+":0"+topS.ToString();
+			else if(topM < 10 && topS < 10) topTimeText.text = "00:0"+topM.ToString()+":0"+topS.ToString();
 		}
 	}
 
