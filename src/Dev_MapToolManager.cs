@@ -518,23 +518,23 @@ public class Dev_MapToolManager : MonoBehaviour
         int[] colorTypes = new int[5];
         for (int i = 0; i < gamePlayMgr.tiletypes.Length; i++)
         {
-            if (gamePlayMgr.tiletypes[i].tileType == 1)
+            if (gamePlayMgr.tiletypes[i].tileType == (int)TILE_COLOR_TYPE.RED)
             {
                 colorTypes[0] = 1;
             }
-            else if (gamePlayMgr.tiletypes[i].tileType == 2)
+            else if (gamePlayMgr.tiletypes[i].tileType == (int)TILE_COLOR_TYPE.BLACK)
             {
                 colorTypes[1] = 1;
             }
-            else if (gamePlayMgr.tiletypes[i].tileType == 3)
+            else if (gamePlayMgr.tiletypes[i].tileType == (int)TILE_COLOR_TYPE.YELLOW)
             {
                 colorTypes[2] = 1;
             }
-            else if (gamePlayMgr.tiletypes[i].tileType == 4)
+            else if (gamePlayMgr.tiletypes[i].tileType == (int)TILE_COLOR_TYPE.BLUE)
             {
                 colorTypes[3] = 1;
             }
-            else if (gamePlayMgr.tiletypes[i].tileType == 5)
+            else if (gamePlayMgr.tiletypes[i].tileType == (int)TILE_COLOR_TYPE.GREEN)
             {
                 colorTypes[4] = 1;
             }

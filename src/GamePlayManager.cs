@@ -359,19 +359,19 @@ public class GamePlayManager : MonoBehaviour
 	{
 		int result = 0;
 		for (int i = 0; i < tiletypes.Length; i++) {
-			if (tiletypes [i].tileType == 1) {
+			if (tiletypes [i].tileType == (int)TILE_COLOR_TYPE.RED) {
 				isTileTypeClearCheck [0] = 1;
 			} 
-			if (tiletypes [i].tileType == 2) {
+			if (tiletypes [i].tileType == (int)TILE_COLOR_TYPE.BLACK) {
 				isTileTypeClearCheck [1] = 1;
 			} 
-			if (tiletypes [i].tileType == 3) {
+			if (tiletypes [i].tileType == (int)TILE_COLOR_TYPE.YELLOW) {
 				isTileTypeClearCheck [2] = 1;
 			} 
-			if (tiletypes [i].tileType == 4) {
+			if (tiletypes [i].tileType == (int)TILE_COLOR_TYPE.BLUE) {
 				isTileTypeClearCheck [3] = 1;
 			} 
-			if (tiletypes [i].tileType == 5) {
+			if (tiletypes [i].tileType == (int)TILE_COLOR_TYPE.GREEN) {
 				isTileTypeClearCheck [4] = 1;
 			} 
 		}

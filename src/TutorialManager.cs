@@ -469,11 +469,11 @@ public class TutorialManager : MonoBehaviour {
 	int GamePlayClearCheck(){
 		int compareCheck = 0;
 		for(int i = 0; i < tiletypes.Length; i++){
-			if(tiletypes[i].tileType == 1) isTileTypeClearCheck[0] = 1;
-			else if(tiletypes[i].tileType == 2) isTileTypeClearCheck[1] = 1;
-			else if(tiletypes[i].tileType == 3) isTileTypeClearCheck[2] = 1;
-			else if(tiletypes[i].tileType == 4) isTileTypeClearCheck[3] = 1;
-			else if(tiletypes[i].tileType == 5) isTileTypeClearCheck[4] = 1;
+			if(tiletypes[i].tileType == (int)TILE_COLOR_TYPE.RED) isTileTypeClearCheck[0] = 1;
+			else if(tiletypes[i].tileType == (int)TILE_COLOR_TYPE.BLACK) isTileTypeClearCheck[1] = 1;
+			else if(tiletypes[i].tileType == (int)TILE_COLOR_TYPE.YELLOW) isTileTypeClearCheck[2] = 1;
+			else if(tiletypes[i].tileType == (int)TILE_COLOR_TYPE.BLUE) isTileTypeClearCheck[3] = 1;
+			else if(tiletypes[i].tileType == (int)TILE_COLOR_TYPE.GREEN) isTileTypeClearCheck[4] = 1;
 
 		}
 

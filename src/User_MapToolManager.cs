@@ -331,23 +331,23 @@ public class User_MapToolManager : MonoBehaviour {
         {
             // Each flag is set to 1 rather than incremented, so the sum is the number of distinct
             // colours, not the number of tiles.
-            if (userMapToolGamePlay.tiletypes[i].tileType == 1)
+            if (userMapToolGamePlay.tiletypes[i].tileType == (int)TILE_COLOR_TYPE.RED)
             {
                 _tileTypes[0] = 1;
             }
-            else if (userMapToolGamePlay.tiletypes[i].tileType == 2)
+            else if (userMapToolGamePlay.tiletypes[i].tileType == (int)TILE_COLOR_TYPE.BLACK)
             {
                 _tileTypes[1] = 1;
             }
-            else if (userMapToolGamePlay.tiletypes[i].tileType == 3)
+            else if (userMapToolGamePlay.tiletypes[i].tileType == (int)TILE_COLOR_TYPE.YELLOW)
             {
                 _tileTypes[2] = 1;
             }
-            else if (userMapToolGamePlay.tiletypes[i].tileType == 4)
+            else if (userMapToolGamePlay.tiletypes[i].tileType == (int)TILE_COLOR_TYPE.BLUE)
             {
                 _tileTypes[3] = 1;
             }
-            else if (userMapToolGamePlay.tiletypes[i].tileType == 5)
+            else if (userMapToolGamePlay.tiletypes[i].tileType == (int)TILE_COLOR_TYPE.GREEN)
             {
                 _tileTypes[4] = 1;
             }
