@@ -40,11 +40,11 @@ public class GamePlay : MonoBehaviour
 		{
 			if (this.shake > 0f)
 			{
-				if (this.type == 1)
+				if (this.shakeTarget == 1)
 				{
 					this.clearImage.localPosition = this.originalPos + UnityEngine.Random.insideUnitSphere * 6f;
 				}
-				else if (this.type == 2)
+				else if (this.shakeTarget == 2)
 				{
 					this.countImage.localPosition = this.countOriginalPos + UnityEngine.Random.insideUnitSphere * 6f;
 				}
@@ -56,16 +56,16 @@ public class GamePlay : MonoBehaviour
 			// Restoring the saved positions removes the last random offset, which is up to 6 units
 			// in any direction.
 			this.shake = 0f;
-			if (this.type == 1)
+			if (this.shakeTarget == 1)
 			{
 				this.clearImage.localPosition = this.originalPos;
 			}
-			else if (this.type == 2)
+			else if (this.shakeTarget == 2)
 			{
 				this.countImage.localPosition = this.countOriginalPos;
 			}
 			this.isShake = false;
-			this.type = 0;
+			this.shakeTarget = 0;
 		}
 	}
 
@@ -172,7 +172,7 @@ public class GamePlay : MonoBehaviour
 		{
 			// A tileType of 0 is never a move target; TileSelectEvent skips enlarging it for the
 			// same reason.
-			if (this.upTileType != 0)
+			if (this.upTileType != Main_TileType.Type.NONE)
 			{
 				this.tiletypes[this.upTileNum].GetComponent<Image>().color = this.tiletypes[this.downTileNum].GetComponent<Image>().color;
 				base.StartCoroutine(this.TileChange(this.downTileNum, this.upTileNum, this.upTileChangeType));
@@ -207,7 +207,7 @@ public class GamePlay : MonoBehaviour
 		this.upTileNum = tileNum;
 		this.upTileType = tileTypeNum;
 		this.upTileChangeType = colorChangeType;
-		if (this.upTileType != this.downTileType && this.upTileType != 0)
+		if (this.upTileType != this.downTileType && this.upTileType != Main_TileType.Type.NONE)
 		{
 			LeanTween.scale(this.tiletypes[tileNum].GetComponent<RectTransform>(), new Vector3(1.2f, 1.2f, 1f), 0.1f);
 		}
@@ -511,7 +511,7 @@ public class GamePlay : MonoBehaviour
 	/// </summary>
 	public void ClearCheck()
 	{
-		bool flag = false;
+		bool isFirstClear = false;
 		// Unequal counters mean spread coroutines are still running, so nothing is reset or judged
 		// yet.
 		if (this.tileChangeCount1 == this.tileChangeCount2)
@@ -535,10 +535,10 @@ public class GamePlay : MonoBehaviour
 				SoundManager.Instance.GamePlay(this.failSound);
 				this.isShake = true;
 				// shake runs down by 1 per second in Update, so a value of 1 gives roughly one
-				// second of shaking. type 1 shakes the clear image, type 2 the move counter, and 0
+				// second of shaking. shakeTarget 1 shakes the clear image, 2 the move counter, and 0
 				// shakes neither.
 				this.shake = 1f;
-				this.type = 1;
+				this.shakeTarget = 1;
 				if (UserData.Instance.nowChater == 1 && UserData.Instance.nowStage < 5)
 				{
 					GamePlay.tu_FailEvent();
@@ -562,7 +562,7 @@ public class GamePlay : MonoBehaviour
 							if (this.isOneClear && !UserData.GetOneClearStage(UserData.Instance.nowChater, UserData.Instance.nowStage))
 							{
 								UserData.SetOneClearStage(UserData.Instance.nowChater, UserData.Instance.nowStage);
-								flag = true;
+								isFirstClear = true;
 							}
 							if (UserData.Instance.nowChater == 1 && UserData.Instance.nowStage < 5)
 							{
@@ -570,8 +570,8 @@ public class GamePlay : MonoBehaviour
 							}
 							AnalyticsManager.Instance.StageResultEvent("Clear", UserData.Instance.nowChater, UserData.Instance.nowStage);
 							base.GetComponent<GameManager>().StageClear();
-							Debug.Log("원클리어 정보" + flag);
-							this.clearMgr.BaseModeClearPanelSetAcitve(true, flag);
+							Debug.Log("원클리어 정보" + isFirstClear);
+							this.clearMgr.BaseModeClearPanelSetAcitve(true, isFirstClear);
 							this.hintButton.SetActive(false);
 							this.hintObject[2].SetActive(false);
 							this.stageText.SetActive(false);
@@ -651,7 +651,7 @@ public class GamePlay : MonoBehaviour
 				SoundManager.Instance.GamePlay(this.failSound);
 				this.isShake = true;
 				this.shake = 1f;
-				this.type = 0;
+				this.shakeTarget = 0;
 				if (UserData.Instance.nowChater == 1 && UserData.Instance.nowStage < 5)
 				{
 					GamePlay.tu_FailEvent();
@@ -665,7 +665,7 @@ public class GamePlay : MonoBehaviour
 				SoundManager.Instance.GamePlay(this.failSound);
 				this.isShake = true;
 				this.shake = 1f;
-				this.type = 2;
+				this.shakeTarget = 2;
 				if (UserData.Instance.nowChater == 1 && UserData.Instance.nowStage < 5)
 				{
 					GamePlay.tu_FailEvent();
@@ -680,36 +680,36 @@ public class GamePlay : MonoBehaviour
 	/// </summary>
 	private int GamePlayClearCheck()
 	{
-		int num = 0;
+		int colorCount = 0;
 		for (int i = 0; i < this.tiletypes.Length; i++)
 		{
-			if (this.tiletypes[i].tileType == 1)
+			if (this.tiletypes[i].tileType == (int)TILE_COLOR_TYPE.RED)
 			{
 				this.isTileTypeClearCheck[0] = 1;
 			}
-			if (this.tiletypes[i].tileType == 2)
+			if (this.tiletypes[i].tileType == (int)TILE_COLOR_TYPE.BLACK)
 			{
 				this.isTileTypeClearCheck[1] = 1;
 			}
-			if (this.tiletypes[i].tileType == 3)
+			if (this.tiletypes[i].tileType == (int)TILE_COLOR_TYPE.YELLOW)
 			{
 				this.isTileTypeClearCheck[2] = 1;
 			}
-			if (this.tiletypes[i].tileType == 4)
+			if (this.tiletypes[i].tileType == (int)TILE_COLOR_TYPE.BLUE)
 			{
 				this.isTileTypeClearCheck[3] = 1;
 			}
-			if (this.tiletypes[i].tileType == 5)
+			if (this.tiletypes[i].tileType == (int)TILE_COLOR_TYPE.GREEN)
 			{
 				this.isTileTypeClearCheck[4] = 1;
 			}
 		}
 		for (int j = 0; j < 5; j++)
 		{
-			num += this.isTileTypeClearCheck[j];
+			colorCount += this.isTileTypeClearCheck[j];
 			this.isTileTypeClearCheck[j] = 0;
 		}
-		return num;
+		return colorCount;
 	}
 
 	/// <summary>
@@ -910,15 +910,15 @@ public class GamePlay : MonoBehaviour
 			return;
 		}
 		this.isHintDelay = false;
-		this.tiletypes[(int)MapDataManager.Instance.mapData.endPointHint[this.hintCount]].GetComponent<Image>().color = this.tiletypes[(int)MapDataManager.Instance.mapData.startPointHint[this.hintCount]].GetComponent<Image>().color;
-		base.StartCoroutine(this.TileChange((int)MapDataManager.Instance.mapData.startPointHint[this.hintCount], (int)MapDataManager.Instance.mapData.endPointHint[this.hintCount], this.tiletypes[(int)MapDataManager.Instance.mapData.endPointHint[this.hintCount]].GetComponent<Main_TileType>().GetColorChangeType()));
+		this.tiletypes[MapDataManager.Instance.mapData.endPointHint[this.hintCount]].GetComponent<Image>().color = this.tiletypes[MapDataManager.Instance.mapData.startPointHint[this.hintCount]].GetComponent<Image>().color;
+		base.StartCoroutine(this.TileChange(MapDataManager.Instance.mapData.startPointHint[this.hintCount], MapDataManager.Instance.mapData.endPointHint[this.hintCount], this.tiletypes[MapDataManager.Instance.mapData.endPointHint[this.hintCount]].GetComponent<Main_TileType>().GetColorChangeType()));
 		Debug.Log(string.Concat(new object[]
 		{
 			MapDataManager.Instance.mapData.startPointHint[this.hintCount],
 			" : ",
 			MapDataManager.Instance.mapData.endPointHint[this.hintCount],
 			" : ",
-			this.tiletypes[(int)MapDataManager.Instance.mapData.endPointHint[this.hintCount]].GetComponent<Main_TileType>().GetColorChangeType()
+			this.tiletypes[MapDataManager.Instance.mapData.endPointHint[this.hintCount]].GetComponent<Main_TileType>().GetColorChangeType()
 		}));
 		this.hintCount++;
 		// Only the shown text is decremented; _clearCount is untouched, and PreviousHintStep
@@ -941,7 +941,7 @@ public class GamePlay : MonoBehaviour
 		this.mapInfoMgr.ColorPackageSeting(false);
 		for (int i = 0; i < this.tiletypes.Length; i++)
 		{
-			this.tiletypes[i].GetComponent<Main_TileType>().tileType = (int)this.hintTileTypes[i];
+			this.tiletypes[i].GetComponent<Main_TileType>().tileType = this.hintTileTypes[i];
 		}
 		this.clearCountText.text = this._clearCount.ToString();
 		this.hintCount = 0;
@@ -951,40 +951,40 @@ public class GamePlay : MonoBehaviour
 	{
 		// Only entries 1 to 15 are read below, as five RGB triples in the 0 to 255 range. Base
 		// mode uses the player's selected package, while other modes use the map's own package.
-		string[] array = new string[16];
+		string[] colorValues = new string[16];
 		for (int i = 0; i < 16; i++)
 		{
 			if (this.mapInfoMgr.mode == MapInfoManager.Mode.Base)
 			{
 				if (UserData.GetColorData(MapDataManager.Instance.mapData.colorPackage, i) == "NULL")
 				{
-					array[i] = UserData.GetSpecialData(UserData.GetSpecialSelected(), i);
+					colorValues[i] = UserData.GetSpecialData(UserData.GetSpecialSelected(), i);
 					Debug.Log("스페셜");
 				}
 				else
 				{
-					array[i] = UserData.GetColorData(UserData.GetColorSelected(), i);
+					colorValues[i] = UserData.GetColorData(UserData.GetColorSelected(), i);
 					Debug.Log("일반");
 				}
 			}
 			else if (UserData.GetColorData(MapDataManager.Instance.mapData.colorPackage, i) == "NULL")
 			{
-				array[i] = UserData.GetSpecialData(MapDataManager.Instance.mapData.colorPackage, i);
+				colorValues[i] = UserData.GetSpecialData(MapDataManager.Instance.mapData.colorPackage, i);
 			}
 			else
 			{
-				array[i] = UserData.GetColorData(MapDataManager.Instance.mapData.colorPackage, i);
+				colorValues[i] = UserData.GetColorData(MapDataManager.Instance.mapData.colorPackage, i);
 			}
 		}
 		// Slot 0 is near-transparent white. The other slots divide by 255, so a stored "255"
 		// becomes 1.0 and "128" becomes about 0.502. Convert.ToSingle throws if an entry is not
 		// numeric.
 		this.hintColorPackage[0] = new Vector4(1f, 1f, 1f, 0.0196f);
-		this.hintColorPackage[1] = new Vector4(Convert.ToSingle(array[1]) / 255f, Convert.ToSingle(array[2]) / 255f, Convert.ToSingle(array[3]) / 255f, 1f);
-		this.hintColorPackage[2] = new Vector4(Convert.ToSingle(array[4]) / 255f, Convert.ToSingle(array[5]) / 255f, Convert.ToSingle(array[6]) / 255f, 1f);
-		this.hintColorPackage[3] = new Vector4(Convert.ToSingle(array[7]) / 255f, Convert.ToSingle(array[8]) / 255f, Convert.ToSingle(array[9]) / 255f, 1f);
-		this.hintColorPackage[4] = new Vector4(Convert.ToSingle(array[10]) / 255f, Convert.ToSingle(array[11]) / 255f, Convert.ToSingle(array[12]) / 255f, 1f);
-		this.hintColorPackage[5] = new Vector4(Convert.ToSingle(array[13]) / 255f, Convert.ToSingle(array[14]) / 255f, Convert.ToSingle(array[15]) / 255f, 1f);
+		this.hintColorPackage[1] = new Vector4(Convert.ToSingle(colorValues[1]) / 255f, Convert.ToSingle(colorValues[2]) / 255f, Convert.ToSingle(colorValues[3]) / 255f, 1f);
+		this.hintColorPackage[2] = new Vector4(Convert.ToSingle(colorValues[4]) / 255f, Convert.ToSingle(colorValues[5]) / 255f, Convert.ToSingle(colorValues[6]) / 255f, 1f);
+		this.hintColorPackage[3] = new Vector4(Convert.ToSingle(colorValues[7]) / 255f, Convert.ToSingle(colorValues[8]) / 255f, Convert.ToSingle(colorValues[9]) / 255f, 1f);
+		this.hintColorPackage[4] = new Vector4(Convert.ToSingle(colorValues[10]) / 255f, Convert.ToSingle(colorValues[11]) / 255f, Convert.ToSingle(colorValues[12]) / 255f, 1f);
+		this.hintColorPackage[5] = new Vector4(Convert.ToSingle(colorValues[13]) / 255f, Convert.ToSingle(colorValues[14]) / 255f, Convert.ToSingle(colorValues[15]) / 255f, 1f);
 	}
 
 	public Main_TileType[] tiletypes;
@@ -1067,7 +1067,7 @@ public class GamePlay : MonoBehaviour
 
 	private float shake;
 
-	private int type;
+	private int shakeTarget;
 
 	public GameObject randomNextStageButton;
 
