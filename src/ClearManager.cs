@@ -821,7 +821,7 @@ public class ClearManager : MonoBehaviour {
                 editorModeMapDatas[MapDataManager.Instance.mapData.sizeType - 1].transform.GetChild(i).
                     GetComponent<Main_TileType>().ColorDataSeting
                     (mapinfoMgr.colorPackage[MapDataManager.Instance.mapData.tileData[i]]);
-                int shapeData = (int)MapDataManager.Instance.mapData.tileShape;
+                int shapeData = MapDataManager.Instance.mapData.tileShape;
                 editorModeMapDatas[MapDataManager.Instance.mapData.sizeType - 1].
                     transform.GetChild(i).GetComponent<Image>().sprite
                     = MapDataManager.Instance.tileShapes[shapeData];
@@ -841,7 +841,7 @@ public class ClearManager : MonoBehaviour {
                     GetComponent<Image>().color = user_MapToolMgr.
                     colorData[MapDataManager.Instance.mapData.tileData[i]].
                     GetComponent<Image>().color;
-                int shapeData = (int)MapDataManager.Instance.mapData.tileShape;
+                int shapeData = MapDataManager.Instance.mapData.tileShape;
                 editorModeMapDatas[MapDataManager.Instance.mapData.sizeType - 1].
                     transform.GetChild(i).GetComponent<Image>().sprite
                     = MapDataManager.Instance.tileShapes[shapeData];
@@ -1002,7 +1002,7 @@ public class ClearManager : MonoBehaviour {
         // SetClearRateAdd then steps it to 60.
         stageClearRateSlider.value = clearCount * 10;
         // Five of 24 cleared gives 20.83, which is shown as "21%".
-        float value = (((float)clearCount / 24) * 100);
+        float value = ((clearCount / 24) * 100);
         stageClearRateText.text = Math.Round(value, 0).ToString() + "%";
     }
 

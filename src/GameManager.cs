@@ -8,30 +8,9 @@ using System.Collections.Generic;
 public class GameManager : MonoBehaviour {
     //이벤트 핸들러
     public delegate void GameClearEvent();
-    private static GameClearEvent clearHandler;
 
     //이벤트 핸들러 생성
-    public static event GameClearEvent ClearEvent
-    {
-        // Lock-free subscribe: retries Combine until no other thread swapped the handler list in
-        // between, so no subscriber is lost.
-        add {
-            GameClearEvent newHandler, oldHandler;
-            do {
-                oldHandler = clearHandler;
-                newHandler = (GameClearEvent)System.Delegate.Combine(oldHandler, value);
-            } while (System.Threading.Interlocked.CompareExchange(ref clearHandler, newHandler, oldHandler) != oldHandler);
-        }
-        // Same compare-and-swap loop as add; removing a handler that was never added leaves the
-        // list unchanged.
-        remove {
-            GameClearEvent newHandler, oldHandler;
-            do {
-                oldHandler = clearHandler;
-                newHandler = (GameClearEvent)System.Delegate.Remove(oldHandler, value);
-            } while (System.Threading.Interlocked.CompareExchange(ref clearHandler, newHandler, oldHandler) != oldHandler);
-        }
-    }
+    public static event GameClearEvent ClearEvent;
 
     //스테이지 성공시 클리어화면 출력과 다음스테이지 설정
     public void StageClear() {
@@ -39,8 +18,8 @@ public class GameManager : MonoBehaviour {
 
         // With no subscribers the delegate is null, so the clear event is skipped but the tile
         // animation still runs.
-        if (clearHandler != null) {
-            clearHandler();
+        if (ClearEvent != null) {
+            ClearEvent();
             Debug.Log("클리어 이벤트 호출");
         }
     }

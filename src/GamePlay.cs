@@ -912,14 +912,7 @@ public class GamePlay : MonoBehaviour
 		this.isHintDelay = false;
 		this.tiletypes[MapDataManager.Instance.mapData.endPointHint[this.hintCount]].GetComponent<Image>().color = this.tiletypes[MapDataManager.Instance.mapData.startPointHint[this.hintCount]].GetComponent<Image>().color;
 		base.StartCoroutine(this.TileChange(MapDataManager.Instance.mapData.startPointHint[this.hintCount], MapDataManager.Instance.mapData.endPointHint[this.hintCount], this.tiletypes[MapDataManager.Instance.mapData.endPointHint[this.hintCount]].GetComponent<Main_TileType>().GetColorChangeType()));
-		Debug.Log(string.Concat(new object[]
-		{
-			MapDataManager.Instance.mapData.startPointHint[this.hintCount],
-			" : ",
-			MapDataManager.Instance.mapData.endPointHint[this.hintCount],
-			" : ",
-			this.tiletypes[MapDataManager.Instance.mapData.endPointHint[this.hintCount]].GetComponent<Main_TileType>().GetColorChangeType()
-		}));
+		Debug.Log(MapDataManager.Instance.mapData.startPointHint[this.hintCount] + " : " + MapDataManager.Instance.mapData.endPointHint[this.hintCount] + " : " + this.tiletypes[MapDataManager.Instance.mapData.endPointHint[this.hintCount]].GetComponent<Main_TileType>().GetColorChangeType());
 		this.hintCount++;
 		// Only the shown text is decremented; _clearCount is untouched, and PreviousHintStep
 		// restores the text from it.

@@ -141,7 +141,7 @@ public class StageSetting : MonoBehaviour {
         SpriteState state = allClearRewardButton.GetComponent<Button>().spriteState;
         int count = 0;
         //스테이지 클리어 했는지 체크
-        for(int i =0; i < 24; i++)
+        for(int i =0; i < stageMax; i++)
         {
             if(UserData.GetColorStageClear(chapter - 1, i))
             {
@@ -150,7 +150,7 @@ public class StageSetting : MonoBehaviour {
         }
 
         //모든 스테이지 클리어 했을 경우
-        if (count == 24)
+        if (count == stageMax)
         {
             //보상 이미 받음
             //보상 버튼

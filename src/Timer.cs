@@ -69,8 +69,7 @@ public class Timer : MonoBehaviour {
 	/// Total whole seconds of the current run, e.g. 2 min 5 s gives 125.
 	/// </summary>
 	public static int GetTimerCount(){
-		float instanceTime = Instance.m * 60 + Instance.s;
-		return (int)instanceTime;
+		return (int)(Instance.m * 60 + Instance.s);
 	}
 
 	public void SetTimerOnOff(bool isOn){

@@ -86,16 +86,15 @@ public class UI_DataManager : MonoBehaviour
     public void SetUserStarCounting(int current, int star, bool isCounting = false, bool isUp = true)
     {
         // Counting runs over 0.5 s; otherwise the final value is shown at once.
-        float currentF = current;
         if (isCounting)
         {
             if (isUp)
             {
-                StartCoroutine(Count(currentF, star));
+                StartCoroutine(Count(current, star));
             }
             else
             {
-                StartCoroutine(DownCount(currentF, star));
+                StartCoroutine(DownCount(current, star));
             }
         }
         else
