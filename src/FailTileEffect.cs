@@ -87,7 +87,7 @@ public class FailTileEffect : MonoBehaviour {
 			SixToEight.transform.Find ("20").GetComponent<Animator> ().enabled = true;
 			SixToEight.transform.Find ("25").GetComponent<Animator> ().enabled = true;
 			yield return new WaitForSeconds (0.06f);
-			// Diagonal reaching the full board width. The diagonals up to line 65 have six tiles;
+			// Diagonal reaching the full board width. It and the next two have six tiles;
 			// after that they shrink by one per step.
 			SixToEight.transform.Find ("6").GetComponent<Animator> ().enabled = true;
 			SixToEight.transform.Find ("11").GetComponent<Animator> ().enabled = true;

@@ -22,7 +22,7 @@ public class TestMove : MonoBehaviour {
 	IEnumerator MoveStart(){
 		WWW www = new WWW("https://graph.facebook.com/000000000000000/picture");
 		yield return www;
-		testMyTexture.texture = www.texture as Texture;
+		testMyTexture.texture = www.texture;
 	}
 
 }

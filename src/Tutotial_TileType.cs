@@ -97,10 +97,8 @@ public class Tutotial_TileType : MonoBehaviour,
             return;
         }
 
-        int count = this.tileCount;
-        int type = this.tileType;
         // Raised with no null check, so a press with no subscriber throws.
-        TileDownEvent(count, type);
+        TileDownEvent(tileCount, tileType);
         // Marks a drag in progress so later enter events on other tiles count as a selection.
         TutorialManager.isEnter = true;
     }
