@@ -1265,7 +1265,7 @@ public class AWS_Manager : MonoBehaviour
 
             Debug.Log("플레이 수 : " + Play);
             Debug.Log("클리어 수 : " + Clear);
-            Timer.SetGlobalTime(Clear == 0 ? 0 : (float)Time / (float)Clear);
+            Timer.SetGlobalTime(Clear == 0 ? 0 : Time / Clear);
 
             Rate = (Clear / Play) * 100;
 

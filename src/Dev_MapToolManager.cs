@@ -346,32 +346,32 @@ public class Dev_MapToolManager : MonoBehaviour
 		switch (_colorType)
 		{
 			case 0:
-                colorType = (sbyte)_colorType;
+                colorType = _colorType;
                 this.GetComponent<ColorSelect>().Click_6();
 				break;
 
 			case 1:
-                colorType = (sbyte)_colorType;
+                colorType = _colorType;
                 this.GetComponent<ColorSelect>().Click_1();
 				break;
 
 			case 2:
-                colorType = (sbyte)_colorType;
+                colorType = _colorType;
                 this.GetComponent<ColorSelect>().Click_2();
 				break;
 
 			case 3:
-                colorType = (sbyte)_colorType;
+                colorType = _colorType;
                 this.GetComponent<ColorSelect>().Click_3();
 				break;
 
 			case 4:
-                colorType = (sbyte)_colorType;
+                colorType = _colorType;
                 this.GetComponent<ColorSelect>().Click_4();
 				break;
 
 			case 5:
-                colorType = (sbyte)_colorType;
+                colorType = _colorType;
                 this.GetComponent<ColorSelect>().Click_5();
 				break;
 		}

@@ -2,7 +2,6 @@ using UnityEngine;
 
 public class EditButton : MonoBehaviour {
 
-    public EditButton() { }
     public void ClickDown()
     {
         // Grows to 110% on press and eases back to 100% on release. A new tween starts on each

@@ -134,8 +134,7 @@ public class EditorMapManager : MonoBehaviour {
 			ExceptionHandlingManager.Instance.ExceptionType ("MapNameError");
 			return;
 		}
-		// 4 is QueryType.MapName.
-		SetQueryType (4);  // mapName So 쿼리
+		SetQueryType ((int)QueryType.MapName);  // mapName So 쿼리
 	}
 
 	public void TextInputController() {

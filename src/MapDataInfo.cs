@@ -117,8 +117,7 @@ public class MapDataInfo : MonoBehaviour {
             MapDataLoad (type);
         } else {
             Debug.Log ("맵을 S3에서 다운로드");
-            string S3mapName = mapName;
-            WWW www = new WWW ("https://maps.cdn.example/" + WWW.EscapeURL (S3mapName) + "-" + mapId + ".txt");
+            WWW www = new WWW ("https://maps.cdn.example/" + WWW.EscapeURL (mapName) + "-" + mapId + ".txt");
             yield return www;
             if (www.error == null) {
                 StreamWriter fs = null;
@@ -179,13 +178,13 @@ public class MapDataInfo : MonoBehaviour {
 		int sizeType = MapDataManager.Instance.mapData.sizeType-1;
 		if (type == 1) {
 			for (int i = 0; i < myMapPanel.transform.FindChild ("MapPanel").GetChild (sizeType).childCount; i++) {
-				myMapPanel.transform.FindChild ("MapPanel").GetChild (sizeType).GetChild (i).GetComponent<Image> ().color = colorPackage [(int)MapDataManager.Instance.mapData.tileData [i]];
-				myMapPanel.transform.FindChild ("MapPanel").GetChild (sizeType).GetChild (i).GetComponent<Image> ().sprite = MapDataManager.Instance.tileShapes [(int)MapDataManager.Instance.mapData.tileShape];
+				myMapPanel.transform.FindChild ("MapPanel").GetChild (sizeType).GetChild (i).GetComponent<Image> ().color = colorPackage [MapDataManager.Instance.mapData.tileData [i]];
+				myMapPanel.transform.FindChild ("MapPanel").GetChild (sizeType).GetChild (i).GetComponent<Image> ().sprite = MapDataManager.Instance.tileShapes [MapDataManager.Instance.mapData.tileShape];
 			}
 		} else if (type == 2) {
 			for (int i = 0; i < editMapPanel.transform.FindChild ("MapPanel").GetChild (sizeType).childCount; i++) {
-				editMapPanel.transform.FindChild ("MapPanel").GetChild (sizeType).GetChild (i).GetComponent<Image> ().color = colorPackage [(int)MapDataManager.Instance.mapData.tileData [i]];
-				editMapPanel.transform.FindChild ("MapPanel").GetChild (sizeType).GetChild (i).GetComponent<Image> ().sprite = MapDataManager.Instance.tileShapes [(int)MapDataManager.Instance.mapData.tileShape];
+				editMapPanel.transform.FindChild ("MapPanel").GetChild (sizeType).GetChild (i).GetComponent<Image> ().color = colorPackage [MapDataManager.Instance.mapData.tileData [i]];
+				editMapPanel.transform.FindChild ("MapPanel").GetChild (sizeType).GetChild (i).GetComponent<Image> ().sprite = MapDataManager.Instance.tileShapes [MapDataManager.Instance.mapData.tileShape];
 			}
 		}
 	}

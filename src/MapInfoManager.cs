@@ -537,7 +537,7 @@ public class MapInfoManager : MonoBehaviour
         }
         clearCount.text = MapDataManager.Instance.mapData.clearCount.ToString();
         gamePlay.GetComponent<GamePlay>()._clearCount = MapDataManager.Instance.mapData.clearCount;
-        targetColorTypeImage.color = colorPackage[(int)MapDataManager.Instance.mapData.targetColorType];
+        targetColorTypeImage.color = colorPackage[MapDataManager.Instance.mapData.targetColorType];
         gamePlay.GetComponent<GamePlay>().TileDataTypeInit(MapDataManager.Instance.mapData.sizeType);
         gamePlay.GetComponent<GamePlay>().ValueReset();
         if(mode == Mode.Best)
@@ -568,7 +568,7 @@ public class MapInfoManager : MonoBehaviour
         ColorPackageSeting(false);
         clearCount.text = MapDataManager.Instance.mapData.clearCount.ToString();
         gamePlay.GetComponent<GamePlay>()._clearCount = MapDataManager.Instance.mapData.clearCount;
-        targetColorTypeImage.color = colorPackage[(int)MapDataManager.Instance.mapData.targetColorType];
+        targetColorTypeImage.color = colorPackage[MapDataManager.Instance.mapData.targetColorType];
         gamePlay.GetComponent<GamePlay>().TileDataTypeInit(MapDataManager.Instance.mapData.sizeType);
         mapInfo.SetActive(true);
         editerInfo.SetActive(true);
@@ -932,9 +932,9 @@ public class MapInfoManager : MonoBehaviour
         int sizeType = MapDataManager.Instance.mapData.sizeType - 1;
         for (int i = 0; i < sizeTypeObjects[sizeType].transform.childCount; i++)
         {
-            // The colour is looked up by casting the tile value to an int index into the six-slot
-            // palette. A tile value above 5 is out of range.
-            sizeTypeObjects[sizeType].transform.GetChild(i).GetComponent<Main_TileType>().ColorDataSeting(colorPackage[(int)MapDataManager.Instance.mapData.tileData[i]]);
+            // The tile value is the index into the six-slot palette. A tile value above 5 is out of
+            // range.
+            sizeTypeObjects[sizeType].transform.GetChild(i).GetComponent<Main_TileType>().ColorDataSeting(colorPackage[MapDataManager.Instance.mapData.tileData[i]]);
             sizeTypeObjects[sizeType].transform.GetChild(i).GetComponent<Main_TileType>().tileType = MapDataManager.Instance.mapData.tileData[i];
             if (mode == Mode.Base)
             {
@@ -942,23 +942,23 @@ public class MapInfoManager : MonoBehaviour
             }
             else if (mode == Mode.Editor)
             {
-                sizeTypeObjects[sizeType].transform.GetChild(i).GetComponent<Image>().sprite = MapDataManager.Instance.tileShapes[(int)MapDataManager.Instance.mapData.tileShape];
+                sizeTypeObjects[sizeType].transform.GetChild(i).GetComponent<Image>().sprite = MapDataManager.Instance.tileShapes[MapDataManager.Instance.mapData.tileShape];
             }
             else if (mode == Mode.MyMap)
             {
-                sizeTypeObjects[sizeType].transform.GetChild(i).GetComponent<Image>().sprite = MapDataManager.Instance.tileShapes[(int)MapDataManager.Instance.mapData.tileShape];
+                sizeTypeObjects[sizeType].transform.GetChild(i).GetComponent<Image>().sprite = MapDataManager.Instance.tileShapes[MapDataManager.Instance.mapData.tileShape];
             }
             else if (mode == Mode.Random)
             {
-                sizeTypeObjects[sizeType].transform.GetChild(i).GetComponent<Image>().sprite = MapDataManager.Instance.tileShapes[(int)MapDataManager.Instance.mapData.tileShape];
+                sizeTypeObjects[sizeType].transform.GetChild(i).GetComponent<Image>().sprite = MapDataManager.Instance.tileShapes[MapDataManager.Instance.mapData.tileShape];
             }
             else if (mode == Mode.Best)
             {
-                sizeTypeObjects[sizeType].transform.GetChild(i).GetComponent<Image>().sprite = MapDataManager.Instance.tileShapes[(int)MapDataManager.Instance.mapData.tileShape];
+                sizeTypeObjects[sizeType].transform.GetChild(i).GetComponent<Image>().sprite = MapDataManager.Instance.tileShapes[MapDataManager.Instance.mapData.tileShape];
             }
             else if (mode == Mode.Ch_Best)
             {
-                sizeTypeObjects[sizeType].transform.GetChild(i).GetComponent<Image>().sprite = MapDataManager.Instance.tileShapes[(int)MapDataManager.Instance.mapData.tileShape];
+                sizeTypeObjects[sizeType].transform.GetChild(i).GetComponent<Image>().sprite = MapDataManager.Instance.tileShapes[MapDataManager.Instance.mapData.tileShape];
             }
         }
         TileAnimation();
@@ -976,7 +976,7 @@ public class MapInfoManager : MonoBehaviour
         for (int i = 0; i < sizeTypeObjects[MapDataManager.Instance.mapData.sizeType - 1].transform.childCount; i++)
         {
             gamePlay.GetComponent<GamePlay>().tiletypes[i].tileType = MapDataManager.Instance.mapData.tileData[i];
-            gamePlay.GetComponent<GamePlay>().tiletypes[i].GetComponent<Image>().color =  colorPackage[(int)MapDataManager.Instance.mapData.tileData[i]];
+            gamePlay.GetComponent<GamePlay>().tiletypes[i].GetComponent<Image>().color =  colorPackage[MapDataManager.Instance.mapData.tileData[i]];
         }
         if(mode == Mode.Base || mode == Mode.Best || mode == Mode.Ch_Best)
         {

@@ -98,8 +98,7 @@ public class RandomMapInfo : MonoBehaviour {
 			Debug.Log("맵을 S3에서 다운로드");
 
 			//S3 다운로드
-			string S3mapName = mapName;
-			WWW www = new WWW("https://maps.cdn.example/" + WWW.EscapeURL(S3mapName) + "-" + mapId + ".txt");
+			WWW www = new WWW("https://maps.cdn.example/" + WWW.EscapeURL(mapName) + "-" + mapId + ".txt");
 
 			yield return www;
 

@@ -147,7 +147,7 @@ public class User_MapToolGamePlay : MonoBehaviour {
 	void TileUpEvent(){
 		tileSetScale (downTileNum, true);
 		if (upTileType != downTileType&&isTileChange) {
-			if (upTileType != 0) {
+			if (upTileType != User_TileType.Type.NONE) {
 				// The selected tile takes the pressed tile's colour at once. Its tileType is
 				// changed later, inside TileChange.
 				tiletypes [upTileNum].GetComponent<Image> ().color = tiletypes [downTileNum].GetComponent<Image> ().color;

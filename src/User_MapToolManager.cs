@@ -74,7 +74,7 @@ public class User_MapToolManager : MonoBehaviour {
         // Only the active board's tiles are cleared.
         for (int i = 0; i < SizeTypeObjects[MapDataManager.Instance.mapData.sizeType - 1].transform.childCount; i++)
         {
-            SizeTypeObjects[MapDataManager.Instance.mapData.sizeType - 1].transform.GetChild(i).GetComponent<User_TileType>().tileType = 0;
+            SizeTypeObjects[MapDataManager.Instance.mapData.sizeType - 1].transform.GetChild(i).GetComponent<User_TileType>().tileType = User_TileType.Type.NONE;
             // colorData[0] is the empty colour, so every tile goes back to type 0, the one that
             // ignores touches in play.
             SizeTypeObjects[MapDataManager.Instance.mapData.sizeType - 1].transform.GetChild(i).GetComponent<Image>().color = colorData[0].GetComponent<Image>().color;
@@ -222,27 +222,27 @@ public class User_MapToolManager : MonoBehaviour {
         switch (_colorType)
         {
             case 0:
-                colorType = (sbyte)_colorType;
+                colorType = _colorType;
                 GetComponent<ColorSelect>().Click_6();
                 break;
             case 1:
-                colorType = (sbyte)_colorType;
+                colorType = _colorType;
                 GetComponent<ColorSelect>().Click_1();
                 break;
             case 2:
-                colorType =(sbyte)_colorType;
+                colorType =_colorType;
                 GetComponent<ColorSelect>().Click_2();
                 break;
             case 3:
-                colorType = (sbyte)_colorType;
+                colorType = _colorType;
                 GetComponent<ColorSelect>().Click_3();
                 break;
             case 4:
-                colorType = (sbyte)_colorType;
+                colorType = _colorType;
                 GetComponent<ColorSelect>().Click_4();
                 break;
             case 5:
-                colorType = (sbyte)_colorType;
+                colorType = _colorType;
                 GetComponent<ColorSelect>().Click_5();
                 break;
         }

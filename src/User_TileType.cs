@@ -126,7 +126,7 @@ public class User_TileType : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
         }
 
         // The tile stores the currently selected brush, which is a value from 0 to 5.
-        tileType = (int)mapToolMgr.colorType;
+        tileType = mapToolMgr.colorType;
         GetComponent<Image>().color = _color[tileType].GetComponent<Image>().color;
     }
     public void TileTouchDown()//타일 클릭 이벤트
@@ -137,15 +137,13 @@ public class User_TileType : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
         }
 
         // Blank tiles take no part in play, and no event is raised for them.
-        if (tileType == 0) //비어있는 색상 일때 동작안되게
+        if (tileType == Type.NONE) //비어있는 색상 일때 동작안되게
         {
             return;
         }
 
-        int _tileNumber = tileCount;
-        int _tileTypeNumber = tileType;
         // This throws if no handler has subscribed to TileDownEvent.
-        _TileDownEvent(_tileNumber, _tileTypeNumber);
+        _TileDownEvent(tileCount, tileType);
         // isEnter marks an active press, so that later pointer-enter events are treated as a drag
         // across tiles.
         GamePlayManager.isEnter = true;
@@ -157,7 +155,7 @@ public class User_TileType : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
             return;
         }
 
-        if (tileType == 0)//비어있는 색상 일때 동작안되게
+        if (tileType == Type.NONE)//비어있는 색상 일때 동작안되게
         {
             return;
         }
