@@ -228,7 +228,7 @@ public class BrainPointRankManager : MonoBehaviour
     #region Rank event
     public delegate void RANKPostCallBackDelegate(string content);
 
-    public event RANKPostCallBackDelegate RACKtPostCallBack;
+    public event RANKPostCallBackDelegate rankPostCallBack;
     #endregion
 
     #region GetMyRank event
@@ -548,10 +548,10 @@ public class BrainPointRankManager : MonoBehaviour
 
         WWW www = new WWW(url, form);
 
-        StartCoroutine(ListimeWaitForRequest(www));
+        StartCoroutine(ListWaitForRequest(www));
     }
 
-    IEnumerator ListimeWaitForRequest(WWW www)
+    IEnumerator ListWaitForRequest(WWW www)
     {
         yield return www;
 
@@ -649,32 +649,32 @@ public class BrainPointRankManager : MonoBehaviour
 		if (type == 0) {
 			SetRankTypeButtonSetting ("myrank");
 			lodingObject.SetActive (true);
-			RACKtPostCallBack += new RANKPostCallBackDelegate (ResRankInfo);
+			rankPostCallBack += new RANKPostCallBackDelegate (ResRankInfo);
 		} else if (type == 1) {
-			RACKtPostCallBack += new RANKPostCallBackDelegate (GetMyRankInfo);
+			rankPostCallBack += new RANKPostCallBackDelegate (GetMyRankInfo);
 		}
 
 		WWWForm form = new WWWForm ();
 		form.AddField ("userid", UserData.GetUniqueID ());
 
 		WWW www = new WWW ("http://203.0.113.1:3000/getRank", form);
-		StartCoroutine (RANKimeWaitForRequest (www));
+		StartCoroutine (RankWaitForRequest (www));
 	}
-	IEnumerator RANKimeWaitForRequest(WWW www)
+	IEnumerator RankWaitForRequest(WWW www)
 	{
 		yield return www;
 
 		// check for errors
 		// Both handlers answer the first response, so a second one may find none left.
-		if (www.error == null && RACKtPostCallBack != null)
+		if (www.error == null && rankPostCallBack != null)
 		{
-			RACKtPostCallBack (www.text);
+			rankPostCallBack (www.text);
 		}
 		lodingObject.SetActive (false);
 	}
 	public void ResRankInfo(string row)
 	{
-		RACKtPostCallBack -= new RANKPostCallBackDelegate (ResRankInfo);
+		rankPostCallBack -= new RANKPostCallBackDelegate (ResRankInfo);
 		JSONObject tempJson = new JSONObject (row);
 
 		Debug.Log (tempJson ["rank"].ToString () + "등");
@@ -685,7 +685,7 @@ public class BrainPointRankManager : MonoBehaviour
 	}
 	public void GetMyRankInfo(string row)
 	{
-		RACKtPostCallBack -= new RANKPostCallBackDelegate (GetMyRankInfo);
+		rankPostCallBack -= new RANKPostCallBackDelegate (GetMyRankInfo);
 		JSONObject tempJson = new JSONObject (row);
 
 		Debug.Log (tempJson ["rank"].ToString () + "등");

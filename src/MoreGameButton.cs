@@ -2,7 +2,6 @@ using UnityEngine;
 
 public class MoreGameButton : MonoBehaviour {
 
-    public MoreGameButton() { }
     public void MoreGameClick()
     {
         //구글

@@ -91,11 +91,9 @@ public class Multi_TileTypes : MonoBehaviour, IPointerDownHandler, IPointerUpHan
             return;
         }
 
-        int _tileCount = tileCount;
-        int _tileType = tileType;
         // Throws if nothing has subscribed to TileDownEvent, because the event is invoked without
         // a null check.
-        TileDownEvent(_tileCount, _tileType);
+        TileDownEvent(tileCount, tileType);
 
         MultiGamePlayManager.isEnter = true;
     }

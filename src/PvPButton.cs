@@ -2,7 +2,6 @@ using UnityEngine;
 
 public class PvPButton : MonoBehaviour {
 
-    public PvPButton() { }
     public void ClickDown()
     {
         LeanTween.scale(GetComponent<RectTransform>(), new Vector3(1.1f, 1.1f, 1.1f), 0.4f).setEase(LeanTweenType.easeOutBack);

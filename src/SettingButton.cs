@@ -4,7 +4,6 @@ public class SettingButton : MonoBehaviour {
 
     public GameObject SettingPanel;
     public bool IsActive;
-    public SettingButton() { }
   
     public void ClickSettingButton()
     {
