@@ -176,7 +176,7 @@ public class CollectionManager : MonoBehaviour {
         {
             // Clones are stacked 322 apart, starting from collectionStartPos. Their order as
             // children is the row index that CollectionSetting relies on.
-            RectTransform cloneObject = Instantiate(collectionObject, collectionStartPos.position, collectionStartPos.rotation) as RectTransform; 
+            RectTransform cloneObject = Instantiate(collectionObject, collectionStartPos.position, collectionStartPos.rotation); 
 
             // Assigning parent keeps the world position. The local offset is applied only after
             // parenting.

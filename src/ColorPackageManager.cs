@@ -109,7 +109,7 @@ public class ColorPackageManager : MonoBehaviour {
 
         for(int i = 0; i < maxCount; ++i)
         {
-            RectTransform cloneObject = Instantiate(colorPackage, colorPackageStartPos.position, colorPackageStartPos.rotation) as RectTransform; 
+            RectTransform cloneObject = Instantiate(colorPackage, colorPackageStartPos.position, colorPackageStartPos.rotation); 
 
             cloneObject.parent = colorPackageListObject;
 
@@ -191,7 +191,7 @@ public class ColorPackageManager : MonoBehaviour {
 
         for(int i = 0; i < UserData.GetColorPackageBuyList().Count; ++i)
         {
-            RectTransform cloneObject = Instantiate(keepColorPackage, keepColorPackageStartPos.position, keepColorPackageStartPos.rotation) as RectTransform; 
+            RectTransform cloneObject = Instantiate(keepColorPackage, keepColorPackageStartPos.position, keepColorPackageStartPos.rotation); 
 
             cloneObject.parent = keepColorPackageListObject;
 

@@ -43,7 +43,7 @@ public class ColorShopItemManager : MonoBehaviour {
         // Cards are created once for the largest tab; later tabs only show or hide these, so
         // colorItemMaxCount must cover every category and the owned list.
         for (int a = 0; a < colorItemMaxCount; a++) {
-            RectTransform obj = Instantiate(item, startPosItem.position, startPosItem.rotation) as RectTransform;
+            RectTransform obj = Instantiate(item, startPosItem.position, startPosItem.rotation);
             obj.parent = itemPanel;
             // Cards sit 350 apart from the start marker, matching the per-card width used in the
             // panel size.

@@ -22,7 +22,7 @@ public class NewColorShopManager : MonoBehaviour
 
         for (int i = 0; i < maxCount; i++)
         {
-            RectTransform pack = Instantiate(colorPackage, colorPackageStartPos.position, colorPackageStartPos.rotation)as RectTransform;
+            RectTransform pack = Instantiate(colorPackage, colorPackageStartPos.position, colorPackageStartPos.rotation);
             // Setting parent keeps world position, so localScale is reset to 1 to undo any parent
             // scaling.
             pack.parent = colorPackageListObject;

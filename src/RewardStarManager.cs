@@ -112,7 +112,7 @@ public class RewardStarManager : MonoBehaviour
 
     public void  EffectCreate(GameObject effPos, GameObject effect)
     {
-        GameObject EffPrefab = Instantiate(effect) as GameObject;
+        GameObject EffPrefab = Instantiate(effect);
         EffPrefab.transform.parent = effPos.transform;
     }
     public void ChapterBuyEffect()

@@ -157,7 +157,7 @@ public class TimeManager : MonoBehaviour
         {
             // Example: 3000 seconds saved and 1000 seconds away gives 2000 seconds, split into 0 h
             // 33 m 20 s by the truncations below.
-            float subTime = (float)((float)time-(float)datetime.TotalSeconds);
+            float subTime = time-(float)datetime.TotalSeconds;
             nowTimeH = 0;
             nowTimeM = 0;
             if (System.Math.Truncate(subTime / 3600) > 0)
@@ -399,11 +399,11 @@ public class TimeManager : MonoBehaviour
 
     public void GiftButton()
     {
-        int giftximine=0;
+        int giftStar=0;
         // The integer Range has an exclusive upper bound, so the gift is between 10 and 25 stars.
-        giftximine = UnityEngine.Random.Range(10, 26);
-        giftPanel.transform.GetChild(1).GetChild(0).GetComponent<Text>().text = giftximine.ToString();
+        giftStar = UnityEngine.Random.Range(10, 26);
+        giftPanel.transform.GetChild(1).GetChild(0).GetComponent<Text>().text = giftStar.ToString();
         giftPanel.SetActive(true);
-        UserData.SetUserStar(giftximine,false);
+        UserData.SetUserStar(giftStar,false);
     }
 }
