@@ -511,7 +511,7 @@ public class GamePlay : MonoBehaviour
 	/// </summary>
 	public void ClearCheck()
 	{
-		bool isFirstClear = false;
+		bool isNewOneClear = false;
 		// Unequal counters mean spread coroutines are still running, so nothing is reset or judged
 		// yet.
 		if (this.tileChangeCount1 == this.tileChangeCount2)
@@ -556,13 +556,13 @@ public class GamePlay : MonoBehaviour
 						SoundManager.Instance.UIPlay(this.clearSound);
 						if (this.mapInfoMgr.mode == MapInfoManager.Mode.Base)
 						{
-							// The first-clear flag is set only the first time this stage is
-							// cleared in base mode, and only when isOneClear is true. It picks
-							// which variant of the clear panel is shown.
+							// The new one-clear flag is set only when this stage's one-clear is
+							// first recorded in base mode, and only when isOneClear is true. It
+							// picks which variant of the clear panel is shown.
 							if (this.isOneClear && !UserData.GetOneClearStage(UserData.Instance.nowChater, UserData.Instance.nowStage))
 							{
 								UserData.SetOneClearStage(UserData.Instance.nowChater, UserData.Instance.nowStage);
-								isFirstClear = true;
+								isNewOneClear = true;
 							}
 							if (UserData.Instance.nowChater == 1 && UserData.Instance.nowStage < 5)
 							{
@@ -570,8 +570,8 @@ public class GamePlay : MonoBehaviour
 							}
 							AnalyticsManager.Instance.StageResultEvent("Clear", UserData.Instance.nowChater, UserData.Instance.nowStage);
 							base.GetComponent<GameManager>().StageClear();
-							Debug.Log("원클리어 정보" + isFirstClear);
-							this.clearMgr.BaseModeClearPanelSetAcitve(true, isFirstClear);
+							Debug.Log("원클리어 정보" + isNewOneClear);
+							this.clearMgr.BaseModeClearPanelSetAcitve(true, isNewOneClear);
 							this.hintButton.SetActive(false);
 							this.hintObject[2].SetActive(false);
 							this.stageText.SetActive(false);
