@@ -674,7 +674,7 @@ public class MultiGamePlayManager : MonoBehaviour
     /// </summary>
     private int GamePlayClearCheck()
     {
-        int a = 0;
+        int colorCount = 0;
 
         for (int i = 0; i < tiletypes.Length; i++)
         {
@@ -705,11 +705,11 @@ public class MultiGamePlayManager : MonoBehaviour
         // reset, colours from an earlier board would still count.
         for (int i = 0; i < 5; i++)
         {
-            a += isTileTypeClearCheck[i];
+            colorCount += isTileTypeClearCheck[i];
             isTileTypeClearCheck[i] = 0;
         }
 
-        return a;
+        return colorCount;
     }
 
     /// <summary>

@@ -467,7 +467,7 @@ public class TutorialManager : MonoBehaviour {
 	/// call starts fresh. Type 0 is never counted.
 	/// </summary>
 	int GamePlayClearCheck(){
-		int compareCheck = 0;
+		int colorCount = 0;
 		for(int i = 0; i < tiletypes.Length; i++){
 			if(tiletypes[i].tileType == (int)TILE_COLOR_TYPE.RED) isTileTypeClearCheck[0] = 1;
 			else if(tiletypes[i].tileType == (int)TILE_COLOR_TYPE.BLACK) isTileTypeClearCheck[1] = 1;
@@ -478,11 +478,11 @@ public class TutorialManager : MonoBehaviour {
 		}
 
 		for(int i = 0; i < 5; i++){
-			compareCheck += isTileTypeClearCheck[i];
+			colorCount += isTileTypeClearCheck[i];
 			isTileTypeClearCheck[i] = 0;
 		}
 
-		return compareCheck;
+		return colorCount;
 	}
 
 	public void TileDataReset(){

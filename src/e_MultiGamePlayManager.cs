@@ -572,7 +572,7 @@ public class e_MultiGamePlayManager : MonoBehaviour
     /// </summary>
     int GamePlayClearCheck()
     {
-        int isCheckColor = 0;
+        int colorCount = 0;
 
         for (int i = 0; i < tiletypes.Length; i++)
         {
@@ -605,11 +605,11 @@ public class e_MultiGamePlayManager : MonoBehaviour
 
         for (int i = 0; i < 5; i++)
         {
-            isCheckColor += isTileTypeClearCheck[i];
+            colorCount += isTileTypeClearCheck[i];
             isTileTypeClearCheck[i] = 0;
         }
         //클리어 1
-        return isCheckColor;
+        return colorCount;
     }
 
 
